@@ -1,0 +1,29 @@
+using UnityEngine;
+
+public class KeyPhraseTypedTrigger : AbstractTrigger
+{
+	public string keyPhrase = "xxx";
+
+	private int keyPhraseAlreadyTypedIndex;
+
+	private void Update ()
+	{
+		if (Input.anyKeyDown) {
+			string nextKey = GetNextKey ();
+			if (Input.GetKeyDown (nextKey)) {
+				keyPhraseAlreadyTypedIndex++;
+			} else {
+				keyPhraseAlreadyTypedIndex = 0;
+			}
+			if (keyPhraseAlreadyTypedIndex == keyPhrase.Length) {
+				keyPhraseAlreadyTypedIndex = 0;
+				SendTriggerOn ();
+			}
+		}
+	}
+
+	private string GetNextKey ()
+	{
+		return keyPhrase [keyPhraseAlreadyTypedIndex] + "";
+	}
+}

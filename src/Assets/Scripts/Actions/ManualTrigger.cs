@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ManualTrigger : AbstractTrigger
+{
+	public string triggerName = string.Empty;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ModelClickedTrigger : AbstractTrigger
+{
+	private void ModelClicked ()
+	{
+		SendTriggerOn ();
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class OnClickTrigger : AbstractTrigger
+{
+	private void OnMouseDown ()
+	{
+		SendTriggerOn ();
+	}
+}

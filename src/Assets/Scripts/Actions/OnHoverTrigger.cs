@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class OnHoverTrigger : AbstractTrigger
+{
+	private void OnMouseEnter ()
+	{
+		SendTriggerOn ();
+	}
+
+	private void OnMouseExit ()
+	{
+		SendTriggerOff ();
+	}
+}

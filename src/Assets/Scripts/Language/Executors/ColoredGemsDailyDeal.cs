@@ -1,0 +1,23 @@
+public class ColoredGemsDailyDeal : AbstractDailyDeal
+{
+	public CHAPTER_DRAGON_ORDER dragonsGems;
+
+	public GEM_TYPE[] gems;
+
+	public int goldPerGem = 1;
+
+	public override bool CanBeUsed()
+	{
+		return Managers.Player.IsDragonEnabled(this.dragonsGems);
+	}
+
+	public override void ApplyDeal(Product soldProduct)
+	{
+		int num = 0;
+		foreach (GEM_TYPE type in gems)
+		{
+			num += soldProduct.GetNumberOfGemTypes(type);
+		}
+		AddGolds(num * this.goldPerGem);
+	}
+}

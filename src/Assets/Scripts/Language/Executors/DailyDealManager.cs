@@ -1,0 +1,96 @@
+public class DailyDealManager : UnityEngine.MonoBehaviour
+{
+	private static DailyDealManager instance = null;
+
+	public float noDailyDealProbability = 0.5f;
+
+	public int firstPossibleDailyDealDay = 3;
+
+	public UnityEngine.Vector3 bonusGoldTextPosition;
+
+	public UnityEngine.GameObject bonusGoldTextPrefab;
+
+	public UnityEngine.Vector3 dailyDealPosition;
+
+	public AbstractDailyDeal[] chapterDailyDeals;
+
+	private AbstractDailyDeal actualDailyDeal;
+
+	public UnityEngine.GameObject particlePrefab;
+
+	public static DailyDealManager Instance
+	{
+		get
+		{
+			if (instance == null)
+			{
+				instance = (DailyDealManager)UnityEngine.Object.FindObjectOfType(typeof(DailyDealManager));
+				if (instance == null)
+				{
+					UnityEngine.Debug.LogError("No DailyDealManager found!");
+				}
+			}
+			return DailyDealManager.instance;
+		}
+	}
+
+	private bool ExistsApplicableDailyDeal()
+	{
+		AbstractDailyDeal[] array = chapterDailyDeals;
+		foreach (AbstractDailyDeal abstractDailyDeal in array)
+		{
+			if (abstractDailyDeal.CanBeUsed())
+			{
+				return true;
+			}
+		}
+		return false;
+	}
+
+	public void SelectDailyDeal()
+	{
+		if (Managers.Objects.DayCounter.Day >= this.firstPossibleDailyDealDay && UnityEngine.Random.value > noDailyDealProbability && ExistsApplicableDailyDeal())
+		{
+			do
+			{
+				int num = UnityEngine.Random.Range(0, this.chapterDailyDeals.Length);
+				AbstractDailyDeal abstractDailyDeal = chapterDailyDeals[num];
+				actualDailyDeal = ((!abstractDailyDeal.CanBeUsed()) ? null : abstractDailyDeal);
+			}
+			while (actualDailyDeal == null);
+			actualDailyDeal.Reset();
+			actualDailyDeal.Show(this.dailyDealPosition);
+		}
+		else
+		{
+			actualDailyDeal = null;
+		}
+	}
+
+	public void ApplyDeal(Product soldProduct)
+	{
+		if (actualDailyDeal != null)
+		{
+			actualDailyDeal.ApplyDeal(soldProduct);
+		}
+	}
+
+	public void ResolveDeal()
+	{
+		if (actualDailyDeal != null)
+		{
+			int bonusGold = actualDailyDeal.BonusGold;
+			if (bonusGold > 0)
+			{
+				UnityEngine.GameObject gameObject = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(bonusGoldTextPrefab);
+				gameObject.GetComponentInChildren<SpriteText>().Text = Languages.Instance.GetLocalizedString("dailyDealBonus") + " +" + bonusGold + " " + Languages.Instance.GetLocalizedString("dailyDealGold");
+				gameObject.transform.position = this.bonusGoldTextPosition;
+				UnityEngine.Object.Instantiate(particlePrefab);
+				Managers.Audio.ProductSold.Play();
+			}
+			Managers.Player.Money += bonusGold;
+			actualDailyDeal.Hide();
+			actualDailyDeal = null;
+		}
+	}
+}

@@ -1,0 +1,81 @@
+public class IceCube : UnityEngine.MonoBehaviour
+{
+	public delegate void CudeHandler();
+
+	public int clicksToCrack = 5;
+
+	private int clicksLeft;
+
+	public PackedSprite[] cubes;
+
+	public float crackAnimationSpeed = 1.3f;
+
+	public UnityEngine.GameObject cubeModel;
+
+	private bool alreadyCracked;
+
+	public UnityEngine.GameObject iceCubeParticles;
+
+	public event CudeHandler CubeCracked;
+
+	private void Start()
+	{
+		clicksLeft = clicksToCrack;
+		AppleCubeSprite();
+		this.cubeModel.animation["break"].speed = crackAnimationSpeed;
+		this.cubeModel.SetActiveRecursively(false);
+	}
+
+	private void ModelClicked()
+	{
+		if (alreadyCracked)
+		{
+			return;
+		}
+		clicksLeft--;
+		CreateIceCubeParticles();
+		if (clicksLeft == 0)
+		{
+			Crack();
+		}
+		else
+		{
+			AppleCubeSprite();
+		}
+	}
+
+	private void Crack()
+	{
+		alreadyCracked = true;
+		AppleCubeSprite(-1);
+		cubeModel.SetActiveRecursively(true);
+		base.GetComponentInChildren<UnityEngine.BoxCollider>().size = new UnityEngine.Vector3(0.01f, 0.01f, 0.01f);
+		if (CubeCracked != null)
+		{
+			CubeCracked();
+		}
+		UnityEngine.Object.Destroy(this.gameObject, 4f);
+	}
+
+	private void AppleCubeSprite()
+	{
+		int index = this.cubes.Length - clicksLeft;
+		index = UnityEngine.Mathf.Clamp(index, 0, this.cubes.Length - 1);
+		AppleCubeSprite(index);
+	}
+
+	private void AppleCubeSprite(int index)
+	{
+		for (int i = 0; i < this.cubes.Length; i++)
+		{
+			cubes[i].Hide(i != index);
+		}
+	}
+
+	private void CreateIceCubeParticles()
+	{
+		UnityEngine.GameObject gameObject = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(iceCubeParticles);
+		gameObject.transform.parent = transform;
+		gameObject.transform.localPosition = new UnityEngine.Vector3(UnityEngine.Random.Range(-1, 1), UnityEngine.Random.Range(-1, 1) + 3, -2f);
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class InfoReward : AbstractBoardReward {
+	public override void ApplyReward() {
+		
+	}
+	
+	public override void ApplyRewardImmediately() {
+		
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class RemoveProductButtonScript : MonoBehaviour {
+
+	void OnClick() {
+		SendMessageUpwards("RemoveProductButtonClicked");	
+	}
+}

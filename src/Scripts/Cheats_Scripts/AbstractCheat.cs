@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class AbstractCheat : MonoBehaviour
+{
+	public bool Activated
+	{
+		get
+		{
+			return this.activated;
+		}
+		set
+		{
+			this.activated = value;
+		}
+	}
+
+	private bool activated;
+}

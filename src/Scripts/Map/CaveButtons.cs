@@ -1,0 +1,48 @@
+using System.Collections;
+using UnityEngine;
+
+public class CaveButtons : MonoBehaviour
+{
+	private void Start()
+	{
+		SaveGameManager.instance.CallWhenDoneLoading(new SaveGameManager.FinishedLoadingDelegate(this.LoadingDone));
+	}
+
+	private void LoadingDone()
+	{
+		base.StartCoroutine(this.LoadingDoneCoroutine());
+	}
+
+	private IEnumerator LoadingDoneCoroutine()
+	{
+		yield return 0;
+		this.RefreshCaveButtons();
+		yield break;
+	}
+
+	public void RefreshCaveButtons()
+	{
+		this.RefreshCaveButton(1, this.caveButton1);
+		this.RefreshCaveButton(2, this.caveButton2);
+		this.RefreshCaveButton(3, this.caveButton3);
+		this.RefreshCaveButton(4, this.caveButton4);
+	}
+
+	private void RefreshCaveButton(int chapterIndex, GameObject caveButton)
+	{
+		OnClickTrigger component = caveButton.GetComponent<OnClickTrigger>();
+		OnHoverTrigger component2 = caveButton.GetComponent<OnHoverTrigger>();
+		bool flag = SaveDataContainer.Instance.IsInCave(chapterIndex) || SaveDataContainer.Instance.LastCave >= chapterIndex;
+		component2.SendTriggerOffManually();
+		component.deactivated = !flag;
+		component2.deactivated = !flag;
+	}
+
+	public GameObject caveButton1;
+
+	public GameObject caveButton2;
+
+	public GameObject caveButton3;
+
+	public GameObject caveButton4;
+}
