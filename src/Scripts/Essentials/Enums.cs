@@ -102,7 +102,8 @@ public enum GEM_TYPE
     GEM_11C,    
     GEM_12A,
     GEM_12B,
-    GEM_12C
+    GEM_12C,
+    NONE
 }
 
 public enum DRAGON_TYPE

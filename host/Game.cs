@@ -1,0 +1,157 @@
+// The host's command loop and scene registry: what the Unity player and its scene loading do for the game.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+
+namespace Host
+{
+	public static class Game
+	{
+		public static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>();
+
+		// the project's root: the folder that holds data/ and host/
+		public static string Root {
+			get {
+				DirectoryInfo dir = new DirectoryInfo(AppContext.BaseDirectory);
+				while (dir != null && !(Directory.Exists(Path.Combine(dir.FullName, "data")) && Directory.Exists(Path.Combine(dir.FullName, "host"))))
+					dir = dir.Parent;
+				return dir == null ? Directory.GetCurrentDirectory() : dir.FullName;
+			}
+		}
+
+		public static void Setup(string saves)
+		{
+			Engine.DataPath = Path.Combine(Root, "data");
+			Engine.SavePath = Path.GetFullPath(saves ?? Path.Combine(Root, "saves"));
+			Directory.CreateDirectory(Engine.SavePath);
+			Engine.Reset();
+			Engine.SceneBuilder = Build;
+		}
+
+		public static void Start(string scene)
+		{
+			Engine.LoadScene(scene);
+			Engine.Frame();
+		}
+
+		static void Build(string name)
+		{
+			Action builder;
+			if (Scenes.TryGetValue(name, out builder))
+				builder();
+			else
+				Debug.LogError("Unknown scene: " + name);
+		}
+
+		public static void Execute(string line)
+		{
+			line = line.Trim();
+			if (line.Length == 0 || line.StartsWith("#"))
+				return;
+			int space = line.IndexOf(' ');
+			string cmd = space < 0 ? line : line.Substring(0, space);
+			string arg = space < 0 ? "" : line.Substring(space + 1).Trim();
+			switch (cmd) {
+			case "click":
+				Mouse(arg, "OnMouseEnter", "OnMouseDown", "OnMouseUp", "OnMouseUpAsButton", "OnMouseExit");
+				break;
+			case "hover":
+				Mouse(arg, "OnMouseEnter");
+				break;
+			case "leave":
+				Mouse(arg, "OnMouseExit");
+				break;
+			case "key":
+				Engine.PressKey(arg);
+				Engine.Frame();
+				break;
+			case "type":
+				Engine.Type(arg);
+				for (int i = 0; i <= arg.Length; i++)
+					Engine.Frame();
+				break;
+			case "gui":
+				Engine.ClickGui(arg);
+				Engine.Frame();
+				break;
+			case "wait":
+				float seconds;
+				if (float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
+					Engine.Step(seconds);
+				else
+					Console.WriteLine("error: wait takes seconds: " + line);
+				break;
+			case "point":
+				float[] p = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(s => float.Parse(s, CultureInfo.InvariantCulture)).ToArray();
+				Engine.MousePoint = new Vector3(p[0], p[1], p.Length > 2 ? p[2] : 0f);
+				Engine.Frame();
+				break;
+			case "show":
+				Console.Write(Show(arg));
+				break;
+			default:
+				Console.WriteLine("error: unknown command: " + line);
+				break;
+			}
+		}
+
+		static void Mouse(string path, params string[] messages)
+		{
+			GameObject go = GameObject.Find(path);
+			if (go == null) {
+				Console.WriteLine("error: nothing at " + path);
+				return;
+			}
+			foreach (string message in messages)
+				if (go)
+					Engine.Mouse(go, message);
+			Engine.Frame();
+		}
+
+		public static string Show(string path)
+		{
+			StringBuilder text = new StringBuilder();
+			if (path.Length > 0) {
+				GameObject go = GameObject.Find(path);
+				if (go == null)
+					return "error: nothing at " + path + "\n";
+				Show(go.transform, 0, text);
+			} else {
+				foreach (GameObject root in Engine.RootObjects())
+					if (root.active)
+						Show(root.transform, 0, text);
+			}
+			return text.ToString();
+		}
+
+		static void Show(Transform t, int depth, StringBuilder text)
+		{
+			text.Append(' ', depth * 2).Append(t.name);
+			foreach (Component c in t.GetComponents<Component>()) {
+				string state = State(c);
+				if (state != null)
+					text.Append("  ").Append(state);
+			}
+			text.Append('\n');
+			foreach (Transform child in t)
+				if (child.gameObject.active)
+					Show(child, depth + 1, text);
+		}
+
+		static string State(Component c)
+		{
+			if (c is SpriteText) return "\"" + ((SpriteText)c).Text + "\"";
+			if (c is TextMesh) return "\"" + ((TextMesh)c).text + "\"";
+			if (c is UITextField) return "[" + ((UITextField)c).Content + "]";
+			if (c is UIStateToggleBtn) return "state " + ((UIStateToggleBtn)c).StateNum;
+			if (c is UIButton) return ((UIButton)c).controlIsEnabled ? "(button)" : "(button, disabled)";
+			if (c is UISlider) return "slider " + ((UISlider)c).Value.ToString("0.##", CultureInfo.InvariantCulture);
+			if (c is UIProgressBar) return "bar " + ((UIProgressBar)c).Value.ToString("0.##", CultureInfo.InvariantCulture);
+			return null;
+		}
+	}
+}

@@ -1,0 +1,210 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class DragonManager : MonoBehaviour
+{
+	public delegate void DragonHandler(GameObject dragon);
+
+	private static DragonManager instance = null;
+
+	private IList<GameObject> dragons = new List<GameObject>();
+
+	// kept in public fields so that the chapter's save keeps them
+	public bool firstDragonLvl2Exist;
+	public bool secondDragonLvl2Exist;
+	public bool thirdDragonLvl2Exist;
+	public bool firstDragonLvl3Exist;
+	public bool secondDragonLvl3Exist;
+	public bool thirdDragonLvl3Exist;
+
+	public event DragonManager.DragonHandler DragonRegistered;
+
+	public event DragonManager.DragonHandler DragonUnregistered;
+
+	public static DragonManager GetInstance()
+	{
+		if (instance == null)
+		{
+			instance = FindObjectOfType(typeof(DragonManager)) as DragonManager;
+			if (instance == null)
+			{
+				Debug.LogError("No DragonManager found!");
+			}
+		}
+		return instance;
+	}
+
+	public IList<GameObject> GetAllDragons()
+	{
+		return this.dragons;
+	}
+
+	public NestScript[] GetAllNests()
+	{
+		return Managers.Objects.Nests.GetComponentsInChildren<NestScript>();
+	}
+
+	public void RegisterDragon(GameObject dragon)
+	{
+		if (this.dragons.Contains(dragon))
+		{
+			return;
+		}
+		this.dragons.Add(dragon);
+		if (this.DragonRegistered != null)
+		{
+			this.DragonRegistered(dragon);
+		}
+	}
+
+	public void UnregisterDragon(GameObject dragon)
+	{
+		if (this.dragons.Remove(dragon) && this.DragonUnregistered != null)
+		{
+			this.DragonUnregistered(dragon);
+		}
+	}
+
+	public void Restore()
+	{
+		foreach (DragonCoordinator dragon in Managers.Objects.Nests.GetComponentsInChildren<DragonCoordinator>())
+		{
+			this.LinkToNest(dragon.gameObject);
+			this.RegisterDragon(dragon.gameObject);
+		}
+		// the nests made their own eggs again: a restored egg that no nest knows is left over
+		foreach (EggScript egg in Managers.Objects.Nests.GetComponentsInChildren<EggScript>())
+		{
+			if (egg.Nest == null)
+			{
+				Destroy(egg.gameObject);
+			}
+		}
+	}
+
+	// a restored dragon and a nest know each other again: the nearest free nest whose egg makes this kind of dragon
+	private void LinkToNest(GameObject dragon)
+	{
+		SleepScript sleep = dragon.GetComponent<SleepScript>();
+		if (sleep.Nest != null)
+		{
+			return;
+		}
+		NestScript nest = null;
+		float best = float.MaxValue;
+		foreach (NestScript candidate in this.GetAllNests())
+		{
+			float score = Vector3.Distance(dragon.transform.position, candidate.transform.position);
+			if (!dragon.name.StartsWith(candidate.eggPrefab.GetComponentInChildren<EggScript>().dragonPrefab.name))
+			{
+				score += 10000f;
+			}
+			if (candidate.Dragon == null && score < best)
+			{
+				nest = candidate;
+				best = score;
+			}
+		}
+		if (nest == null)
+		{
+			return;
+		}
+		sleep.Nest = nest.gameObject;
+		nest.Dragon = dragon;
+		if (nest.Egg != null)
+		{
+			Destroy(nest.Egg.gameObject);
+			nest.Egg = null;
+		}
+	}
+
+	public bool IsDragonLevel2Exist(CHAPTER_DRAGON_ORDER order)
+	{
+		if (order == CHAPTER_DRAGON_ORDER.FIRST)
+		{
+			return this.firstDragonLvl2Exist;
+		}
+		if (order == CHAPTER_DRAGON_ORDER.SECOND)
+		{
+			return this.secondDragonLvl2Exist;
+		}
+		return this.thirdDragonLvl2Exist;
+	}
+
+	public bool IsDragonLevel3Exist(CHAPTER_DRAGON_ORDER order)
+	{
+		if (order == CHAPTER_DRAGON_ORDER.FIRST)
+		{
+			return this.firstDragonLvl3Exist;
+		}
+		if (order == CHAPTER_DRAGON_ORDER.SECOND)
+		{
+			return this.secondDragonLvl3Exist;
+		}
+		return this.thirdDragonLvl3Exist;
+	}
+
+	public void SetDragonLvl2Exist(CHAPTER_DRAGON_ORDER order, bool exist)
+	{
+		if (order == CHAPTER_DRAGON_ORDER.FIRST)
+		{
+			this.firstDragonLvl2Exist = exist;
+		}
+		else if (order == CHAPTER_DRAGON_ORDER.SECOND)
+		{
+			this.secondDragonLvl2Exist = exist;
+		}
+		else
+		{
+			this.thirdDragonLvl2Exist = exist;
+		}
+	}
+
+	public void SetDragonLvl3Exist(CHAPTER_DRAGON_ORDER order, bool exist)
+	{
+		if (order == CHAPTER_DRAGON_ORDER.FIRST)
+		{
+			this.firstDragonLvl3Exist = exist;
+		}
+		else if (order == CHAPTER_DRAGON_ORDER.SECOND)
+		{
+			this.secondDragonLvl3Exist = exist;
+		}
+		else
+		{
+			this.thirdDragonLvl3Exist = exist;
+		}
+	}
+
+	public void DayStarted()
+	{
+		foreach (NestScript nest in this.GetAllNests())
+		{
+			nest.MakeNestNonClickable();
+			nest.MakeEggClickable();
+		}
+		foreach (GameObject dragon in this.dragons)
+		{
+			if (dragon != null)
+			{
+				dragon.GetComponent<DragonCoordinator>().WakeUp();
+			}
+		}
+	}
+
+	public void NightStarted()
+	{
+		foreach (NestScript nest in this.GetAllNests())
+		{
+			nest.MakeNestClickable();
+			nest.MakeEggNonClickable();
+		}
+		foreach (GameObject dragon in this.dragons)
+		{
+			if (dragon != null)
+			{
+				dragon.GetComponent<DragonCoordinator>().Sleep();
+			}
+		}
+	}
+}

@@ -1,0 +1,271 @@
+// Stand-in for the Unity engine (UnityEngine): blank placeholders for art, sound and GUI that keep the state the scripts read back.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+
+namespace UnityEngine {
+	public class AudioClip : Object {
+		public float length { get; set; } = 1f;
+	}
+
+	public sealed class AudioListener : Behaviour {
+		public static float volume { get; set; } = 1f;
+		public static bool pause { get; set; }
+	}
+
+	public sealed class AudioSource : Behaviour {
+		bool playing;
+		float start;
+		public AudioClip clip { get; set; }
+		public float volume { get; set; } = 1f;
+		public float pitch { get; set; } = 1f;
+		public bool loop { get; set; }
+		public bool mute { get; set; }
+		public bool playOnAwake { get; set; } = true;
+		public bool isPlaying => playing && clip != null && (loop || (Time.time - start) * Mathf.Abs(pitch) < clip.length);
+		public float time { get { return isPlaying ? (Time.time - start) * Mathf.Abs(pitch) : 0f; } set { start = Time.time - value; } }
+		public void Play() { playing = true; start = Time.time; }
+		public void Play(ulong delay) { Play(); }
+		public void Stop() { playing = false; }
+		public void Pause() { playing = false; }
+		internal override void Cloned(Dictionary<Object, Object> map) { playing = false; }
+		public void PlayOneShot(AudioClip c) { }
+		public void PlayOneShot(AudioClip c, float volumeScale) { }
+		public static void PlayClipAtPoint(AudioClip c, Vector3 p) { PlayClipAtPoint(c, p, 1f); }
+		public static void PlayClipAtPoint(AudioClip c, Vector3 p, float vol) {
+			if (c == null) return;
+			var go = new GameObject("One shot audio");
+			go.transform.position = p;
+			var s = go.AddComponent<AudioSource>();
+			s.clip = c; s.volume = vol; s.Play();
+			Destroy(go, c.length);
+		}
+	}
+
+	public class AnimationClip : Object {
+		public float length { get; set; } = 1f;
+		public WrapMode wrapMode { get; set; }
+	}
+
+	public sealed class AnimationState {
+		internal Animation anim;
+		internal bool playing;
+		internal float start;
+		float spd = 1f;
+		public string name { get; set; }
+		public AnimationClip clip { get; internal set; }
+		public float length => clip.length;
+		public WrapMode wrapMode { get; set; }
+		public int layer { get; set; }
+		public float weight { get; set; } = 1f;
+		public bool enabled { get { return playing; } set { if (value && !playing) start = Time.time; playing = value; } }
+		public float speed { get { return spd; } set { float t = time; spd = value; time = t; } }
+		public float time {
+			get { return playing ? (Time.time - start) * Mathf.Abs(spd) : 0f; }
+			set { start = Time.time - (spd == 0f ? 0f : value / Mathf.Abs(spd)); }
+		}
+		public float normalizedTime { get { return length > 0f ? time / length : 0f; } set { time = value * length; } }
+		internal float End => spd == 0f ? float.MaxValue : start + length / Mathf.Abs(spd);
+		internal bool Loops {
+			get { WrapMode m = wrapMode != WrapMode.Default ? wrapMode : anim.wrapMode != WrapMode.Default ? anim.wrapMode : clip.wrapMode; return m == WrapMode.Loop || m == WrapMode.PingPong || m == WrapMode.ClampForever; }
+		}
+		internal bool IsPlaying => playing && Time.time >= start && (Loops || Time.time < End);
+	}
+
+	public sealed class Animation : Behaviour, IEnumerable {
+		List<AnimationState> states = new List<AnimationState>();
+		AnimationClip defaultClip;
+		public AnimationClip clip { get { return defaultClip; } set { defaultClip = value; if (value != null) State(value.name, value); } }
+		public bool playAutomatically { get; set; } = true;
+		public WrapMode wrapMode { get; set; }
+		public AnimationState this[string name] => State(name, null);
+		public bool isPlaying => states.Any(s => s.IsPlaying);
+		public IEnumerator GetEnumerator() { return states.ToList().GetEnumerator(); }
+
+		AnimationState State(string name, AnimationClip c) {
+			AnimationState s = states.Find(x => x.name == name);
+			if (s == null) states.Add(s = new AnimationState { anim = this, name = name, clip = c ?? new AnimationClip { name = name } });
+			else if (c != null) s.clip = c;
+			return s;
+		}
+		public void AddClip(AnimationClip c, string name) { State(name, c); }
+		public void RemoveClip(string name) { states.RemoveAll(s => s.name == name); }
+		public AnimationClip GetClip(string name) { return states.Find(s => s.name == name)?.clip; }
+		public int GetClipCount() { return states.Count; }
+		public bool IsPlaying(string name) { return states.Any(s => s.name == name && s.IsPlaying); }
+
+		public bool Play() { return defaultClip != null && Play(defaultClip.name); }
+		public bool Play(PlayMode mode) { return defaultClip != null && Play(defaultClip.name, mode); }
+		public bool Play(string name) { return Play(name, PlayMode.StopSameLayer); }
+		public bool Play(string name, PlayMode mode) {
+			AnimationState s = State(name, null);
+			bool was = s.IsPlaying;
+			foreach (AnimationState o in states) if (o != s && (mode == PlayMode.StopAll || o.layer == s.layer)) o.playing = false;
+			if (!was) { s.playing = true; s.start = Time.time; }
+			return true;
+		}
+		public void CrossFade(string name) { Play(name); }
+		public void CrossFade(string name, float fade) { Play(name); }
+		public void CrossFade(string name, float fade, PlayMode mode) { Play(name, mode); }
+		public void Blend(string name) { Play(name); }
+		public void Blend(string name, float weight) { Play(name); }
+		public void Blend(string name, float weight, float fade) { Play(name); }
+		public AnimationState PlayQueued(string name) { return PlayQueued(name, QueueMode.CompleteOthers, PlayMode.StopSameLayer); }
+		public AnimationState PlayQueued(string name, QueueMode q) { return PlayQueued(name, q, PlayMode.StopSameLayer); }
+		public AnimationState PlayQueued(string name, QueueMode q, PlayMode mode) {
+			AnimationState s = State(name, null);
+			float at = Time.time;
+			if (q == QueueMode.CompleteOthers)
+				foreach (AnimationState o in states) if (o != s && o.IsPlaying && !o.Loops) at = Mathf.Max(at, o.End);
+			s.playing = true; s.start = at;
+			return s;
+		}
+		public AnimationState CrossFadeQueued(string name) { return PlayQueued(name); }
+		public AnimationState CrossFadeQueued(string name, float fade) { return PlayQueued(name); }
+		public AnimationState CrossFadeQueued(string name, float fade, QueueMode q) { return PlayQueued(name, q); }
+		public AnimationState CrossFadeQueued(string name, float fade, QueueMode q, PlayMode mode) { return PlayQueued(name, q, mode); }
+		public void Stop() { foreach (AnimationState s in states) s.playing = false; }
+		public void Stop(string name) { foreach (AnimationState s in states) if (s.name == name) s.playing = false; }
+		public void Rewind() { foreach (AnimationState s in states) s.time = 0f; }
+		public void Rewind(string name) { foreach (AnimationState s in states) if (s.name == name) s.time = 0f; }
+		public void Sample() { }
+
+		internal override void Cloned(Dictionary<Object, Object> map) {
+			var old = states;
+			states = new List<AnimationState>();
+			foreach (AnimationState s in old) {
+				AnimationState n = State(s.name, s.clip);
+				n.wrapMode = s.wrapMode; n.layer = s.layer; n.speed = s.speed; n.weight = s.weight;
+			}
+		}
+	}
+
+	public class Texture : Object {
+		public virtual int width { get; set; } = 1;
+		public virtual int height { get; set; } = 1;
+		public WrapMode wrapMode { get; set; }
+	}
+	public sealed class Texture2D : Texture {
+		public Texture2D(int w, int h) { width = w; height = h; }
+		public void Apply() { }
+		// Reads only the size from a PNG header; the picture itself is not kept.
+		public bool LoadImage(byte[] data) {
+			if (data == null || data.Length < 24 || data[1] != 'P' || data[2] != 'N' || data[3] != 'G') return false;
+			width = data[16] << 24 | data[17] << 16 | data[18] << 8 | data[19];
+			height = data[20] << 24 | data[21] << 16 | data[22] << 8 | data[23];
+			return true;
+		}
+	}
+
+	public class Shader : Object {
+		public static Shader Find(string name) { return new Shader { name = name }; }
+	}
+
+	public class Material : Object {
+		public Material(Material m) { if (m == null) return; name = m.name; color = m.color; mainTexture = m.mainTexture; shader = m.shader; }
+		public Material(Shader s) { shader = s; }
+		public Material(string contents) { }
+		internal Material() { }
+		public Color color { get; set; } = Color.white;
+		public Texture mainTexture { get; set; }
+		public Vector2 mainTextureOffset { get; set; }
+		public Vector2 mainTextureScale { get; set; } = Vector2.one;
+		public Shader shader { get; set; }
+	}
+
+	public class Renderer : Component {
+		Material mat = new Material();
+		public bool enabled { get; set; } = true;
+		public Material material { get { return mat; } set { mat = value; } }
+		public Material sharedMaterial { get { return mat; } set { mat = value; } }
+		public Material[] materials { get { return new[] { mat }; } set { mat = value.Length > 0 ? value[0] : null; } }
+		public Material[] sharedMaterials { get { return materials; } set { materials = value; } }
+		public bool castShadows { get; set; }
+		public bool receiveShadows { get; set; }
+		public bool isVisible => enabled && gameObject.activeInHierarchy;
+		internal override void Cloned(Dictionary<Object, Object> map) { if (mat != null) mat = new Material(mat); }
+	}
+	public class MeshRenderer : Renderer { }
+	public class SkinnedMeshRenderer : Renderer { }
+
+	public class Collider : Component {
+		public bool enabled { get; set; } = true;
+		public bool isTrigger { get; set; }
+	}
+	public class BoxCollider : Collider {
+		public Vector3 size { get; set; } = Vector3.one;
+		public Vector3 center { get; set; }
+	}
+	public class SphereCollider : Collider {
+		public float radius { get; set; } = 0.5f;
+		public Vector3 center { get; set; }
+	}
+
+	public sealed class Camera : Behaviour {
+		public static Camera main {
+			get { GameObject g = GameObject.FindGameObjectsWithTag("MainCamera").FirstOrDefault(x => x.camera != null && x.camera.enabled); return g == null ? null : g.camera; }
+		}
+		// the host's `point` gives the world point the mouse is at, so the screen point is that point
+		public Vector3 ScreenToWorldPoint(Vector3 p) { return p; }
+	}
+
+	public sealed class ParticleEmitter : Component {
+		public bool emit { get; set; } = true;
+		public bool enabled { get; set; } = true;
+		public float minEmission { get; set; }
+		public float maxEmission { get; set; }
+		public float minEnergy { get; set; }
+		public float maxEnergy { get; set; }
+		public int particleCount { get; private set; }
+		public void Emit() { particleCount++; }
+		public void Emit(int n) { particleCount += n; }
+		public void ClearParticles() { particleCount = 0; }
+	}
+
+	public sealed class TextMesh : Component {
+		public string text { get; set; } = "";
+		public Color color { get; set; } = Color.white;
+		public float characterSize { get; set; } = 1f;
+		public int fontSize { get; set; }
+	}
+
+	public static class GUI {
+		public static Color color { get; set; } = Color.white;
+		public static bool enabled { get; set; } = true;
+		public static int depth { get; set; }
+		public static bool Button(Rect r, string text) { return text != null && text == Engine.guiLabel; }
+		public static void Label(Rect r, string text) { }
+		public static void Box(Rect r, string text) { }
+	}
+
+	public static class Gizmos {
+		public static Color color { get; set; } = Color.white;
+		public static void DrawIcon(Vector3 p, string name) { }
+		public static void DrawLine(Vector3 a, Vector3 b) { }
+		public static void DrawWireSphere(Vector3 p, float r) { }
+		public static void DrawSphere(Vector3 p, float r) { }
+		public static void DrawWireCube(Vector3 p, Vector3 s) { }
+		public static void DrawCube(Vector3 p, Vector3 s) { }
+	}
+
+	// Only "file://" urls are read (the whole file, at once).
+	public sealed class WWW : IDisposable {
+		public WWW(string url) {
+			this.url = url;
+			if (!url.StartsWith("file://")) { error = "Unsupported URL"; return; }
+			try { bytes = File.ReadAllBytes(Uri.UnescapeDataString(url.Substring(7))); }
+			catch (Exception e) { error = e.Message; }
+		}
+		public string url { get; private set; }
+		public string error { get; private set; }
+		public byte[] bytes { get; private set; } = new byte[0];
+		public bool isDone => true;
+		public float progress => 1f;
+		public string text => System.Text.Encoding.UTF8.GetString(bytes);
+		public Texture2D texture { get { var t = new Texture2D(1, 1); t.LoadImage(bytes); return t; } }
+		public void LoadImageIntoTexture(Texture2D t) { t.LoadImage(bytes); }
+		public void Dispose() { }
+	}
+}

@@ -1,0 +1,2 @@
+// the engine's world is static: tests run one at a time
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
