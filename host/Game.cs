@@ -11,7 +11,15 @@ namespace Host
 {
 	public static class Game
 	{
-		public static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>();
+		public static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action> {
+			{ "MainMenu", MainMenuScene.Build },
+			{ "Cinematics_Intro", IntroScene.Build },
+			{ "Map", MapScene.Build },
+			{ "Cave", () => CaveScene.Build(1) },
+			{ "Cave2", () => CaveScene.Build(2) },
+			{ "Cave3", () => CaveScene.Build(3) },
+			{ "Cave4", () => CaveScene.Build(4) },
+		};
 
 		// the project's root: the folder that holds data/ and host/
 		public static string Root {

@@ -45,6 +45,7 @@ public class UIScrollList : MonoBehaviour
 	{
 		GameObject go = (GameObject)Instantiate(prefab);
 		go.transform.parent = transform;
+		go.name = text; // items are found by their text
 		UIListItem item = go.GetComponent<UIListItem>();
 		if (!item)
 			item = (UIListItem)go.AddComponent(typeof(UIListItem));

@@ -32,7 +32,7 @@ namespace UnityEngine {
 
 		public static IEnumerable<GameObject> RootObjects() { return objects.Where(g => g.parentT == null && !g.IsPrefab && !g.destroyed).ToList(); }
 		public static GameObject MakePrefab(GameObject go) { go.prefabRoot = true; Sync(go); return go; }
-		public static void PressKey(string name) { pendingKeys.Add(name); }
+		public static void PressKey(string name) { if (string.Equals(name, "Backspace", StringComparison.OrdinalIgnoreCase)) typed.Enqueue('\b'); else pendingKeys.Add(name); }
 		public static void Type(string text) { foreach (char c in text) typed.Enqueue(c); }
 		public static void ClickGui(string label) { pendingGui = label; }
 		public static void Mouse(GameObject go, string message) {

@@ -39,7 +39,10 @@ namespace UnityEngine {
 				if (t.IsInstanceOfType(go)) r.Add(go);
 				foreach (Component c in go.comps) if (t.IsInstanceOfType(c)) r.Add(c);
 			}
-			return r.ToArray();
+			// as in Unity, the array is of the asked type, so callers may cast it to T[]
+			Object[] a = typeof(Object).IsAssignableFrom(t) ? (Object[])Array.CreateInstance(t, r.Count) : new Object[r.Count];
+			r.CopyTo(a);
+			return a;
 		}
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 		public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }

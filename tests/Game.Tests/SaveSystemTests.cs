@@ -3,13 +3,6 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// holds a prefab in a public field, as the game's PrefabManager does
-public class NestPrefabHolder : MonoBehaviour
-{
-	public GameObject nestPrefab;
-}
-
-[Collection("Engine")]
 public class SaveSystemTests
 {
 	static void StartEngine()
@@ -22,10 +15,9 @@ public class SaveSystemTests
 	{
 		GameObject nest = Engine.MakePrefab(new GameObject("Nest"));
 		nest.AddComponent<SaveDataContainer>();
-		new GameObject("Prefabs").AddComponent<NestPrefabHolder>().nestPrefab = nest;
 		new GameObject("Nests");
 		new GameObject("DayCounter").AddComponent<DayCounterScript>();
-		new GameObject("SaveGame").AddComponent<SaveGameManager>();
+		new GameObject("SaveGame").AddComponent<SaveGameManager>().savedPrefabs = new GameObject[] { nest };
 		new GameObject("SaveGameMaster").AddComponent<SaveGameMaster>();
 	}
 
@@ -90,13 +82,15 @@ public class SaveSystemTests
 		Engine.SceneBuilder = BuildCave;
 		Engine.LoadScene("Cave");
 		Engine.Frame();
-		GameObject prefab = GameObject.Find("Prefabs").GetComponent<NestPrefabHolder>().nestPrefab;
+		GameObject prefab = SaveGameManager.instance.savedPrefabs[0];
 		for (int i = 1; i <= 2; i++) {
 			GameObject nest = (GameObject) UnityEngine.Object.Instantiate(prefab);
 			nest.transform.parent = GameObject.Find("Nests").transform;
 			nest.transform.localPosition = new Vector3(i, 0, -4);
 			nest.GetComponent<SaveDataContainer>().essences = 10 * i;
 		}
+		GameObject spark = (GameObject) UnityEngine.Object.Instantiate(Engine.MakePrefab(new GameObject("Spark")));
+		spark.transform.parent = GameObject.Find("Nests").transform;
 		GameObject.Find("DayCounter").GetComponent<DayCounterScript>().day = 5;
 		GameUtils.SaveGameChapter(1);
 		Assert.True(SaveGameManager.SaveGameExists("Ann", GameUtils.GetSaveSlot(1, 0)));
@@ -113,6 +107,7 @@ public class SaveSystemTests
 		Assert.Equal(5, GameObject.Find("DayCounter").GetComponent<DayCounterScript>().day);
 		SaveDataContainer[] nests = GameObject.Find("Nests").GetComponentsInChildren<SaveDataContainer>();
 		Assert.Equal(2, nests.Length);
+		Assert.Equal(2, GameObject.Find("Nests").transform.childCount);
 		Assert.Equal("Nest(Clone)", nests[1].name);
 		Assert.Equal(20, nests[1].essences);
 		Assert.Equal(2f, nests[1].transform.localPosition.x);

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class FoodRack : MonoBehaviour {
 
-	private int foodCount;
+	public int foodCount;
 	private float[] foodPositions;
 	private Transform foodPoint;
 

@@ -314,7 +314,7 @@ public class PlayerManager : MonoBehaviour
 	}
 
 	[HideInInspector]
-	bool trollEnabled = false;
+	public bool trollEnabled = false;
 	public bool TrollEnabled {
 		get {
 			return trollEnabled;
@@ -326,7 +326,7 @@ public class PlayerManager : MonoBehaviour
 	}
 	
 	[HideInInspector]
-	bool gremlinEnabled = false;
+	public bool gremlinEnabled = false;
 	public bool GremlinEnabled {
 		get {
 			return gremlinEnabled;
@@ -338,7 +338,7 @@ public class PlayerManager : MonoBehaviour
 	}
 
 	[HideInInspector]
-	bool gnomeEnabled = false;
+	public bool gnomeEnabled = false;
 	public bool GnomeEnabled {
 		get {
 			return gnomeEnabled;
@@ -350,7 +350,7 @@ public class PlayerManager : MonoBehaviour
 	}
 	
 	[HideInInspector]
-	bool foodRackEnabled = false;
+	public bool foodRackEnabled = false;
 	public bool FoodRackEnabled {
 		get {
 			return foodRackEnabled;
@@ -362,7 +362,7 @@ public class PlayerManager : MonoBehaviour
 	}
 	
 	[HideInInspector]
-	bool chestEnabled = false;
+	public bool chestEnabled = false;
 	public bool ChestEnabled {
 		get {
 			return chestEnabled;
@@ -374,7 +374,7 @@ public class PlayerManager : MonoBehaviour
 	}
 
 	[HideInInspector]
-	bool chefEnabled = false;
+	public bool chefEnabled = false;
 	public bool ChefEnabled {
 		get {
 			return chefEnabled;
@@ -394,7 +394,7 @@ public class PlayerManager : MonoBehaviour
 	}
 
 	[HideInInspector]
-	int cavePopulationCap = 5;
+	public int cavePopulationCap = 5;
 	public int CavePopulationCap {
 		get {
 			return cavePopulationCap;
@@ -449,7 +449,7 @@ public class PlayerManager : MonoBehaviour
 	}
 
 	[HideInInspector]
-	bool shopEnabled = false;
+	public bool shopEnabled = false;
 	public delegate void ShopEnabledHandler();
 	public event ShopEnabledHandler ShopEnabledEvent;
 	public bool ShopEnabled {

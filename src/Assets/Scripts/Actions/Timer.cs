@@ -13,7 +13,7 @@ public class Timer
 
 	public float Time {
 		get { return time; }
-		set { time = value; }
+		set { time = value; elapsed = 0; }
 	}
 
 	public float RemainingTime {

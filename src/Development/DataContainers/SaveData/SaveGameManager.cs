@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
-using System.Reflection;
 using System.Xml;
 using UnityEngine;
 
@@ -13,6 +12,10 @@ public class SaveGameManager : MonoBehaviour
 	public delegate void BeforeSaveDelegate();
 	
 	public static SaveGameManager instance;
+	
+	// the prefabs whose copies made during play belong to the saved game (nests, dragons, racks, chests, ...);
+	// copies of other prefabs (buttons, particles, icons) are left out with their children
+	public GameObject[] savedPrefabs = new GameObject[0];
 	
 	// the saved game that the next scene restores, set by SaveGameMaster.Load
 	public static XmlDocument pendingRestore;
@@ -93,7 +96,7 @@ public class SaveGameManager : MonoBehaviour
 		List<GameObject> objects = new List<GameObject>();
 		List<string> paths = new List<string>();
 		Walk(objects, paths);
-		Dictionary<string, GameObject> prefabs = FindPrefabs(objects);
+		Dictionary<string, GameObject> prefabs = GetSavedPrefabs();
 		HashSet<GameObject> skipped = new HashSet<GameObject>();
 		for (int i = 0; i < objects.Count; i++) {
 			GameObject go = objects[i];
@@ -103,7 +106,6 @@ public class SaveGameManager : MonoBehaviour
 				continue;
 			}
 			if (go.name.EndsWith(CLONE)) {
-				// a clone whose prefab can't be found can't come back: it is left out with its children
 				if (!prefabs.ContainsKey(PrefabName(go.name))) {
 					skipped.Add(go);
 					continue;
@@ -140,11 +142,11 @@ public class SaveGameManager : MonoBehaviour
 		List<GameObject> objects = new List<GameObject>();
 		List<string> paths = new List<string>();
 		Walk(objects, paths);
-		Dictionary<string, GameObject> prefabs = FindPrefabs(objects);
+		Dictionary<string, GameObject> prefabs = GetSavedPrefabs();
 		foreach (XmlElement clone in game.SelectNodes("clone")) {
 			GameObject prefab;
 			if (!prefabs.TryGetValue(clone.GetAttribute("prefab"), out prefab)) {
-				Debug.LogWarning("Can't restore " + clone.GetAttribute("prefab") + ": no such prefab in the scene");
+				Debug.LogWarning("Can't restore " + clone.GetAttribute("prefab") + ": not among the saved prefabs");
 				continue;
 			}
 			GameObject go = (GameObject) Instantiate(prefab);
@@ -217,33 +219,12 @@ public class SaveGameManager : MonoBehaviour
 		}
 	}
 	
-	// the objects that the components' public fields (and arrays) point at outside the scene, by name,
-	// and in turn those that their own components point at
-	private static Dictionary<string, GameObject> FindPrefabs(List<GameObject> sceneObjects)
+	private Dictionary<string, GameObject> GetSavedPrefabs()
 	{
-		HashSet<GameObject> scene = new HashSet<GameObject>(sceneObjects);
 		Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
-		Queue<GameObject> toScan = new Queue<GameObject>(sceneObjects);
-		while (toScan.Count > 0) {
-			foreach (MonoBehaviour component in toScan.Dequeue().GetComponents<MonoBehaviour>()) {
-				foreach (FieldInfo field in component.GetType().GetFields(GameDataSaver.PUBLIC_FIELDS)) {
-					object value = field.GetValue(component);
-					object[] values = value as object[];
-					foreach (object item in values != null ? values : new object[] { value }) {
-						Component part = item as Component;
-						GameObject go = part != null ? part.gameObject : item as GameObject;
-						if (go == null || scene.Contains(go) || prefabs.ContainsKey(go.name))
-							continue;
-						prefabs[go.name] = go;
-						List<GameObject> prefabObjects = new List<GameObject>();
-						List<string> unused = new List<string>();
-						Walk(new Transform[] { go.transform }, "", prefabObjects, unused);
-						foreach (GameObject prefabObject in prefabObjects) {
-							toScan.Enqueue(prefabObject);
-						}
-					}
-				}
-			}
+		foreach (GameObject prefab in savedPrefabs) {
+			if (prefab != null)
+				prefabs[prefab.name] = prefab;
 		}
 		return prefabs;
 	}
