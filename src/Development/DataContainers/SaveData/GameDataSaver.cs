@@ -29,6 +29,13 @@ public class GameDataSaver : MonoBehaviour
 		}
 	}
 	
+	// the profile's data is kept when its scene is left (e.g. a chapter replayed on the map)
+	void OnDestroy()
+	{
+		if (loadedProfile != null && Array.IndexOf(SaveGameMaster.GetProfiles(), loadedProfile) >= 0)
+			Save(loadedProfile, 0, string.Empty);
+	}
+	
 	public void Save(string profile, int slot, string name)
 	{
 		Directory.CreateDirectory(SaveGameMaster.GetProfileFolder(profile));
