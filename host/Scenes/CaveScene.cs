@@ -12,7 +12,7 @@ namespace Host
 	{
 		// the parts of the cave being built, for the later files to hang their objects on
 		static int chapter;
-		static GameObject managers, gui, nightPanels, dayPanels, buyPanel, moneyBackground, startDay, shop, jewelery, escapeMenu;
+		static GameObject managers, gui, nightPanels, dayPanels, buyPanel, moneyBackground, startDay, shop, jewelery, jeweleryButton, escapeMenu;
 		static GameObject cave, caveNight, racks, nests, chests, creatureNests, spawnPoints, sweepingFloor, walkingArea, debrises;
 		static PrefabManager prefabs;
 		static AudioManager audio;
@@ -238,7 +238,7 @@ namespace Host
 			Obj("@ChestProgresses", gui);
 			guiManager.shopButton = Obj("ShopButton", gui);
 			guiManager.shopButton.active = false;
-			GameObject jeweleryButton = Obj("JeweleryButton", gui);
+			jeweleryButton = Obj("JeweleryButton", gui);
 			jeweleryButton.tag = "JeweleryButton";
 			Add<BoxCollider>(jeweleryButton);
 			Add<UIButton>(jeweleryButton);
@@ -267,6 +267,7 @@ namespace Host
 			BuyTabButton<BuyChestButton>("BuyChest", tab2, out guiManager.buyChestButton);
 			BuyTabButton<BuyChefButton>("BuyChef", tab2, out guiManager.buyChefButton).price = 100;
 			guiManager.buyChefLockedButton = Button("BuyChefLocked", tab2, null, null);
+			guiManager.buyChefLockedButton.gameObject.active = false;
 			BuyTabButton<BuyTrollButton>("BuyTroll", tab3, out guiManager.buyTrollButton).price = 100;
 			BuyTabButton<BuyGremlinButton>("BuyGremlin", tab3, out guiManager.buyGremlinButton).price = 100;
 			BuyTabButton<BuyGnomeButton>("BuyGnome", tab3, out guiManager.buyGnomeButton).price = 50;
@@ -303,13 +304,13 @@ namespace Host
 			EggScript eggScript = Add<EggScript>(egg);
 			eggScript.animPokeEgg = eggScript.animHatch = Add<Animation>(egg);
 			GameObject nest = Prefab("Nest1");
-			GameObject nestPoint = Obj("NestPoint", Obj("view", nest), 0, 0.5f, 0);
+			Obj("NestPoint", Obj("view", nest), 0, 0.5f, 0);
 			Add<NestScript>(nest).eggPrefab = egg;
 			prefabs.nest1Prefab = nest;
 
-			prefabs.foodPrefabLvl1 = Food("Food1", 1f);
-			prefabs.foodPrefabLvl2 = Food("Food2", 2f);
-			prefabs.foodPrefabLvl3 = Food("Food3", 3f);
+			prefabs.foodPrefabLvl1 = Food("Food1");
+			prefabs.foodPrefabLvl2 = Food("Food2");
+			prefabs.foodPrefabLvl3 = Food("Food3");
 			GameObject rack = Prefab("FoodRack");
 			Obj("FoodPoint", rack, 0, 1, 0);
 			Add<BoxCollider>(rack);
@@ -347,11 +348,11 @@ namespace Host
 			prefabs.GUIMarker = ShortLived("GUIMarker", 1.5f, false);
 		}
 
-		static GameObject Food(string name, float nutritiousness)
+		static GameObject Food(string name)
 		{
 			GameObject food = Prefab(name);
 			Add<Animation>(food);
-			Add<FoodScript>(food).nutritiousness = nutritiousness;
+			Add<FoodScript>(food);
 			return food;
 		}
 
