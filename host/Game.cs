@@ -107,9 +107,34 @@ namespace Host
 			}
 		}
 
+		// an object by its path as GameObject.Find takes it; a part "Name#n" takes the n-th (from 0) of the objects
+		// there with that name, as in the save files' paths (several bought items share a name)
+		static GameObject Find(string path)
+		{
+			if (!path.Contains('#'))
+				return GameObject.Find(path);
+			string[] parts = path.Trim('/').Split('/');
+			int first = Array.FindIndex(parts, p => p.Contains('#'));
+			GameObject parent = first == 0 ? null : GameObject.Find(string.Join("/", parts, 0, first));
+			if (first > 0 && parent == null)
+				return null;
+			Transform t = parent == null ? null : parent.transform;
+			for (int i = first; i < parts.Length; i++) {
+				string[] name = parts[i].Split('#');
+				int n = 0;
+				if (name.Length > 1 && !int.TryParse(name[1], out n))
+					return null;
+				IEnumerable<Transform> there = t == null ? Engine.RootObjects().Select(g => g.transform) : t.Cast<Transform>();
+				t = there.Where(c => c.name == name[0] && c.gameObject.active).Skip(n).FirstOrDefault();
+				if (t == null)
+					return null;
+			}
+			return t.gameObject;
+		}
+
 		static void Mouse(string path, params string[] messages)
 		{
-			GameObject go = GameObject.Find(path);
+			GameObject go = Find(path);
 			if (go == null) {
 				Console.WriteLine("error: nothing at " + path);
 				return;
@@ -124,7 +149,7 @@ namespace Host
 		{
 			StringBuilder text = new StringBuilder();
 			if (path.Length > 0) {
-				GameObject go = GameObject.Find(path);
+				GameObject go = Find(path);
 				if (go == null)
 					return "error: nothing at " + path + "\n";
 				Show(go.transform, 0, text);
@@ -159,6 +184,8 @@ namespace Host
 			if (c is UIButton) return ((UIButton)c).controlIsEnabled ? "(button)" : "(button, disabled)";
 			if (c is UISlider) return "slider " + ((UISlider)c).Value.ToString("0.##", CultureInfo.InvariantCulture);
 			if (c is UIProgressBar) return "bar " + ((UIProgressBar)c).Value.ToString("0.##", CultureInfo.InvariantCulture);
+			if (c is TransitionScript) return ((TransitionScript)c).IsShown ? "(shown)" : "(hidden)";
+			if (c is AudioSource && ((AudioSource)c).isPlaying) return "(playing " + ((AudioSource)c).clip.name + ")";
 			return null;
 		}
 	}

@@ -22,7 +22,8 @@ namespace Host
 		static QuestManager questManager;
 		static HeroManager heroManager;
 		static DailyDealManager dailyDeals;
-		// the prefabs whose copies belong to the saved game (SaveGameManager.savedPrefabs); later parts add theirs
+		// the prefabs whose copies belong to the saved game (SaveGameManager.savedPrefabs); later parts add theirs.
+		// A CreatureNest's creature is left out: a restored nest makes it anew (listing it would double it)
 		static List<GameObject> savedPrefabs;
 
 		static partial void AddBuyingParts();        // buy buttons' prefabs, edit and sell buttons, really-sell board (job 8)
@@ -50,9 +51,9 @@ namespace Host
 			AddTutorial();
 			Add<SaveLoadXML>(Obj("SaveLoadXML"));
 
+			AddGemParts();        // before the dragons, who make its gems
+			AddDragonParts();     // before buying, which makes the dragons' nests and the chef buyable
 			AddBuyingParts();
-			AddDragonParts();
-			AddGemParts();
 			AddJeweleryParts();
 			AddHeroParts();
 			AddDebrisParts();
@@ -102,6 +103,8 @@ namespace Host
 			Add<HeroEssenceManager>(Obj("HeroEssenceManager"));
 			heroManager = Add<HeroManager>(Obj("HeroManager"));
 			heroManager.heroesNumberMin = heroManager.heroesNumberMax = 0; // no heroes until their part sets the numbers
+			escapeMenu = Obj("EscapeMenu");
+			Add<EscapeMenuScript>(escapeMenu); // updated before EditManager, so that Escape in edit mode only leaves it
 			Add<EditManager>(Obj("EditManager"));
 			Add<BuyingManager>(Obj("BuyingManager"));
 			Add<SellingManager>(Obj("SellingManager"));
@@ -170,7 +173,6 @@ namespace Host
 			debrises = Obj("@debrises");
 			Add<BoxCollider>(Obj("EditPlane")).size = new Vector3(0.001f, 0.001f, 0.001f);
 			Obj("@EditBorders");
-			escapeMenu = Obj("EscapeMenu");
 
 			jewelery = Obj("Jewelery", null, 100, 0, 0);
 			Obj("ProductHandler", jewelery);

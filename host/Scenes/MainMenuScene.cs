@@ -54,6 +54,7 @@ namespace Host
 			Localized("Text", credits.view, "creditsText");
 			Button("Back", credits.view, credits, "BackButtonClicked", "back");
 			Button<ExitApplicationButtonScript>("Exit", menu, "exit");
+			BuildAchievements(menu);
 
 			players.nameSetter = Obj("NameBoard", menu);
 			Localized("Title", players.nameSetter, "enterName");
@@ -76,6 +77,40 @@ namespace Host
 			players.deleteDialogText = Text("Text", players.deleteDialog);
 			Button("Yes", players.deleteDialog, players, "DeletePlayerConfirmed", "yes");
 			Button("No", players.deleteDialog, players, "HideDeleteDialog", "no");
+		}
+
+		// the achievements board: each achievement's ManualTrigger gets on when it is earned, which puts an "Earned" mark on it
+		static void BuildAchievements(GameObject menu)
+		{
+			GameObject board = Obj("AchievementsBoard", menu, 8, 0);
+			Localized("Title", board, "achievements");
+			GameObject earned = Prefab("Earned");
+			Localized("Text", earned, "earned");
+			Achievements achievements = Add<Achievements>(board);
+			string[] names = { "GemsCollected", "JewelsForged", "MoneyEarned", "Debris", "GameCompleted", "GemsInNight",
+				"HeroesChained", "MoneyInNight", "NoDragonDeath", "Population", "TrollKills", "Worm" };
+			ManualTrigger[] triggers = new ManualTrigger[names.Length];
+			for (int i = 0; i < names.Length; i++) {
+				GameObject item = Obj(names[i], board, 0, 5 - i);
+				Localized("Label", item, "achievement" + names[i]);
+				triggers[i] = Add<ManualTrigger>(item);
+				SpawnObjectAction mark = Add<SpawnObjectAction>(item);
+				mark.prefab = earned;
+				mark.objectName = "Earned";
+				mark.offset = new Vector3(4, 0, 0);
+			}
+			achievements.achievementAllGems = triggers[0];
+			achievements.achievementAllJewels = triggers[1];
+			achievements.achievementAllMoney = triggers[2];
+			achievements.achievementDebris = triggers[3];
+			achievements.achievementGameCompleted = triggers[4];
+			achievements.achievementGemsInNight = triggers[5];
+			achievements.achievementHeroesChained = triggers[6];
+			achievements.achievementMoneyInNight = triggers[7];
+			achievements.achievementNoDragonDeath = triggers[8];
+			achievements.achievementPopulation = triggers[9];
+			achievements.achievementTrollKills = triggers[10];
+			achievements.achievementWorm = triggers[11];
 		}
 
 		static void BuildAudio()

@@ -5,7 +5,13 @@ public class HeroEssenceManager : MonoBehaviour
     public delegate void EssenceCreatedHandler(HeroEssence essence);
     public event EssenceCreatedHandler EssenceCreatedEvent;
 
-    private IHeroEssenceStrategy strategy = new HeroEssenceStrategyNull();
+    private IHeroEssenceStrategy strategy = new HeroEssenceStrategyStandard();
+
+    // the essence tutorial sets the null strategy while its essences last as long as it says
+    public IHeroEssenceStrategy Strategy
+    {
+        set { strategy = value; }
+    }
 
     private static HeroEssenceManager instance = null;
 

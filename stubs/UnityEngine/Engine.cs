@@ -71,6 +71,8 @@ namespace UnityEngine {
 				else if (c.frame < frame && c.Ready()) c.Step();
 			}
 			coroutines.RemoveAll(c => c.done);
+			foreach (GameObject go in objects.ToArray())
+				foreach (Animation a in go.comps.OfType<Animation>().ToArray()) if (a.enabled && !a.destroyed && go.Live) a.FireEvents();
 			Each("LateUpdate");
 			foreach (Timer t in invokes.ToArray()) {
 				if (t.at > Time.time || !invokes.Contains(t)) continue;

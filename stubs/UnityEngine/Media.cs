@@ -47,6 +47,14 @@ namespace UnityEngine {
 	public class AnimationClip : Object {
 		public float length { get; set; } = 1f;
 		public WrapMode wrapMode { get; set; }
+		internal readonly List<AnimationEvent> events = new List<AnimationEvent>();
+		public void AddEvent(AnimationEvent e) { events.Add(e); }
+	}
+
+	// at `time` seconds into its clip, the playing clip's Animation sends functionName to its object's scripts
+	public sealed class AnimationEvent {
+		public string functionName { get; set; }
+		public float time { get; set; }
 	}
 
 	public sealed class AnimationState {
@@ -72,6 +80,21 @@ namespace UnityEngine {
 			get { WrapMode m = wrapMode != WrapMode.Default ? wrapMode : anim.wrapMode != WrapMode.Default ? anim.wrapMode : clip.wrapMode; return m == WrapMode.Loop || m == WrapMode.PingPong || m == WrapMode.ClampForever; }
 		}
 		internal bool IsPlaying => playing && Time.time >= start && (Loops || Time.time < End);
+		internal float fired = -1f; // the clip time up to which its events were sent
+
+		// sends the events passed since the last frame, in every loop of a looping clip
+		internal void FireEvents() {
+			if (clip.events.Count == 0 || !playing || Time.time < start) return;
+			float now = Loops ? time : Mathf.Min(time, length);
+			foreach (AnimationEvent e in clip.events.ToArray()) {
+				float at = e.time + (Loops && length > 0f ? Mathf.Max(0f, Mathf.Floor((fired - e.time) / length)) * length : 0f);
+				for (; at <= now; at += length) {
+					if (at > fired) anim.gameObject.SendMessage(e.functionName, SendMessageOptions.RequireReceiver);
+					if (!Loops || length <= 0f) break;
+				}
+			}
+			fired = now;
+		}
 	}
 
 	public sealed class Animation : Behaviour, IEnumerable {
@@ -103,7 +126,7 @@ namespace UnityEngine {
 			AnimationState s = State(name, null);
 			bool was = s.IsPlaying;
 			foreach (AnimationState o in states) if (o != s && (mode == PlayMode.StopAll || o.layer == s.layer)) o.playing = false;
-			if (!was) { s.playing = true; s.start = Time.time; }
+			if (!was) { s.playing = true; s.start = Time.time; s.fired = -1f; }
 			return true;
 		}
 		public void CrossFade(string name) { Play(name); }
@@ -119,7 +142,7 @@ namespace UnityEngine {
 			float at = Time.time;
 			if (q == QueueMode.CompleteOthers)
 				foreach (AnimationState o in states) if (o != s && o.IsPlaying && !o.Loops) at = Mathf.Max(at, o.End);
-			s.playing = true; s.start = at;
+			s.playing = true; s.start = at; s.fired = -1f;
 			return s;
 		}
 		public AnimationState CrossFadeQueued(string name) { return PlayQueued(name); }
@@ -131,6 +154,7 @@ namespace UnityEngine {
 		public void Rewind() { foreach (AnimationState s in states) s.time = 0f; }
 		public void Rewind(string name) { foreach (AnimationState s in states) if (s.name == name) s.time = 0f; }
 		public void Sample() { }
+		internal void FireEvents() { foreach (AnimationState s in states.ToArray()) s.FireEvents(); }
 
 		internal override void Cloned(Dictionary<Object, Object> map) {
 			var old = states;

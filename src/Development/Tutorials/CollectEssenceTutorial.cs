@@ -22,6 +22,7 @@ public class CollectEssenceTutorial : SavableTutorial
 		
 		if (essencesLeftToSpot > 0) {
 			Managers.Objects.HeroEssenceManager.EssenceCreatedEvent += EssenceCreated;
+			Managers.Objects.HeroEssenceManager.Strategy = new HeroEssenceStrategyNull();
 		}
 		
 		pauser = GetComponentInChildren<Pauser>();
@@ -49,6 +50,7 @@ public class CollectEssenceTutorial : SavableTutorial
 		essencesLeftToSpot --;
 		if (essencesLeftToSpot <= 0) {
 			Managers.Objects.HeroEssenceManager.EssenceCreatedEvent -= EssenceCreated;
+			Managers.Objects.HeroEssenceManager.Strategy = new HeroEssenceStrategyStandard();
 			Done = true;
 		}
 	}	

@@ -15,4 +15,9 @@ public class AbstractCheat : MonoBehaviour
 	}
 
 	private bool activated;
+
+	public void TriggerOn(int triggerID)
+	{
+		this.Activated = true;
+	}
 }

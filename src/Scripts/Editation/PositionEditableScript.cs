@@ -1,25 +1,32 @@
 using UnityEngine;
 
 // Lets the player move its item in edit mode: a click picks the item up, the item follows the point
-// the mouse is at on the cave floor, a click where it fits puts it down. Leaving edit mode while
-// the item is held cancels the move (a bought item is then given up, see BuyableItem).
+// the mouse is at on the cave floor (the x-z plane), a click where it fits puts it down (EditingExited).
+// Leaving edit mode while the item is held puts it back (EditingCancelled; a bought item is then given
+// up, see BuyableItem). In selling mode a click sells the item (SellableItem) instead of moving it.
 public class PositionEditableScript : MonoBehaviour {
 	
 	public float minDistance = 2f; // an item fits where no other item is nearer than this
 	
 	private bool held = false;
+	private bool gone = false;
+	private bool exiting = false;
 	private Vector3 heldFrom;
 	private EditManager editManager;
 	
 	void Start() {
-		editManager = Managers.Objects.EditManager;
-		editManager.AddEditable(this);
+		Register();
+	}
+	
+	private void Register() {
+		if (editManager == null && !gone) {
+			editManager = Managers.Objects.EditManager;
+			editManager.AddEditable(this);
+		}
 	}
 	
 	public void SetToEditingMode() {
-		if (editManager == null) {
-			Start();
-		}
+		Register();
 		PickUp();
 	}
 	
@@ -31,23 +38,33 @@ public class PositionEditableScript : MonoBehaviour {
 			held = false;
 			editManager.Editing = false;
 			transform.position = heldFrom;
+			// a bought item answers by giving itself up (OnDestroyMe) while EditManager still goes through its items
+			exiting = true;
 			SendMessage("EditingCancelled", SendMessageOptions.DontRequireReceiver);
+			exiting = false;
 		}
 	}
 	
 	public void OnDestroyMe() {
+		gone = true;
+		if (!exiting) {
+			Unregister();
+		}
+	}
+	
+	void OnDestroy() {
+		Unregister();
+	}
+	
+	private void Unregister() {
 		if (editManager != null) {
 			editManager.RemoveEditable(this);
 			editManager = null;
 		}
 	}
 	
-	void OnDestroy() {
-		OnDestroyMe();
-	}
-	
 	public void OnMouseDown() {
-		if (editManager == null || !editManager.InEditMode) {
+		if (gone || editManager == null || !editManager.InEditMode || Managers.Objects.SellingManager.Selling) {
 			return;
 		}
 		if (held) {
@@ -55,6 +72,8 @@ public class PositionEditableScript : MonoBehaviour {
 				held = false;
 				editManager.Editing = false;
 				SendMessage("EditingExited", SendMessageOptions.DontRequireReceiver);
+			} else {
+				Managers.Audio.Deny.Play();
 			}
 		} else if (!editManager.Editing) {
 			PickUp();
@@ -64,7 +83,7 @@ public class PositionEditableScript : MonoBehaviour {
 	void Update() {
 		if (held) {
 			Vector3 point = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-			transform.position = new Vector3(point.x, transform.position.y, point.z);
+			transform.position = new Vector3(point.x, 0, point.z);
 		}
 	}
 	
@@ -77,7 +96,7 @@ public class PositionEditableScript : MonoBehaviour {
 	
 	private bool Fits() {
 		foreach (PositionEditableScript other in FindObjectsOfType(typeof(PositionEditableScript))) {
-			if (other != this && Vector3.Distance(other.transform.position, transform.position) < minDistance) {
+			if (other != this && !other.gone && Vector3.Distance(other.transform.position, transform.position) < minDistance) {
 				return false;
 			}
 		}

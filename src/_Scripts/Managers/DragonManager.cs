@@ -51,6 +51,8 @@ public class DragonManager : MonoBehaviour
 			return;
 		}
 		this.dragons.Add(dragon);
+		// its FoodHunter hears of food landing and vanishing
+		Managers.Food.AddListener(dragon);
 		if (this.DragonRegistered != null)
 		{
 			this.DragonRegistered(dragon);
@@ -59,6 +61,7 @@ public class DragonManager : MonoBehaviour
 
 	public void UnregisterDragon(GameObject dragon)
 	{
+		Managers.Food.RemoveListener(dragon);
 		if (this.dragons.Remove(dragon) && this.DragonUnregistered != null)
 		{
 			this.DragonUnregistered(dragon);

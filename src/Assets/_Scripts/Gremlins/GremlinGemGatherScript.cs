@@ -23,6 +23,10 @@ public class GremlinGemGatherScript : MonoBehaviour {
 	}
 
 	public void WokenUp() {
+		if(chosenGem != null) {
+			chosenGem.GetComponent<GemPickUp>().GemPickedUp -= GemPickedBeforeMe;
+			chosenGem.GetComponent<GemPickUp>().GremlinLiftedUp -= GemPickedBeforeMe;
+		}
 		chosenGem = null;
 		chosenChest = null;
 
