@@ -102,9 +102,9 @@ namespace Host
 			MakeGemScript gems = dragon.GetComponent<MakeGemScript>();
 			gems.clipGemMade = Clip("GemMade");
 			gems.clipGemMadeChrr = Clip("GemMadeChrr");
-			gems.gem1 = prefabs.gem1Prefab; // made by the gems' part (AddGemParts), which runs first
-			gems.gem2 = prefabs.gem2Prefab;
-			gems.gem3 = prefabs.gem3Prefab;
+			gems.gem1 = gemPrefabs[(int)order][0]; // the dragon's own gems, made by the gems' part (AddGemParts), which runs first
+			gems.gem2 = gemPrefabs[(int)order][1];
+			gems.gem3 = gemPrefabs[(int)order][2];
 			return dragon;
 		}
 

@@ -68,6 +68,7 @@ public class InitializationManager : MonoBehaviour
         Managers.Objects.Shop.Refresh();
 
         Managers.Objects.CaveGameManager.StartNight();
+        Managers.Objects.QuestManager.StartNextQuest();
     }
 
     private void RestoredInitialization()

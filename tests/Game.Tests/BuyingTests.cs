@@ -12,7 +12,7 @@ public class BuyingTests
 	static void Night(int money)
 	{
 		Play.Start("Cave");
-		Play.Do("wait 2", "click GUI/InitialBoard/OKButton");
+		Play.Do("wait 2", "click GUI/InitialBoard/OKButton", "click QuestDisplayer/QuestBriefing(Clone)/@OKButton");
 		Managers.Player.Money = money;
 	}
 

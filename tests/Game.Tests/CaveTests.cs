@@ -31,7 +31,7 @@ public class CaveTests
 	public void ANewGameRunsADayAndANightAndComesBackWhenReopened()
 	{
 		Play.Start("Cave", AnnsSaves());
-		Play.Do("wait 2", "click GUI/InitialBoard/OKButton");
+		Play.Do("wait 2", "click GUI/InitialBoard/OKButton", "click QuestDisplayer/QuestBriefing(Clone)/@OKButton");
 		string cave = Play.Show();
 		Assert.Contains("Nest1(Clone)", cave);
 		Assert.Contains("FoodRack(Clone)", cave);
@@ -80,7 +80,7 @@ public class CaveTests
 	public void TheClockBringsDuskThenFinishIsNearThenNight()
 	{
 		Play.Start("Cave");
-		Play.Do("wait 2", "click GUI/@StartDay", "wait 14.5");
+		Play.Do("wait 2", "click QuestDisplayer/QuestBriefing(Clone)/@OKButton", "click GUI/@StartDay", "wait 14.5");
 		Animation fader = Play.Find<Animation>("GUI/NightFader");
 		Assert.False(fader.IsPlaying("FadeAlphaInDay"));
 		Play.Do("wait 1");
@@ -98,7 +98,7 @@ public class CaveTests
 	public void TheFirstDayLasts30SecondsTheSecond45AndTheNextOnes60()
 	{
 		Play.Start("Cave");
-		Play.Do("wait 2");
+		Play.Do("wait 2", "click QuestDisplayer/QuestBriefing(Clone)/@OKButton");
 		foreach (float length in new[] { 30f, 45f, 60f, 60f }) {
 			Play.Do("click GUI/@StartDay", "wait " + (length - 0.5f));
 			Assert.False(IsNight());
@@ -112,7 +112,7 @@ public class CaveTests
 	public void StartDayWarnsWhenFoodIsShortAndStartsOnlyOnOK()
 	{
 		Play.Start("Cave");
-		Play.Do("wait 2");
+		Play.Do("wait 2", "click QuestDisplayer/QuestBriefing(Clone)/@OKButton");
 		Play.Find<FoodRack>("Racks/FoodRack(Clone)").FoodCount = 4;
 		Play.Do("click GUI/@StartDay");
 		Assert.NotNull(GameObject.Find("GUI/LowFoodWarning(Clone)/board"));
@@ -134,7 +134,7 @@ public class CaveTests
 		Play.Do("wait 2");
 		Assert.Equal("0", SavedDay());
 		Assert.False(SaveDataContainer.Instance.IsDayInCave(2));
-		Play.Do("click GUI/@StartDay", "wait 0.5");
+		Play.Do("click QuestDisplayer/QuestBriefing(Clone)/@OKButton", "click GUI/@StartDay", "wait 0.5");
 		Assert.Equal("1", SavedDay());
 		Assert.True(SaveDataContainer.Instance.IsDayInCave(2));
 		Assert.True(SaveDataContainer.Instance.IsInCave(2));
@@ -144,7 +144,7 @@ public class CaveTests
 		Assert.Equal("Cave2", Application.loadedLevelName);
 		Assert.True(IsNight());
 		Assert.Equal(0, Day());
-		Play.Do("click GUI/@StartDay");
+		Play.Do("click QuestDisplayer/QuestBriefing(Clone)/@OKButton", "click GUI/@StartDay");
 		Assert.Equal(1, Day());
 		Assert.DoesNotContain("[error]", Play.Log);
 	}

@@ -16,7 +16,7 @@ public class DebrisTests
 		SaveGameMaster.CreateProfile("Ann");
 		SaveGameMaster.SetActiveProfile("Ann");
 		Play.Start("Cave", Engine.SavePath);
-		Play.Do("wait 2", "click GUI/InitialBoard/OKButton");
+		Play.Do("wait 2", "click GUI/InitialBoard/OKButton", "click QuestDisplayer/QuestBriefing(Clone)/@OKButton");
 		Managers.Player.Money = 1000;
 		Play.Do("click GUI/NightPanels/BuyPanel/Tab3Button");
 		for (int i = 0; i < xz.Length; i += 2)
@@ -136,7 +136,7 @@ public class DebrisTests
 		GameUtils.LoadGameChapter(1);
 		Play.Do("wait 2");
 		Assert.Null(Bar(Debris2));
-		Play.Do("click GUI/@StartDay", "wait 1.5", "click " + Debris2 + "/view");
+		Play.Do("click QuestDisplayer/QuestBriefing(Clone)/@OKButton", "click GUI/@StartDay", "wait 1.5", "click " + Debris2 + "/view");
 		UntilWorkStarts(Debris2);
 		Assert.Equal(progress, Progress(Debris2), 2);
 		Play.Do("wait 5");

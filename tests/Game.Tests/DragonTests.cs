@@ -12,7 +12,7 @@ public class DragonTests
 	static GameObject HatchedDragon(string saves = null)
 	{
 		Play.Start("Cave", saves);
-		Play.Do("wait 2", "click GUI/InitialBoard/OKButton", "click GUI/@StartDay");
+		Play.Do("wait 2", "click GUI/InitialBoard/OKButton", "click QuestDisplayer/QuestBriefing(Clone)/@OKButton", "click GUI/@StartDay");
 		for (int i = 0; i < 5; i++)
 			Play.Do("click " + Egg);
 		return GameObject.Find(Dragon);
@@ -66,7 +66,7 @@ public class DragonTests
 	public void AFillRackButtonFillsWhatTheMoneyPaysForAndIsRefusedWithoutMoney()
 	{
 		Play.Start("Cave");
-		Play.Do("wait 2", "click GUI/InitialBoard/OKButton");
+		Play.Do("wait 2", "click GUI/InitialBoard/OKButton", "click QuestDisplayer/QuestBriefing(Clone)/@OKButton");
 		FoodRack rack = Play.Find<FoodRack>(Rack);
 		rack.FoodCount = 0;
 		GameObject button = (GameObject)UnityEngine.Object.Instantiate(Managers.Prefabs.fillRackButtonPrefab);
@@ -173,7 +173,7 @@ public class DragonTests
 		SaveGameMaster.CreateProfile("Ann");
 		SaveGameMaster.SetActiveProfile("Ann");
 		Play.Start("Cave", saves);
-		Play.Do("wait 2", "click GUI/InitialBoard/OKButton");
+		Play.Do("wait 2", "click GUI/InitialBoard/OKButton", "click QuestDisplayer/QuestBriefing(Clone)/@OKButton");
 		EggScript egg = Play.Find<EggScript>("Nests/Nest1(Clone)/Egg1(Clone)");
 		Assert.Equal(0.1f, egg.GetComponent<BoxCollider>().size.x);
 		Play.Do("click GUI/@StartDay");
@@ -217,7 +217,7 @@ public class DragonTests
 	public void TheChefCooksByDayAndSendsTheFoodOutWhenClicked()
 	{
 		Play.Start("Cave");
-		Play.Do("wait 2", "click GUI/InitialBoard/OKButton");
+		Play.Do("wait 2", "click GUI/InitialBoard/OKButton", "click QuestDisplayer/QuestBriefing(Clone)/@OKButton");
 		GameObject chef = (GameObject)UnityEngine.Object.Instantiate(Managers.Prefabs.chefPrefab);
 		chef.transform.parent = GameObject.Find("Cave").transform;
 		ChefScript cook = chef.GetComponent<ChefScript>();

@@ -12,7 +12,7 @@ public class GemTests
 	static GameObject HatchedDragon()
 	{
 		Play.Start("Cave");
-		Play.Do("wait 2", "click GUI/InitialBoard/OKButton", "click GUI/@StartDay");
+		Play.Do("wait 2", "click GUI/InitialBoard/OKButton", "click QuestDisplayer/QuestBriefing(Clone)/@OKButton", "click GUI/@StartDay");
 		for (int i = 0; i < 5; i++)
 			Play.Do("click " + Egg);
 		return GameObject.Find("Nests/Dragon1(Clone)");
@@ -128,7 +128,7 @@ public class GemTests
 	public void AGremlinCarriesAGemToAChestButNotWhenTheChestsAreFull()
 	{
 		Play.Start("Cave");
-		Play.Do("wait 2", "click GUI/InitialBoard/OKButton");
+		Play.Do("wait 2", "click GUI/InitialBoard/OKButton", "click QuestDisplayer/QuestBriefing(Clone)/@OKButton");
 		GameObject nest = (GameObject)UnityEngine.Object.Instantiate(Managers.Gui.buyGremlinButton.GetComponent<BuyGremlinButton>().nestPrefab);
 		nest.transform.position = new Vector3(4, 0, -8);
 		Play.Do("wait 0.1", "click GUI/@StartDay");

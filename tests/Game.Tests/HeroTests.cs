@@ -27,7 +27,7 @@ public class HeroTests
 	static GameObject Dragon()
 	{
 		Play.Start("Cave");
-		Play.Do("wait 2", "click GUI/InitialBoard/OKButton", "click GUI/@StartDay");
+		Play.Do("wait 2", "click GUI/InitialBoard/OKButton", "click QuestDisplayer/QuestBriefing(Clone)/@OKButton", "click GUI/@StartDay");
 		for (int i = 0; i < 5; i++)
 			Play.Do("click Nests/Egg1(Clone)");
 		return GameObject.Find("Nests/Dragon1(Clone)");
@@ -49,7 +49,7 @@ public class HeroTests
 	public void FromTheThirdDayHeroesComeAndABeatenHeroDropsItsItemsAndLeavesAnEssence()
 	{
 		Play.Start("Cave");
-		Play.Do("wait 2", "click GUI/InitialBoard/OKButton");
+		Play.Do("wait 2", "click GUI/InitialBoard/OKButton", "click QuestDisplayer/QuestBriefing(Clone)/@OKButton");
 		Managers.Objects.DayCounter.Day = 2;
 		Play.Do("click GUI/@StartDay");
 		Assert.Equal(3, Managers.Objects.DayCounter.Day);
@@ -112,7 +112,7 @@ public class HeroTests
 	public void EssencesEvaporateInTheirTimeWhichTheStandardStrategyLengthensWhenSeveralAreLostAndShortensAfterATake()
 	{
 		Play.Start("Cave");
-		Play.Do("wait 2", "click GUI/InitialBoard/OKButton");
+		Play.Do("wait 2", "click GUI/InitialBoard/OKButton", "click QuestDisplayer/QuestBriefing(Clone)/@OKButton");
 		GameObject prefab = Managers.Prefabs.knightPrefab.GetComponent<AbstractHeroCoordinator>().heroEssencePrefab;
 		HeroEssence.TimeToEvaporate = 3f;
 		int removed = 0;
@@ -139,7 +139,7 @@ public class HeroTests
 	public void AThiefTakesTheChestsGemsAndRunsAndDropsThemWhenBeaten()
 	{
 		Play.Start("Cave");
-		Play.Do("wait 2", "click GUI/InitialBoard/OKButton", "type dragonlord", "key F3", "click GUI/@StartDay");
+		Play.Do("wait 2", "click GUI/InitialBoard/OKButton", "click QuestDisplayer/QuestBriefing(Clone)/@OKButton", "type dragonlord", "key F3", "click GUI/@StartDay");
 		Chest chest = Play.Find<Chest>("Chests/Chest(Clone)");
 		int gems = chest.GetNumberOfGemsInChest();
 		Assert.True(gems > 0);

@@ -8,7 +8,7 @@ public class JeweleryTests
 	static void NewCave()
 	{
 		Play.Start("Cave");
-		Play.Do("wait 2", "click GUI/InitialBoard/OKButton");
+		Play.Do("wait 2", "click GUI/InitialBoard/OKButton", "click QuestDisplayer/QuestBriefing(Clone)/@OKButton");
 	}
 
 	// a gem of the first dragon (level 1: 1A, level 2: 1B) put into the cave's chest
@@ -69,6 +69,7 @@ public class JeweleryTests
 		Play.Do("click Jewelery/@BackToCave", "click GUI/@StartDay", "wait 1");
 		Assert.True(Managers.Objects.CaveCamera.enabled);
 		Assert.IsType<CaveGameState>(Managers.Game.State);
+		Assert.Single(CaveChest().GetComponent<Chest>().GetAllGems());
 		Assert.Equal(22, Managers.Player.Money);
 		Assert.Null(GameObject.Find("GUI/@DailyDeals/AnyGemDeal/AnyGemDealBoard(Clone)"));
 		Assert.DoesNotContain("error", Play.Log);

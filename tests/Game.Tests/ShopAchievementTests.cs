@@ -20,7 +20,7 @@ public class ShopAchievementTests
 	static void StartCave(string saves)
 	{
 		Play.Start("Cave", saves);
-		Play.Do("wait 2", "click GUI/InitialBoard/OKButton");
+		Play.Do("wait 2", "click GUI/InitialBoard/OKButton", "click QuestDisplayer/QuestBriefing(Clone)/@OKButton");
 	}
 
 	// the cave is left for the main menu as a player does, which keeps the profile's data

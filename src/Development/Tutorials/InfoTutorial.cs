@@ -1,11 +1,8 @@
 using UnityEngine;
 
-// An info board (this object, inactive until shown). A click on the board or on its OK button closes it and shows the next step;
-// askToSkip makes its closing offer the skip board.
+// An info board (this object, inactive until shown). A click on the board or on its OK button closes it and shows the next step.
 public class InfoTutorial : LinearTutorial
 {
-	public bool askToSkip;
-	
 	protected override void ShowMe()
 	{
 		Managers.Audio.ShowBoard.Play();
@@ -21,8 +18,5 @@ public class InfoTutorial : LinearTutorial
 			clickable.ObjectClicked -= MoveNext;
 		
 		gameObject.SetActiveRecursively(false);
-		
-		if (askToSkip && !Managers.Objects.TutorialManager.Skipped)
-			Managers.Objects.TutorialManager.ShowSkipTutorial();
 	}
 }

@@ -254,7 +254,7 @@ public class PlayerManager : MonoBehaviour
 		}
 	}
 
-	bool dragon1Enabled = true;
+	public bool dragon1Enabled = true;
 	public bool Dragon1Enabled {
 		get {
 			return dragon1Enabled;
@@ -265,7 +265,7 @@ public class PlayerManager : MonoBehaviour
 		}
 	}
 
-	bool dragon2Enabled = false;
+	public bool dragon2Enabled = false;
 	public bool Dragon2Enabled {
 		get {
 			return dragon2Enabled;
@@ -276,7 +276,7 @@ public class PlayerManager : MonoBehaviour
 		}
 	}
 
-	bool dragon3Enabled = false;
+	public bool dragon3Enabled = false;
 	public bool Dragon3Enabled {
 		get {
 			return dragon3Enabled;

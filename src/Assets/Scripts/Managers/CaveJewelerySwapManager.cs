@@ -37,6 +37,7 @@ public class CaveJewelerySwapManager : MonoBehaviour {
 		if (toCave) {
 			Managers.Game.SetState(typeof(CaveGameState));
 			Managers.Gui.DisableJeweleryGUI();
+			BringGemsToCave();
 		} else {
 			Managers.Objects.EditManager.ExitEditMode();
 			Managers.Game.SetState(typeof(JeweleryGameState));
@@ -53,15 +54,36 @@ public class CaveJewelerySwapManager : MonoBehaviour {
 	
 	// the gems collected in the cave chests go to the jewellery chest
 	private void BringGemsToJewelery() {
-		GameObject jeweleryChest = Managers.Objects.ChestManager.ChestJewelery;
-		Area area = jeweleryChest.GetComponent<Area>();
 		foreach (GameObject chest in Managers.Objects.ChestManager.GetAllCaveChests()) {
 			foreach (GemScript gem in chest.GetComponent<Chest>().GetAllGems()) {
-				gem.transform.parent = jeweleryChest.transform;
-				gem.transform.position = area.GetRandomPositionFromArea();
+				PutGem(gem, Managers.Objects.ChestManager.ChestJewelery);
 			}
 		}
-		jeweleryChest.GetComponent<Chest>().RefreshGemsVisibility();
+		GemsMoved();
+	}
+	
+	// and the gems not used at the jewellery table go back to the cave chests
+	private void BringGemsToCave() {
+		foreach (GemScript gem in Managers.Objects.ChestManager.ChestJewelery.GetComponent<Chest>().GetAllGems()) {
+			GameObject chest = Managers.Objects.ChestManager.GetNotFullCaveChest();
+			if (chest == null) {
+				break;
+			}
+			PutGem(gem, chest);
+		}
+		GemsMoved();
+	}
+	
+	private void PutGem(GemScript gem, GameObject chest) {
+		gem.transform.parent = chest.transform;
+		gem.transform.position = chest.GetComponent<Area>().GetRandomPositionFromArea();
+	}
+	
+	private void GemsMoved() {
+		Managers.Objects.ChestManager.ChestJewelery.GetComponent<Chest>().RefreshGemsVisibility();
+		foreach (GameObject chest in Managers.Objects.ChestManager.GetAllCaveChests()) {
+			chest.GetComponent<Chest>().RefreshGemsVisibility();
+		}
 		JeweleryGemScript.UpdateJeweleryGems();
 		Managers.Objects.ChestManager.TriggerGemCountChanged();
 	}
