@@ -109,28 +109,49 @@ public class HeroTests
 	}
 
 	[Fact]
-	public void EssencesEvaporateInTheirTimeWhichTheStandardStrategyLengthensWhenSeveralAreLostAndShortensAfterATake()
+	public void EssencesEvaporateInTheirTimeWhichTheStandardStrategyTunesOnceTheEssenceTutorialIsDone()
 	{
 		Play.Start("Cave");
 		Play.Do("wait 2", "click GUI/InitialBoard/OKButton", "click QuestDisplayer/QuestBriefing(Clone)/@OKButton");
 		GameObject prefab = Managers.Prefabs.knightPrefab.GetComponent<AbstractHeroCoordinator>().heroEssencePrefab;
 		HeroEssence.TimeToEvaporate = 3f;
 		int removed = 0;
-		for (int i = 0; i < 2; i++)
-			((GameObject)UnityEngine.Object.Instantiate(prefab)).GetComponent<HeroEssence>().EssenceRemovedEvent += e => removed++;
-		Play.Do("wait 2.9");
-		Assert.Equal(0, removed);
-		Play.Do("wait 0.2");
-		Assert.Equal(2, removed); // both lost together: not the last one, none taken before, so 3 s x 1.2, then x 1.2 up to 4 s
-		Assert.Equal(4f, HeroEssence.TimeToEvaporate, 3);
+		Func<HeroEssence> essence = () => {
+			HeroEssence made = ((GameObject)UnityEngine.Object.Instantiate(prefab)).GetComponent<HeroEssence>();
+			made.EssenceRemovedEvent += e => removed++;
+			Play.Do("wait 0.05");
+			return made;
+		};
 
-		GameObject taken = (GameObject)UnityEngine.Object.Instantiate(prefab);
-		Play.Do("wait 0.1");
-		Engine.Mouse(taken, "OnMouseDown");
+		// the tutorial's two essences: the game stops for the first until it is taken, both last 10 s, and they tune nothing
+		HeroEssence first = essence();
+		Assert.Equal(0f, Time.timeScale);
+		Engine.Mouse(first.gameObject, "OnMouseDown");
+		Assert.Equal(1f, Time.timeScale);
 		Assert.Equal(1, Managers.Player.Essences);
-		UnityEngine.Object.Instantiate(prefab);
-		Play.Do("wait 4.1"); // the last one lost after one taken: 4 s / 1.2
-		Assert.Equal(4f / 1.2f, HeroEssence.TimeToEvaporate, 3);
+		essence();
+		Play.Do("wait 9.9");
+		Assert.Equal(1, removed);
+		Play.Do("wait 0.2");
+		Assert.Equal(2, removed);
+		Assert.Equal(3f, HeroEssence.TimeToEvaporate);
+
+		// then two lost: the first while the other is left (none taken before) lengthens the time x 1.2 (up to 4 s),
+		// the second, the last one, with none taken, leaves it
+		essence();
+		essence();
+		Play.Do("wait 2.85");
+		Assert.Equal(2, removed);
+		Play.Do("wait 0.2");
+		Assert.Equal(4, removed);
+		Assert.Equal(3.6f, HeroEssence.TimeToEvaporate, 3);
+
+		// one taken, then the last one lost: 3.6 s / 1.2
+		Engine.Mouse(essence().gameObject, "OnMouseDown");
+		essence();
+		Play.Do("wait 3.7");
+		Assert.Equal(3f, HeroEssence.TimeToEvaporate, 3);
+		Assert.Equal(2, Managers.Player.Essences);
 		Assert.Empty(UnityEngine.Object.FindObjectsOfType(typeof(HeroEssence)));
 		HeroEssence.TimeToEvaporate = 3f;
 	}
