@@ -139,6 +139,13 @@ namespace Host
 				Console.WriteLine("error: nothing at " + path);
 				return;
 			}
+			// as in Unity, the mouse passes through a collider that the scripts switched off or shrank to nothing
+			BoxCollider box = go.GetComponent<BoxCollider>();
+			if (box != null && (!box.enabled || box.size.x * box.size.y * box.size.z < 1e-5f)) {
+				Console.WriteLine("the mouse misses " + path);
+				Engine.Frame();
+				return;
+			}
 			foreach (string message in messages)
 				if (go)
 					Engine.Mouse(go, message);
