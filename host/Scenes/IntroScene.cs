@@ -8,14 +8,7 @@ namespace Host
 	{
 		public static void Build()
 		{
-			GameObject audio = Obj("AudioMapManager");
-			AudioMapManager sounds = Add<AudioMapManager>(audio);
-			sounds.click = Sound("Click", audio);
-			sounds.hover = Sound("Hover", audio);
-			sounds.deny = Sound("Deny", audio);
-			sounds.dairyChange = Sound("DiaryChange", audio);
-			sounds.Music = Sound("Music", audio);
-			sounds.musics = new[] { Clip("IntroMusic", 30f) };
+			MapScene.Sounds(Clip("IntroMusic", 30f));
 
 			GameObject page1 = Prefab("DiaryPage1");
 			Add<MeshRenderer>(page1);

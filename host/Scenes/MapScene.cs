@@ -16,14 +16,7 @@ namespace Host
 			Add<SaveGameManager>(saves);
 			Add<SaveGameMaster>(saves);
 
-			GameObject audio = Obj("AudioMapManager");
-			AudioMapManager sounds = Add<AudioMapManager>(audio);
-			sounds.click = Sound("Click", audio);
-			sounds.hover = Sound("Hover", audio);
-			sounds.deny = Sound("Deny", audio);
-			sounds.dairyChange = Sound("DiaryChange", audio);
-			sounds.Music = Sound("Music", audio);
-			sounds.musics = new[] { Clip("MapMusic1", 60f), Clip("MapMusic2", 60f) };
+			AudioMapManager sounds = Sounds(Clip("MapMusic1", 60f), Clip("MapMusic2", 60f));
 
 			// the "really replay?" board that MapManager instantiates
 			GameObject reallyReplay = Prefab("ReallyReplay");
@@ -105,6 +98,20 @@ namespace Host
 			displayer.allDisplayedTrigger = Add<ManualTrigger>(splash);
 			displayer.allDisplayedTrigger.triggerID = 1;
 			Add<DestroyObjectAction>(splash).triggerID = 1;
+		}
+
+		// the map's and the intro's sounds and music
+		public static AudioMapManager Sounds(params AudioClip[] musics)
+		{
+			GameObject audio = Obj("AudioMapManager");
+			AudioMapManager sounds = Add<AudioMapManager>(audio);
+			sounds.click = Sound("Click", audio);
+			sounds.hover = Sound("Hover", audio);
+			sounds.deny = Sound("Deny", audio);
+			sounds.dairyChange = Sound("DiaryChange", audio);
+			sounds.Music = Sound("Music", audio);
+			sounds.musics = musics;
+			return sounds;
 		}
 
 		// a chapter's place on the map: a click (trigger 1) goes to its cave, hovering (trigger 2) sounds and grows it
