@@ -191,6 +191,8 @@ namespace Host
 			if (c is UIButton) return ((UIButton)c).controlIsEnabled ? "(button)" : "(button, disabled)";
 			if (c is UISlider) return "slider " + ((UISlider)c).Value.ToString("0.##", CultureInfo.InvariantCulture);
 			if (c is UIProgressBar) return "bar " + ((UIProgressBar)c).Value.ToString("0.##", CultureInfo.InvariantCulture);
+			if (c is SpriteBase && ((SpriteBase)c).CurrentAnimName != null) return "(sprite " + ((SpriteBase)c).CurrentAnimName + (((SpriteBase)c).IsPaused ? ", paused)" : ")");
+			if (c is SuperSprite && ((SuperSprite)c).CurrentAnimName != null) return "(sprite " + ((SuperSprite)c).CurrentAnimName + ")";
 			if (c is TransitionScript) return ((TransitionScript)c).IsShown ? "(shown)" : "(hidden)";
 			if (c is AudioSource && ((AudioSource)c).isPlaying) return "(playing " + ((AudioSource)c).clip.name + ")";
 			return null;

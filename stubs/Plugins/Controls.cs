@@ -1,12 +1,12 @@
-// Replaces EZ GUI's controls (AutoSpriteControlBase, UIButton, UIRadioBtn, UIPanelTab, UIStateToggleBtn, UISlider,
-// UIProgressBar). A control answers the mouse messages that the host sends (OnMouseEnter, OnMouseUpAsButton): when
+// Replaces EZ GUI's controls (AutoSpriteControlBase, UIButton, UIPanelTab, UIStateToggleBtn, UISlider, UIProgressBar).
+// A control answers the mouse messages that the host sends (OnMouseEnter, OnMouseUpAsButton): when
 // controlIsEnabled, hovering plays soundOnOver, a click plays soundOnClick and calls methodToInvoke on
 // scriptWithMethodToInvoke (by name, private too).
 using System;
 using System.Reflection;
 using UnityEngine;
 
-public class AutoSpriteControlBase : AutoSpriteBase
+public class AutoSpriteControlBase : SpriteBase
 {
 	public bool controlIsEnabled = true;
 	public AudioSource soundOnClick;
@@ -52,26 +52,8 @@ public class UIButton : AutoSpriteControlBase
 {
 }
 
-// A radio button: a click turns it on and the radio buttons beside it (same parent) off.
-public class UIRadioBtn : AutoSpriteControlBase
-{
-	public bool Value;
-
-	protected override void Click()
-	{
-		if (transform.parent)
-			foreach (Transform t in transform.parent) {
-				UIRadioBtn other = t.GetComponent<UIRadioBtn>();
-				if (other)
-					other.Value = false;
-			}
-		Value = true;
-		base.Click();
-	}
-}
-
 // A tab: a click brings in its panel.
-public class UIPanelTab : UIRadioBtn
+public class UIPanelTab : AutoSpriteControlBase
 {
 	public UIPanelManager panelManager;
 	public UIPanelBase panel;

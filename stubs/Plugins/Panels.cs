@@ -12,8 +12,6 @@ public class UIPanelManager : MonoBehaviour
 	public UIPanelBase initialPanel;
 	UIPanelBase current;
 
-	public UIPanelBase CurrentPanel { get { return current; } }
-
 	void Start()
 	{
 		if (initialPanel)

@@ -1,18 +1,15 @@
-// Replaces SpriteManager 2's sprites (SpriteRoot, SpriteBase, AutoSpriteBase, PackedSprite, SuperSprite).
-// No art: a sprite keeps what the scripts set, its current animation, whether it is paused, hidden, and its colour.
+// Replaces SpriteManager 2's sprites (SpriteRoot, SpriteBase, PackedSprite, SuperSprite).
+// No art: a sprite keeps its current animation (shown by the host's `show`), whether it is paused, and its colour;
+// hiding a sprite switches its renderer off.
 using UnityEngine;
 
 [RequireComponent(typeof(MeshRenderer))]
 public class SpriteRoot : MonoBehaviour
 {
 	public Color color = Color.white;
-	bool hidden;
-
-	public bool IsHidden { get { return hidden; } }
 
 	public void Hide(bool tf)
 	{
-		hidden = tf;
 		if (renderer)
 			renderer.enabled = !tf;
 	}
@@ -25,52 +22,43 @@ public class SpriteRoot : MonoBehaviour
 
 public class SpriteBase : SpriteRoot
 {
-	string anim;
-	bool paused;
-
-	// the animation playing (null when the sprite shows its static frame), and whether it is paused
-	public string CurrentAnimName { get { return anim; } }
-	public bool IsPaused { get { return paused; } }
+	// the animation playing, null on the still frame
+	public string CurrentAnimName { get; private set; }
+	public bool IsPaused { get; private set; }
 
 	public void PlayAnim(string name)
 	{
-		anim = name;
-		paused = false;
+		CurrentAnimName = name;
+		IsPaused = false;
 	}
 
 	public void PauseAnim()
 	{
-		paused = true;
+		IsPaused = true;
 	}
 
 	public void UnpauseAnim()
 	{
-		paused = false;
+		IsPaused = false;
 	}
 
 	public void RevertToStatic()
 	{
-		anim = null;
-		paused = false;
+		CurrentAnimName = null;
+		IsPaused = false;
 	}
 }
 
-public class AutoSpriteBase : SpriteBase
-{
-}
-
-public class PackedSprite : AutoSpriteBase
+public class PackedSprite : SpriteBase
 {
 }
 
 public class SuperSprite : MonoBehaviour
 {
-	string anim;
-
-	public string CurrentAnimName { get { return anim; } }
+	public string CurrentAnimName { get; private set; }
 
 	public void PlayAnim(string name)
 	{
-		anim = name;
+		CurrentAnimName = name;
 	}
 }

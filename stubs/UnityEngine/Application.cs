@@ -12,27 +12,21 @@ namespace UnityEngine {
 		public static bool isEditor => false;
 		public static bool isPlaying => true;
 		public static string loadedLevelName => Engine.LoadedLevel;
-		public static bool isLoadingLevel => Engine.pendingLoad != null;
 		public static void LoadLevel(string name) { Engine.pendingLoad = name; }
 		public static void Quit() { Engine.QuitRequested = true; }
-		public static void OpenURL(string url) { }
 	}
 
 	public struct Resolution {
-		public int width, height, refreshRate;
-		public override string ToString() { return width + " x " + height + " @ " + refreshRate + "Hz"; }
+		public int width, height;
 	}
 
 	public static class Screen {
 		static Resolution current;
 		public static Resolution currentResolution => current;
 		public static Resolution[] resolutions => new[] { R(640, 480), R(800, 600), R(1024, 768), R(1280, 720), R(1280, 1024), R(1920, 1080) };
-		public static int width => current.width;
-		public static int height => current.height;
 		public static bool fullScreen { get; set; }
 		public static void SetResolution(int w, int h, bool full) { current = R(w, h); fullScreen = full; }
-		public static void SetResolution(int w, int h, bool full, int rate) { SetResolution(w, h, full); }
-		static Resolution R(int w, int h) { return new Resolution { width = w, height = h, refreshRate = 60 }; }
+		static Resolution R(int w, int h) { return new Resolution { width = w, height = h }; }
 		internal static void ResetModes() { current = R(1024, 768); fullScreen = false; }
 		static Screen() { ResetModes(); }
 	}
@@ -70,32 +64,14 @@ namespace UnityEngine {
 		public static bool HasKey(string k) { return Prefs.ContainsKey(k); }
 		public static void SetInt(string k, int v) { Set(k, v); }
 		public static void SetFloat(string k, float v) { Set(k, v); }
-		public static void SetString(string k, string v) { Set(k, v ?? ""); }
 		public static int GetInt(string k) { return Get(k, 0); }
-		public static int GetInt(string k, int d) { return Get(k, d); }
 		public static float GetFloat(string k) { return Get(k, 0f); }
-		public static float GetFloat(string k, float d) { return Get(k, d); }
-		public static string GetString(string k) { return Get(k, ""); }
-		public static string GetString(string k, string d) { return Get(k, d); }
-		public static void DeleteKey(string k) { if (Prefs.Remove(k)) Save(); }
-		public static void DeleteAll() { Prefs.Clear(); Save(); }
 	}
 
 	public static class Debug {
 		static void Write(string kind, object m) { Console.Out.WriteLine("[" + kind + "] " + (m == null ? "Null" : m.ToString())); }
 		public static void Log(object m) { Write("log", m); }
-		public static void Log(object m, Object context) { Write("log", m); }
 		public static void LogWarning(object m) { Write("warning", m); }
-		public static void LogWarning(object m, Object context) { Write("warning", m); }
 		public static void LogError(object m) { Write("error", m); }
-		public static void LogError(object m, Object context) { Write("error", m); }
-		public static void LogException(Exception e) { Write("error", e); }
-		public static void DrawLine(Vector3 a, Vector3 b) { }
-		public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
-		public static void DrawLine(Vector3 a, Vector3 b, Color c, float t) { }
-		public static void DrawRay(Vector3 a, Vector3 d) { }
-		public static void DrawRay(Vector3 a, Vector3 d, Color c) { }
-		public static void Break() { }
-		public static bool isDebugBuild => false;
 	}
 }

@@ -28,7 +28,7 @@ namespace UnityEngine {
 		internal static readonly HashSet<string> keys = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
 		internal static string inputString = "", guiLabel;
 
-		internal sealed class Timer { public MonoBehaviour owner; public string method; public float at, rate; }
+		internal sealed class Timer { public MonoBehaviour owner; public string method; public float at; }
 
 		public static IEnumerable<GameObject> RootObjects() { return objects.Where(g => g.parentT == null && !g.IsPrefab && !g.destroyed).ToList(); }
 		public static GameObject MakePrefab(GameObject go) { go.prefabRoot = true; Sync(go); return go; }
@@ -76,8 +76,8 @@ namespace UnityEngine {
 			Each("LateUpdate");
 			foreach (Timer t in invokes.ToArray()) {
 				if (t.at > Time.time || !invokes.Contains(t)) continue;
-				if (t.rate > 0f) t.at += t.rate; else invokes.Remove(t);
-				if (t.owner.destroyed) { invokes.Remove(t); continue; }
+				invokes.Remove(t);
+				if (t.owner.destroyed) continue;
 				MethodInfo mi = Method(t.owner.GetType(), t.method, null);
 				if (mi == null) Debug.LogError("Trying to Invoke method: " + t.owner.GetType().Name + "." + t.method + " couldn't be called.");
 				else Invoke(t.owner, mi, null);
@@ -193,14 +193,6 @@ namespace UnityEngine {
 			try { return mi.Invoke(mb, args); }
 			catch (TargetInvocationException e) { Debug.LogError(e.InnerException.ToString()); }
 			catch (ArgumentException e) { Debug.LogError(mi.Name + ": " + e.Message); }
-			return null;
-		}
-
-		internal static Type FindType(string name) {
-			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies()) {
-				Type t = a.GetType(name) ?? a.GetType("UnityEngine." + name);
-				if (t != null) return t;
-			}
 			return null;
 		}
 	}

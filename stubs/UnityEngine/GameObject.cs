@@ -17,7 +17,6 @@ namespace UnityEngine {
 			comps.Add(tr);
 			Engine.objects.Add(this);
 		}
-		public GameObject(string name, params Type[] types) : this(name) { foreach (Type t in types) AddComponent(t); }
 
 		internal Transform parentT => tr.parentT;
 		internal bool InHierarchy => activeSelf && (tr.parentT == null || tr.parentT.gameObject.InHierarchy);
@@ -25,13 +24,9 @@ namespace UnityEngine {
 		internal bool Live => !destroyed && !IsPrefab && InHierarchy;
 
 		public string tag { get; set; } = "Untagged";
-		public int layer { get; set; }
 		public GameObject gameObject => this;
 		public Transform transform => tr;
 		public bool active { get { return activeSelf; } set { if (activeSelf != value) { activeSelf = value; Engine.Sync(this); } } }
-		public bool activeInHierarchy => InHierarchy;
-		public bool isStatic { get; set; }
-		public void SetActive(bool v) { active = v; }
 		public void SetActiveRecursively(bool v) {
 			foreach (Transform t in tr.Subtree()) t.gameObject.activeSelf = v;
 			Engine.Sync(this);
@@ -40,18 +35,15 @@ namespace UnityEngine {
 		public Animation animation => GetComponent<Animation>();
 		public AudioSource audio => GetComponent<AudioSource>();
 		public Renderer renderer => GetComponent<Renderer>();
-		public Collider collider => GetComponent<Collider>();
 		public Camera camera => GetComponent<Camera>();
 		public ParticleEmitter particleEmitter => GetComponent<ParticleEmitter>();
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-		public Component AddComponent(string typeName) { return AddComponent(Engine.FindType(typeName)); }
 		public Component AddComponent(Type t) {
 			if (t == typeof(Transform)) return tr;
 			foreach (RequireComponent rc in t.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type req in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-					if (req != null && GetComponent(req) == null)
-						AddComponent(req == typeof(Collider) ? typeof(BoxCollider) : req == typeof(Renderer) ? typeof(MeshRenderer) : req);
+				if (GetComponent(rc.m_Type0) == null)
+					AddComponent(rc.m_Type0 == typeof(Collider) ? typeof(BoxCollider) : rc.m_Type0 == typeof(Renderer) ? typeof(MeshRenderer) : rc.m_Type0);
 			var c = (Component)Activator.CreateInstance(t, true);
 			c.gameObject = this;
 			comps.Add(c);
@@ -61,12 +53,10 @@ namespace UnityEngine {
 
 		public Component GetComponent(Type t) { foreach (Component c in comps) if (t.IsInstanceOfType(c) && !c.destroyed) return c; return null; }
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
-		public Component GetComponent(string typeName) { foreach (Component c in comps) if (c.GetType().Name == typeName && !c.destroyed) return c; return null; }
 		public Component[] GetComponents(Type t) { return comps.Where(c => t.IsInstanceOfType(c) && !c.destroyed).ToArray(); }
 		public T[] GetComponents<T>() { return GetComponents(typeof(T)).Cast<T>().ToArray(); }
 		public Component GetComponentInChildren(Type t) { return GetComponentsInChildren(t, false).FirstOrDefault(); }
 		public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T)); }
-		public Component[] GetComponentsInChildren(Type t) { return GetComponentsInChildren(t, false); }
 		public Component[] GetComponentsInChildren(Type t, bool includeInactive) {
 			var r = new List<Component>();
 			foreach (Transform x in tr.Subtree()) if (includeInactive || x.gameObject.InHierarchy) r.AddRange(x.gameObject.GetComponents(t));
@@ -80,16 +70,12 @@ namespace UnityEngine {
 		public void SendMessage(string m, SendMessageOptions o) { SendMessage(m, null, o); }
 		public void SendMessage(string m, object v, SendMessageOptions o) { Send(new[] { this }, m, v, o); }
 		public void SendMessageUpwards(string m) { SendMessageUpwards(m, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessageUpwards(string m, object v) { SendMessageUpwards(m, v, SendMessageOptions.RequireReceiver); }
 		public void SendMessageUpwards(string m, SendMessageOptions o) { SendMessageUpwards(m, null, o); }
 		public void SendMessageUpwards(string m, object v, SendMessageOptions o) {
 			var l = new List<GameObject>();
 			for (Transform t = tr; t != null; t = t.parentT) l.Add(t.gameObject);
 			Send(l, m, v, o);
 		}
-		public void BroadcastMessage(string m) { BroadcastMessage(m, null, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string m, object v) { BroadcastMessage(m, v, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string m, object v, SendMessageOptions o) { Send(tr.Subtree().Select(t => t.gameObject), m, v, o); }
 
 		static void Send(IEnumerable<GameObject> gos, string m, object v, SendMessageOptions o) {
 			bool got = false;
@@ -121,8 +107,6 @@ namespace UnityEngine {
 			return Engine.objects.FirstOrDefault(g => g.Live && g.name == path);
 		}
 		public static GameObject FindGameObjectWithTag(string tag) { return Engine.objects.FirstOrDefault(g => g.Live && g.tag == tag); }
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 		public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.objects.Where(g => g.Live && g.tag == tag).ToArray(); }
-		public bool CompareTag(string t) { return tag == t; }
 	}
 }

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine): blank placeholders for art, sound and GUI that keep the state the scripts read back.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -12,7 +11,6 @@ namespace UnityEngine {
 
 	public sealed class AudioListener : Behaviour {
 		public static float volume { get; set; } = 1f;
-		public static bool pause { get; set; }
 	}
 
 	public sealed class AudioSource : Behaviour {
@@ -21,25 +19,17 @@ namespace UnityEngine {
 		public AudioClip clip { get; set; }
 		public float volume { get; set; } = 1f;
 		public float pitch { get; set; } = 1f;
-		public bool loop { get; set; }
-		public bool mute { get; set; }
-		public bool playOnAwake { get; set; } = true;
-		public bool isPlaying => playing && clip != null && (loop || (Time.time - start) * Mathf.Abs(pitch) < clip.length);
-		public float time { get { return isPlaying ? (Time.time - start) * Mathf.Abs(pitch) : 0f; } set { start = Time.time - value; } }
+		public bool isPlaying => playing && clip != null && (Time.time - start) * Mathf.Abs(pitch) < clip.length;
 		public void Play() { playing = true; start = Time.time; }
-		public void Play(ulong delay) { Play(); }
 		public void Stop() { playing = false; }
-		public void Pause() { playing = false; }
 		internal override void Cloned(Dictionary<Object, Object> map) { playing = false; }
 		public void PlayOneShot(AudioClip c) { }
-		public void PlayOneShot(AudioClip c, float volumeScale) { }
-		public static void PlayClipAtPoint(AudioClip c, Vector3 p) { PlayClipAtPoint(c, p, 1f); }
-		public static void PlayClipAtPoint(AudioClip c, Vector3 p, float vol) {
+		public static void PlayClipAtPoint(AudioClip c, Vector3 p) {
 			if (c == null) return;
 			var go = new GameObject("One shot audio");
 			go.transform.position = p;
 			var s = go.AddComponent<AudioSource>();
-			s.clip = c; s.volume = vol; s.Play();
+			s.clip = c; s.Play();
 			Destroy(go, c.length);
 		}
 	}
@@ -67,17 +57,14 @@ namespace UnityEngine {
 		public float length => clip.length;
 		public WrapMode wrapMode { get; set; }
 		public int layer { get; set; }
-		public float weight { get; set; } = 1f;
-		public bool enabled { get { return playing; } set { if (value && !playing) start = Time.time; playing = value; } }
 		public float speed { get { return spd; } set { float t = time; spd = value; time = t; } }
 		public float time {
 			get { return playing ? (Time.time - start) * Mathf.Abs(spd) : 0f; }
 			set { start = Time.time - (spd == 0f ? 0f : value / Mathf.Abs(spd)); }
 		}
-		public float normalizedTime { get { return length > 0f ? time / length : 0f; } set { time = value * length; } }
 		internal float End => spd == 0f ? float.MaxValue : start + length / Mathf.Abs(spd);
 		internal bool Loops {
-			get { WrapMode m = wrapMode != WrapMode.Default ? wrapMode : anim.wrapMode != WrapMode.Default ? anim.wrapMode : clip.wrapMode; return m == WrapMode.Loop || m == WrapMode.PingPong || m == WrapMode.ClampForever; }
+			get { WrapMode m = wrapMode != WrapMode.Default ? wrapMode : clip.wrapMode; return m == WrapMode.Loop || m == WrapMode.ClampForever; }
 		}
 		internal bool IsPlaying => playing && Time.time >= start && (Loops || Time.time < End);
 		internal float fired = -1f; // the clip time up to which its events were sent
@@ -97,15 +84,11 @@ namespace UnityEngine {
 		}
 	}
 
-	public sealed class Animation : Behaviour, IEnumerable {
+	public sealed class Animation : Behaviour {
 		List<AnimationState> states = new List<AnimationState>();
 		AnimationClip defaultClip;
 		public AnimationClip clip { get { return defaultClip; } set { defaultClip = value; if (value != null) State(value.name, value); } }
-		public bool playAutomatically { get; set; } = true;
-		public WrapMode wrapMode { get; set; }
 		public AnimationState this[string name] => State(name, null);
-		public bool isPlaying => states.Any(s => s.IsPlaying);
-		public IEnumerator GetEnumerator() { return states.ToList().GetEnumerator(); }
 
 		AnimationState State(string name, AnimationClip c) {
 			AnimationState s = states.Find(x => x.name == name);
@@ -114,13 +97,9 @@ namespace UnityEngine {
 			return s;
 		}
 		public void AddClip(AnimationClip c, string name) { State(name, c); }
-		public void RemoveClip(string name) { states.RemoveAll(s => s.name == name); }
-		public AnimationClip GetClip(string name) { return states.Find(s => s.name == name)?.clip; }
-		public int GetClipCount() { return states.Count; }
 		public bool IsPlaying(string name) { return states.Any(s => s.name == name && s.IsPlaying); }
 
 		public bool Play() { return defaultClip != null && Play(defaultClip.name); }
-		public bool Play(PlayMode mode) { return defaultClip != null && Play(defaultClip.name, mode); }
 		public bool Play(string name) { return Play(name, PlayMode.StopSameLayer); }
 		public bool Play(string name, PlayMode mode) {
 			AnimationState s = State(name, null);
@@ -130,30 +109,18 @@ namespace UnityEngine {
 			return true;
 		}
 		public void CrossFade(string name) { Play(name); }
-		public void CrossFade(string name, float fade) { Play(name); }
 		public void CrossFade(string name, float fade, PlayMode mode) { Play(name, mode); }
-		public void Blend(string name) { Play(name); }
-		public void Blend(string name, float weight) { Play(name); }
-		public void Blend(string name, float weight, float fade) { Play(name); }
-		public AnimationState PlayQueued(string name) { return PlayQueued(name, QueueMode.CompleteOthers, PlayMode.StopSameLayer); }
-		public AnimationState PlayQueued(string name, QueueMode q) { return PlayQueued(name, q, PlayMode.StopSameLayer); }
-		public AnimationState PlayQueued(string name, QueueMode q, PlayMode mode) {
+		// starts when the clips playing (not looping) end
+		public AnimationState PlayQueued(string name) {
 			AnimationState s = State(name, null);
 			float at = Time.time;
-			if (q == QueueMode.CompleteOthers)
-				foreach (AnimationState o in states) if (o != s && o.IsPlaying && !o.Loops) at = Mathf.Max(at, o.End);
+			foreach (AnimationState o in states) if (o != s && o.IsPlaying && !o.Loops) at = Mathf.Max(at, o.End);
 			s.playing = true; s.start = at; s.fired = -1f;
 			return s;
 		}
 		public AnimationState CrossFadeQueued(string name) { return PlayQueued(name); }
-		public AnimationState CrossFadeQueued(string name, float fade) { return PlayQueued(name); }
-		public AnimationState CrossFadeQueued(string name, float fade, QueueMode q) { return PlayQueued(name, q); }
-		public AnimationState CrossFadeQueued(string name, float fade, QueueMode q, PlayMode mode) { return PlayQueued(name, q, mode); }
 		public void Stop() { foreach (AnimationState s in states) s.playing = false; }
 		public void Stop(string name) { foreach (AnimationState s in states) if (s.name == name) s.playing = false; }
-		public void Rewind() { foreach (AnimationState s in states) s.time = 0f; }
-		public void Rewind(string name) { foreach (AnimationState s in states) if (s.name == name) s.time = 0f; }
-		public void Sample() { }
 		internal void FireEvents() { foreach (AnimationState s in states.ToArray()) s.FireEvents(); }
 
 		internal override void Cloned(Dictionary<Object, Object> map) {
@@ -161,7 +128,7 @@ namespace UnityEngine {
 			states = new List<AnimationState>();
 			foreach (AnimationState s in old) {
 				AnimationState n = State(s.name, s.clip);
-				n.wrapMode = s.wrapMode; n.layer = s.layer; n.speed = s.speed; n.weight = s.weight;
+				n.wrapMode = s.wrapMode; n.layer = s.layer; n.speed = s.speed;
 			}
 		}
 	}
@@ -169,11 +136,9 @@ namespace UnityEngine {
 	public class Texture : Object {
 		public virtual int width { get; set; } = 1;
 		public virtual int height { get; set; } = 1;
-		public WrapMode wrapMode { get; set; }
 	}
 	public sealed class Texture2D : Texture {
 		public Texture2D(int w, int h) { width = w; height = h; }
-		public void Apply() { }
 		// Reads only the size from a PNG header; the picture itself is not kept.
 		public bool LoadImage(byte[] data) {
 			if (data == null || data.Length < 24 || data[1] != 'P' || data[2] != 'N' || data[3] != 'G') return false;
@@ -183,32 +148,20 @@ namespace UnityEngine {
 		}
 	}
 
-	public class Shader : Object {
-		public static Shader Find(string name) { return new Shader { name = name }; }
-	}
+	public class Shader : Object { }
 
 	public class Material : Object {
-		public Material(Material m) { if (m == null) return; name = m.name; color = m.color; mainTexture = m.mainTexture; shader = m.shader; }
-		public Material(Shader s) { shader = s; }
-		public Material(string contents) { }
+		public Material(Material m) { if (m == null) return; name = m.name; color = m.color; mainTexture = m.mainTexture; }
+		public Material(Shader s) { }
 		internal Material() { }
 		public Color color { get; set; } = Color.white;
 		public Texture mainTexture { get; set; }
-		public Vector2 mainTextureOffset { get; set; }
-		public Vector2 mainTextureScale { get; set; } = Vector2.one;
-		public Shader shader { get; set; }
 	}
 
 	public class Renderer : Component {
 		Material mat = new Material();
 		public bool enabled { get; set; } = true;
 		public Material material { get { return mat; } set { mat = value; } }
-		public Material sharedMaterial { get { return mat; } set { mat = value; } }
-		public Material[] materials { get { return new[] { mat }; } set { mat = value.Length > 0 ? value[0] : null; } }
-		public Material[] sharedMaterials { get { return materials; } set { materials = value; } }
-		public bool castShadows { get; set; }
-		public bool receiveShadows { get; set; }
-		public bool isVisible => enabled && gameObject.activeInHierarchy;
 		internal override void Cloned(Dictionary<Object, Object> map) { if (mat != null) mat = new Material(mat); }
 	}
 	public class MeshRenderer : Renderer { }
@@ -216,14 +169,9 @@ namespace UnityEngine {
 
 	public class Collider : Component {
 		public bool enabled { get; set; } = true;
-		public bool isTrigger { get; set; }
 	}
 	public class BoxCollider : Collider {
 		public Vector3 size { get; set; } = Vector3.one;
-		public Vector3 center { get; set; }
-	}
-	public class SphereCollider : Collider {
-		public float radius { get; set; } = 0.5f;
 		public Vector3 center { get; set; }
 	}
 
@@ -237,31 +185,15 @@ namespace UnityEngine {
 
 	public sealed class ParticleEmitter : Component {
 		public bool emit { get; set; } = true;
-		public bool enabled { get; set; } = true;
-		public float minEmission { get; set; }
-		public float maxEmission { get; set; }
-		public float minEnergy { get; set; }
-		public float maxEnergy { get; set; }
-		public int particleCount { get; private set; }
-		public void Emit() { particleCount++; }
-		public void Emit(int n) { particleCount += n; }
-		public void ClearParticles() { particleCount = 0; }
 	}
 
 	public sealed class TextMesh : Component {
 		public string text { get; set; } = "";
-		public Color color { get; set; } = Color.white;
-		public float characterSize { get; set; } = 1f;
-		public int fontSize { get; set; }
 	}
 
 	public static class GUI {
-		public static Color color { get; set; } = Color.white;
-		public static bool enabled { get; set; } = true;
-		public static int depth { get; set; }
 		public static bool Button(Rect r, string text) { return text != null && text == Engine.guiLabel; }
 		public static void Label(Rect r, string text) { }
-		public static void Box(Rect r, string text) { }
 	}
 
 	public static class Gizmos {
@@ -269,27 +201,16 @@ namespace UnityEngine {
 		public static void DrawIcon(Vector3 p, string name) { }
 		public static void DrawLine(Vector3 a, Vector3 b) { }
 		public static void DrawWireSphere(Vector3 p, float r) { }
-		public static void DrawSphere(Vector3 p, float r) { }
-		public static void DrawWireCube(Vector3 p, Vector3 s) { }
-		public static void DrawCube(Vector3 p, Vector3 s) { }
 	}
 
 	// Only "file://" urls are read (the whole file, at once).
-	public sealed class WWW : IDisposable {
+	public sealed class WWW {
 		public WWW(string url) {
-			this.url = url;
-			if (!url.StartsWith("file://")) { error = "Unsupported URL"; return; }
+			if (!url.StartsWith("file://")) return;
 			try { bytes = File.ReadAllBytes(Uri.UnescapeDataString(url.Substring(7))); }
-			catch (Exception e) { error = e.Message; }
+			catch (Exception) { }
 		}
-		public string url { get; private set; }
-		public string error { get; private set; }
 		public byte[] bytes { get; private set; } = new byte[0];
-		public bool isDone => true;
-		public float progress => 1f;
-		public string text => System.Text.Encoding.UTF8.GetString(bytes);
 		public Texture2D texture { get { var t = new Texture2D(1, 1); t.LoadImage(bytes); return t; } }
-		public void LoadImageIntoTexture(Texture2D t) { t.LoadImage(bytes); }
-		public void Dispose() { }
 	}
 }

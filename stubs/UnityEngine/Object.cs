@@ -25,7 +25,6 @@ namespace UnityEngine {
 
 		public static void Destroy(Object o) { Destroy(o, 0f); }
 		public static void Destroy(Object o, float t) { if (!IsNull(o)) Engine.ScheduleDestroy(o, t); }
-		public static void DestroyImmediate(Object o) { if (!IsNull(o)) Engine.DestroyNow(o); }
 		public static void DontDestroyOnLoad(Object o) {
 			GameObject go = o as GameObject ?? (o as Component)?.gameObject;
 			if (go != null) go.transform.root.gameObject.keep = true;
@@ -44,10 +43,7 @@ namespace UnityEngine {
 			r.CopyTo(a);
 			return a;
 		}
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-		public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
 
-		public static Object Instantiate(Object o) { return Clone(o, null, null); }
 		public static Object Instantiate(Object o, Vector3 pos, Quaternion rot) { return Clone(o, pos, rot); }
 		public static T Instantiate<T>(T o) where T : Object { return (T)Clone(o, null, null); }
 
@@ -76,7 +72,7 @@ namespace UnityEngine {
 		static GameObject CopyTree(GameObject src, Transform parent, Dictionary<Object, Object> map) {
 			var go = new GameObject(src.name);
 			map[src] = go;
-			go.tag = src.tag; go.layer = src.layer; go.activeSelf = src.activeSelf;
+			go.tag = src.tag; go.activeSelf = src.activeSelf;
 			Transform t = go.transform, st = src.transform;
 			map[st] = t;
 			t.localPosition = st.localPosition; t.localRotation = st.localRotation; t.localScale = st.localScale;
@@ -102,7 +98,7 @@ namespace UnityEngine {
 		static void CopyMembers(object src, object dst, Dictionary<Object, Object> map, int depth) {
 			for (Type t = src.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-					if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || !(f.IsPublic || f.IsDefined(typeof(SerializeField), true))) continue;
+					if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || !f.IsPublic) continue;
 					object v;
 					if (CopyValue(f.GetValue(src), f.FieldType, map, depth, out v)) f.SetValue(dst, v);
 				}
@@ -153,20 +149,13 @@ namespace UnityEngine {
 	}
 
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+	public enum WrapMode { Default = 0, Once = 1, Loop = 2, ClampForever = 8 }
 	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
-	public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
-	public enum Space { World, Self }
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
 	public sealed class RequireComponent : Attribute {
-		public Type m_Type0, m_Type1, m_Type2;
+		public Type m_Type0;
 		public RequireComponent(Type t) { m_Type0 = t; }
-		public RequireComponent(Type t, Type t1) { m_Type0 = t; m_Type1 = t1; }
-		public RequireComponent(Type t, Type t1, Type t2) { m_Type0 = t; m_Type1 = t1; m_Type2 = t2; }
 	}
-	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
-	[AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-	[AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menu) { } }
 }
