@@ -27,6 +27,22 @@ namespace Host
 			return (T)go.AddComponent(typeof(T));
 		}
 
+		// a component of the profile's data (SaveDataContainer, AchievementManager) with the GameDataSaver that keeps it
+		public static T ProfileData<T>(string name) where T : Component
+		{
+			GameObject go = Obj(name);
+			T data = Add<T>(go);
+			Add<GameDataSaver>(go);
+			return data;
+		}
+
+		// a TransitionScript sliding its object between where it is hidden and where it is shown
+		public static void Slide(TransitionScript slide, Vector3 hidden, Vector3 shown)
+		{
+			slide.startPositionShow = slide.endPositionHide = hidden;
+			slide.endPositionShow = slide.startPositionHide = shown;
+		}
+
 		// an EZ GUI button that calls method on script when clicked
 		public static UIButton Button(string name, GameObject parent, MonoBehaviour script, string method, string label = null)
 		{

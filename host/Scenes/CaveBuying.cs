@@ -33,8 +33,7 @@ namespace Host
 			GameObject editPanel = Obj("EditPanel", nightPanels);
 			TransitionScript slide = Add<TransitionScript>(editPanel);
 			slide.showAtStart = false;
-			slide.startPositionShow = slide.endPositionHide = new Vector3(12, -8, 0);
-			slide.endPositionShow = slide.startPositionHide = new Vector3(10, -8, 0);
+			Slide(slide, new Vector3(12, -8, 0), new Vector3(10, -8, 0));
 			Localized("Label", Button("EditButton", editPanel, Add<EditButton>(editPanel), "OnClick").gameObject, "edit");
 			Localized("Label", Button("SellButton", editPanel, Add<SellButton>(editPanel), "OnClick").gameObject, "sell");
 

@@ -13,8 +13,7 @@ namespace Host
 		{
 			TransitionScript slide = Add<TransitionScript>(escapeMenu);
 			slide.showAtStart = false;
-			slide.startPositionShow = slide.endPositionHide = new Vector3(0, 12, -5);
-			slide.endPositionShow = slide.startPositionHide = new Vector3(0, 0, -5);
+			Slide(slide, new Vector3(0, 12, -5), new Vector3(0, 0, -5));
 			slide.timeShow = slide.timeHide = 0.5f;
 			escapeMenu.transform.localPosition = slide.endPositionHide;
 			Add<ManualTrigger>(escapeMenu);

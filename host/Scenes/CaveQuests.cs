@@ -164,8 +164,7 @@ namespace Host
 			displayer.questFlag = Obj("QuestFlag", go, -11, 7, 0);
 			TransitionScript flag = Add<TransitionScript>(displayer.questFlag);
 			flag.showAtStart = false;
-			flag.startPositionShow = flag.endPositionHide = new Vector3(-11, 11, 0);
-			flag.endPositionShow = flag.startPositionHide = new Vector3(-11, 7, 0);
+			Slide(flag, new Vector3(-11, 11, 0), new Vector3(-11, 7, 0));
 			flag.timeShow = flag.timeHide = 0.5f;
 			displayer.questFlag.transform.localPosition = flag.endPositionHide;
 			Add<ShowQuestDescriptionScript>(displayer.questFlag);
@@ -176,8 +175,7 @@ namespace Host
 			displayer.completeGroup = Obj("CompleteGroup", go, -11, 11, 0);
 			TransitionScript complete = Add<TransitionScript>(displayer.completeGroup);
 			complete.showAtStart = false;
-			complete.startPositionShow = complete.endPositionHide = new Vector3(-11, 11, 0);
-			complete.endPositionShow = complete.startPositionHide = new Vector3(-11, 4, 0);
+			Slide(complete, new Vector3(-11, 11, 0), new Vector3(-11, 4, 0));
 			complete.timeShow = complete.timeHide = 0.5f;
 			displayer.completeButton = Button("CompleteButton", displayer.completeGroup, null, null).gameObject;
 			Add<ObjectClickedScript>(displayer.completeButton);

@@ -68,12 +68,8 @@ namespace Host
 		// first in the scene, so that a saved game is restored before the other scripts start
 		static SaveGameManager AddSaving()
 		{
-			GameObject data = Obj("SaveDataContainer");
-			Add<SaveDataContainer>(data);
-			Add<GameDataSaver>(data);
-			GameObject achievements = Obj("AchievementManager");
-			Add<AchievementManager>(achievements);
-			Add<GameDataSaver>(achievements);
+			ProfileData<SaveDataContainer>("SaveDataContainer");
+			ProfileData<AchievementManager>("AchievementManager");
 			GameObject saveGame = Obj("SaveGameManager");
 			Add<SaveGameMaster>(saveGame);
 			return Add<SaveGameManager>(saveGame);
@@ -253,8 +249,7 @@ namespace Host
 			buyPanel = Obj("BuyPanel", nightPanels);
 			TransitionScript slide = Add<TransitionScript>(buyPanel);
 			slide.showAtStart = false;
-			slide.startPositionShow = slide.endPositionHide = new Vector3(0, -12, 0);
-			slide.endPositionShow = slide.startPositionHide = new Vector3(0, -8, 0);
+			Slide(slide, new Vector3(0, -12, 0), new Vector3(0, -8, 0));
 			guiManager.editHidingPanel = Add<EditHidingPanelScript>(buyPanel);
 			GameObject tab1 = Obj("Tab1", buyPanel), tab2 = Obj("Tab2", buyPanel), tab3 = Obj("Tab3", buyPanel);
 			BuyDragonButton dragon1 = BuyTabButton<BuyDragonButton>("BuyDragon1", tab1, out guiManager.buyDragon1Button);

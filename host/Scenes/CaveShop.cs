@@ -12,8 +12,7 @@ namespace Host
 		{
 			// the shop slides in from above the screen when its button is clicked, and out again on Back
 			TransitionScript slide = shop.GetComponent<TransitionScript>();
-			slide.startPositionShow = slide.endPositionHide = new Vector3(0, 20, -4);
-			slide.endPositionShow = slide.startPositionHide = new Vector3(0, 0, -4);
+			Slide(slide, new Vector3(0, 20, -4), new Vector3(0, 0, -4));
 			slide.timeShow = slide.timeHide = 0.5f;
 			shop.transform.localPosition = slide.endPositionHide;
 			Shop shopScript = shop.GetComponent<Shop>();

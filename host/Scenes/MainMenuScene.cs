@@ -12,12 +12,8 @@ namespace Host
 		{
 			Add<Camera>(Obj("Main Camera")).gameObject.tag = "MainCamera";
 			Add<SaveGameMaster>(Obj("SaveGameMaster"));
-			GameObject data = Obj("GameData");
-			Add<SaveDataContainer>(data);
-			Add<GameDataSaver>(data);
-			GameObject achievements = Obj("Achievements");
-			Add<AchievementManager>(achievements);
-			Add<GameDataSaver>(achievements);
+			ProfileData<SaveDataContainer>("GameData");
+			ProfileData<AchievementManager>("Achievements");
 			GameObject graphics = Obj("Graphics");
 			Add<GraphicsSettingsNew>(graphics);
 			Add<GraphicsSettingsInitializer>(graphics);
@@ -36,10 +32,7 @@ namespace Host
 
 			GameObject logo = Obj("Logo", menu, 0, 10);
 			TransitionScript transition = Add<TransitionScript>(logo);
-			transition.startPositionShow = new Vector3(0, 10, 0);
-			transition.endPositionShow = new Vector3(0, 3, 0);
-			transition.startPositionHide = new Vector3(0, 3, 0);
-			transition.endPositionHide = new Vector3(0, 10, 0);
+			Slide(transition, new Vector3(0, 10, 0), new Vector3(0, 3, 0));
 			Localized("Title", logo, "gameTitle");
 			players.nameLabel = Text("PlayerName", menu);
 

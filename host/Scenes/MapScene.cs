@@ -9,9 +9,7 @@ namespace Host
 		public static void Build()
 		{
 			// the profile's data (loaded by the SaveGameManager at start) and the opening of saved games
-			GameObject saveData = Obj("SaveData");
-			Add<SaveDataContainer>(saveData);
-			Add<GameDataSaver>(saveData);
+			ProfileData<SaveDataContainer>("SaveData");
 			GameObject saves = Obj("SaveGameManager");
 			Add<SaveGameManager>(saves);
 			Add<SaveGameMaster>(saves);
