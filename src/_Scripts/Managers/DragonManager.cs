@@ -9,13 +9,9 @@ public class DragonManager : MonoBehaviour
 
 	private IList<GameObject> dragons = new List<GameObject>();
 
-	// kept in public fields so that the chapter's save keeps them
-	public bool firstDragonLvl2Exist;
-	public bool secondDragonLvl2Exist;
-	public bool thirdDragonLvl2Exist;
-	public bool firstDragonLvl3Exist;
-	public bool secondDragonLvl3Exist;
-	public bool thirdDragonLvl3Exist;
+	// whether a dragon of each chapter order reached level 2 and 3, kept in public fields so that the chapter's save keeps them
+	public bool[] dragonLvl2Exist = new bool[3];
+	public bool[] dragonLvl3Exist = new bool[3];
 
 	public event DragonManager.DragonHandler DragonRegistered;
 
@@ -123,60 +119,22 @@ public class DragonManager : MonoBehaviour
 
 	public bool IsDragonLevel2Exist(CHAPTER_DRAGON_ORDER order)
 	{
-		if (order == CHAPTER_DRAGON_ORDER.FIRST)
-		{
-			return this.firstDragonLvl2Exist;
-		}
-		if (order == CHAPTER_DRAGON_ORDER.SECOND)
-		{
-			return this.secondDragonLvl2Exist;
-		}
-		return this.thirdDragonLvl2Exist;
+		return this.dragonLvl2Exist[(int)order];
 	}
 
 	public bool IsDragonLevel3Exist(CHAPTER_DRAGON_ORDER order)
 	{
-		if (order == CHAPTER_DRAGON_ORDER.FIRST)
-		{
-			return this.firstDragonLvl3Exist;
-		}
-		if (order == CHAPTER_DRAGON_ORDER.SECOND)
-		{
-			return this.secondDragonLvl3Exist;
-		}
-		return this.thirdDragonLvl3Exist;
+		return this.dragonLvl3Exist[(int)order];
 	}
 
 	public void SetDragonLvl2Exist(CHAPTER_DRAGON_ORDER order, bool exist)
 	{
-		if (order == CHAPTER_DRAGON_ORDER.FIRST)
-		{
-			this.firstDragonLvl2Exist = exist;
-		}
-		else if (order == CHAPTER_DRAGON_ORDER.SECOND)
-		{
-			this.secondDragonLvl2Exist = exist;
-		}
-		else
-		{
-			this.thirdDragonLvl2Exist = exist;
-		}
+		this.dragonLvl2Exist[(int)order] = exist;
 	}
 
 	public void SetDragonLvl3Exist(CHAPTER_DRAGON_ORDER order, bool exist)
 	{
-		if (order == CHAPTER_DRAGON_ORDER.FIRST)
-		{
-			this.firstDragonLvl3Exist = exist;
-		}
-		else if (order == CHAPTER_DRAGON_ORDER.SECOND)
-		{
-			this.secondDragonLvl3Exist = exist;
-		}
-		else
-		{
-			this.thirdDragonLvl3Exist = exist;
-		}
+		this.dragonLvl3Exist[(int)order] = exist;
 	}
 
 	public void DayStarted()
