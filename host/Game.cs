@@ -65,7 +65,9 @@ namespace Host
 			string arg = space < 0 ? "" : line.Substring(space + 1).Trim();
 			switch (cmd) {
 			case "click":
-				Mouse(arg, "OnMouseEnter", "OnMouseDown", "OnMouseUp", "OnMouseUpAsButton", "OnMouseExit");
+				// the mouse comes over the object in one frame and presses it in the next
+				if (Mouse(arg, "OnMouseEnter"))
+					Mouse(arg, "OnMouseDown", "OnMouseUp", "OnMouseUpAsButton", "OnMouseExit");
 				break;
 			case "hover":
 				Mouse(arg, "OnMouseEnter");
@@ -132,24 +134,27 @@ namespace Host
 			return t.gameObject;
 		}
 
-		static void Mouse(string path, params string[] messages)
+		static bool Mouse(string path, params string[] messages)
 		{
 			GameObject go = Find(path);
 			if (go == null) {
 				Console.WriteLine("error: nothing at " + path);
-				return;
+				return false;
 			}
 			// as in Unity, the mouse passes through a collider that the scripts switched off or shrank to nothing
+			// and misses what a hidden TransitionScript has slid off screen
 			BoxCollider box = go.GetComponent<BoxCollider>();
-			if (box != null && (!box.enabled || box.size.x * box.size.y * box.size.z < 1e-5f)) {
+			bool slidAway = false;
+			for (Transform t = go.transform; t != null; t = t.parent)
+				slidAway |= t.GetComponent<TransitionScript>() != null && !t.GetComponent<TransitionScript>().IsShown;
+			if (slidAway || box != null && (!box.enabled || box.size.x * box.size.y * box.size.z < 1e-5f)) {
 				Console.WriteLine("the mouse misses " + path);
 				Engine.Frame();
-				return;
+				return false;
 			}
-			foreach (string message in messages)
-				if (go)
-					Engine.Mouse(go, message);
+			Engine.Mouse(go, messages);
 			Engine.Frame();
+			return true;
 		}
 
 		public static string Show(string path)
@@ -161,6 +166,8 @@ namespace Host
 					return "error: nothing at " + path + "\n";
 				Show(go.transform, 0, text);
 			} else {
+				text.Append("Screen " + Screen.currentResolution.width + "x" + Screen.currentResolution.height + (Screen.fullScreen ? " fullscreen" : " windowed"))
+					.Append(", cursor " + CursorManager.Instance.ShownCursor + "\n");
 				foreach (GameObject root in Engine.RootObjects())
 					if (root.active)
 						Show(root.transform, 0, text);
@@ -194,7 +201,7 @@ namespace Host
 			if (c is SpriteBase && ((SpriteBase)c).CurrentAnimName != null) return "(sprite " + ((SpriteBase)c).CurrentAnimName + (((SpriteBase)c).IsPaused ? ", paused)" : ")");
 			if (c is SuperSprite && ((SuperSprite)c).CurrentAnimName != null) return "(sprite " + ((SuperSprite)c).CurrentAnimName + ")";
 			if (c is TransitionScript) return ((TransitionScript)c).IsShown ? "(shown)" : "(hidden)";
-			if (c is AudioSource && ((AudioSource)c).isPlaying) return "(playing " + ((AudioSource)c).clip.name + ")";
+			if (c is AudioSource && ((AudioSource)c).isPlaying) return "(playing " + ((AudioSource)c).clip.name + ", volume " + ((AudioSource)c).volume.ToString("0.##", CultureInfo.InvariantCulture) + ")";
 			return null;
 		}
 	}

@@ -25,6 +25,7 @@ namespace UnityEngine {
 		static readonly List<string> pendingKeys = new List<string>();
 		static readonly Queue<char> typed = new Queue<char>();
 		static string pendingGui;
+		static readonly List<KeyValuePair<GameObject, string[]>> pendingMouse = new List<KeyValuePair<GameObject, string[]>>();
 		internal static readonly HashSet<string> keys = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
 		internal static string inputString = "", guiLabel;
 
@@ -35,10 +36,8 @@ namespace UnityEngine {
 		public static void PressKey(string name) { if (string.Equals(name, "Backspace", StringComparison.OrdinalIgnoreCase)) typed.Enqueue('\b'); else pendingKeys.Add(name); }
 		public static void Type(string text) { foreach (char c in text) typed.Enqueue(c); }
 		public static void ClickGui(string label) { pendingGui = label; }
-		public static void Mouse(GameObject go, string message) {
-			if (go == null) return;
-			foreach (Component c in go.comps.ToArray()) if (c is MonoBehaviour mb && mb.on) Call(mb, message);
-		}
+		// the mouse's messages to an object, sent in the next frame after its pending Starts, as Unity's input phase does
+		public static void Mouse(GameObject go, params string[] messages) { pendingMouse.Add(new KeyValuePair<GameObject, string[]>(go, messages)); }
 
 		public static void Step(float seconds) { for (int n = (int)Math.Ceiling(seconds / FrameDelta - 1e-4); n > 0; n--) Frame(); }
 
@@ -56,14 +55,12 @@ namespace UnityEngine {
 			guiLabel = pendingGui; pendingGui = null;
 			Time.Advance();
 
-			for (bool again = true; again;) {
-				again = false;
-				foreach (MonoBehaviour mb in behaviours.ToArray())
-					if (mb.on && !mb.started && !mb.destroyed) {
-						mb.started = again = true;
-						if (Call(mb, "Start") is IEnumerator e) mb.StartCoroutine(e);
-					}
-			}
+			StartPending();
+			foreach (var m in pendingMouse.ToArray())
+				foreach (string message in m.Value)
+					if (m.Key) foreach (Component c in m.Key.comps.ToArray()) if (c is MonoBehaviour mb && mb.on) Call(mb, message);
+			pendingMouse.Clear();
+			StartPending();
 			Each("Update");
 			foreach (Coroutine c in coroutines.ToArray()) {
 				if (c.done) continue;
@@ -93,6 +90,17 @@ namespace UnityEngine {
 			keys.Clear(); inputString = ""; guiLabel = null;
 		}
 
+		static void StartPending() {
+			for (bool again = true; again;) {
+				again = false;
+				foreach (MonoBehaviour mb in behaviours.ToArray())
+					if (mb.on && !mb.started && !mb.destroyed) {
+						mb.started = again = true;
+						if (Call(mb, "Start") is IEnumerator e) mb.StartCoroutine(e);
+					}
+			}
+		}
+
 		static void Each(string message) {
 			foreach (MonoBehaviour mb in behaviours.ToArray()) if (mb.on && mb.started && !mb.destroyed) Call(mb, message);
 		}
@@ -111,7 +119,7 @@ namespace UnityEngine {
 			foreach (GameObject go in objects) { go.destroyed = true; foreach (Component c in go.comps) c.destroyed = true; }
 			objects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); destroys.Clear();
 			loading = 0; frame = 0; pendingLoad = null; LoadedLevel = null; QuitRequested = false;
-			pendingKeys.Clear(); typed.Clear(); pendingGui = null; keys.Clear(); inputString = ""; guiLabel = null;
+			pendingKeys.Clear(); typed.Clear(); pendingGui = null; pendingMouse.Clear(); keys.Clear(); inputString = ""; guiLabel = null;
 			MousePoint = Vector3.zero;
 			Time.ResetClock(); Random.seed = 0; AudioListener.volume = 1f; Screen.ResetModes(); PlayerPrefs.Load();
 		}

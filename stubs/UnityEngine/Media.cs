@@ -23,7 +23,7 @@ namespace UnityEngine {
 		public void Play() { playing = true; start = Time.time; }
 		public void Stop() { playing = false; }
 		internal override void Cloned(Dictionary<Object, Object> map) { playing = false; }
-		public void PlayOneShot(AudioClip c) { }
+		public void PlayOneShot(AudioClip c) { clip = c; Play(); }
 		public static void PlayClipAtPoint(AudioClip c, Vector3 p) {
 			if (c == null) return;
 			var go = new GameObject("One shot audio");

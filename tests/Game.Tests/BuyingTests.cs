@@ -53,7 +53,7 @@ public class BuyingTests
 		Play.Do(Edit, "click " + FirstNest, "point -6 0 -2", "click " + FirstNest, Edit);
 		Assert.Equal(new Vector3(-6, 0, -2), NestAt(0));
 
-		Play.Do(Sell, "click " + SecondNest);
+		Play.Do(Sell, "click " + SecondNest, "wait 0.05");
 		Assert.Equal("25", Play.Find<SpriteText>("ReallySellBoard(Clone)/@priceLabel").Text);
 		Play.Do("click ReallySellBoard(Clone)/@OKButton", "wait 0.5", Sell);
 		Assert.Equal(175, Managers.Player.Money);
@@ -106,7 +106,11 @@ public class BuyingTests
 		Assert.Equal(200, Managers.Player.Money);
 		Assert.True(Managers.Objects.BuyingManager.IsBuying);
 
-		Play.Do(Dragon1, "wait 0.5");
+		// the buy panel has slid away while the nest is held: the mouse misses its button
+		Play.Do(Dragon1);
+		Assert.Contains("the mouse misses GUI/NightPanels/BuyPanel/Tab1/BuyDragon1", Play.Log);
+		Assert.True(Managers.Objects.BuyingManager.IsBuying);
+		Play.Do("key Escape", "wait 0.5");
 		Assert.False(Managers.Objects.BuyingManager.IsBuying);
 		Assert.Equal(1, Nests());
 

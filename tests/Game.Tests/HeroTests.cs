@@ -127,6 +127,7 @@ public class HeroTests
 		HeroEssence first = essence();
 		Assert.Equal(0f, Time.timeScale);
 		Engine.Mouse(first.gameObject, "OnMouseDown");
+		Engine.Frame();
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Equal(1, Managers.Player.Essences);
 		essence();
@@ -148,6 +149,7 @@ public class HeroTests
 
 		// one taken, then the last one lost: 3.6 s / 1.2
 		Engine.Mouse(essence().gameObject, "OnMouseDown");
+		Engine.Frame();
 		essence();
 		Play.Do("wait 3.7");
 		Assert.Equal(3f, HeroEssence.TimeToEvaporate, 3);

@@ -108,6 +108,7 @@ public class QuestTests
 
 		Play.Do("wait 30", Complete, "wait 0.1");
 		Assert.True(first == null && second == null);
+		Assert.Equal("1/40", Text("GUI/@ChestProgresses/ChestProgress(Clone)/Gems"));
 		Assert.NotNull(other);
 		Play.Do("click QuestDisplayer/RewardJewel(Clone)/@OKButton", "wait 4");
 		Assert.True(Play.Find<MagicJewelScript>("GUI/@MagicJewel").Shown);

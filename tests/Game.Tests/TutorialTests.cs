@@ -91,6 +91,7 @@ public class TutorialTests
 		Play.Do("wait 20");
 		Assert.True(first != null);
 		Engine.Mouse(first, "OnMouseDown");
+		Engine.Frame();
 		Assert.Equal(1f, Time.timeScale);
 		GameObject second = Essence();
 		Assert.NotNull(second.transform.Find("EssenceArrow(Clone)"));
