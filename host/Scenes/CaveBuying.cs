@@ -40,14 +40,15 @@ namespace Host
 			prefabs.reallySellBoard = BuyingReallySellBoard();
 		}
 
-		// the three tabs of the buy panel: a tab button brings in its tab and refreshes its buttons
+		// the three tabs of the buy panel: a tab button brings in its tab and refreshes its buttons; the stuff tab is
+		// in at the start, so that its rack and chest buttons see their first prices when the cave places its first ones
 		static void AddBuyTabs()
 		{
 			UIPanelManager tabs = Add<UIPanelManager>(buyPanel);
 			string[] labels = { "dragonsTab", "stuffTab", "creaturesTab" };
 			for (int i = 1; i <= 3; i++) {
 				UIPanelBase tab = Add<UIPanelBase>(buyPanel.transform.Find("Tab" + i).gameObject);
-				if (i == 1)
+				if (i == 2)
 					tabs.initialPanel = tab;
 				GameObject go = Obj("Tab" + i + "Button", buyPanel, -12, 2 - i, 0);
 				Add<BoxCollider>(go);

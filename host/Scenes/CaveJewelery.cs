@@ -163,7 +163,12 @@ namespace Host
 			Localized("@description", texts, textKey);
 			Text("@gold", texts, "0");
 			GameObject icon = Obj("@icon", board, -3, 0, 0);
-			Add<Animation>(icon);
+			// the icon's bubble clip sounds the bubble by its event
+			AnimationClip bubble = AnimClip("IconBubble", 1f);
+			AnimationEvent playOnBubble = new AnimationEvent();
+			playOnBubble.functionName = "playOnBubble";
+			bubble.AddEvent(playOnBubble);
+			Add<Animation>(icon).AddClip(bubble, "IconBubble");
 			Add<IconBreathScaleScript>(icon);
 			Add<IconBubbleScript>(icon).clip = Clip("Bubble");
 			deal.dailyDealPrefab = board;

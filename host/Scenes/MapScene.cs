@@ -98,7 +98,7 @@ namespace Host
 			Add<DestroyObjectAction>(splash).triggerID = 1;
 		}
 
-		// the map's and the intro's sounds and music
+		// the map's and the intro's sounds and music, at the options' volumes
 		public static AudioMapManager Sounds(params AudioClip[] musics)
 		{
 			GameObject audio = Obj("AudioMapManager");
@@ -109,6 +109,8 @@ namespace Host
 			sounds.dairyChange = Sound("DiaryChange", audio);
 			sounds.Music = Sound("Music", audio);
 			sounds.musics = musics;
+			foreach (AudioSource source in audio.GetComponentsInChildren<AudioSource>())
+				Add<GloballyAdjustableVolume>(source.gameObject).music = source == sounds.Music;
 			return sounds;
 		}
 

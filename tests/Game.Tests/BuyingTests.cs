@@ -8,11 +8,11 @@ public class BuyingTests
 	const string Edit = "click GUI/NightPanels/EditPanel/EditButton", Sell = "click GUI/NightPanels/EditPanel/SellButton";
 	const string FirstNest = "Nests/Nest1(Clone)", SecondNest = "Nests/Nest1(Clone)#1";
 
-	// the first night of a new game, with this much money
+	// the first night of a new game, with this much money, the dragons' tab brought in
 	static void Night(int money)
 	{
 		Play.Start("Cave");
-		Play.Do("wait 2", "click GUI/InitialBoard/OKButton", "click QuestDisplayer/QuestBriefing(Clone)/@OKButton");
+		Play.Do("wait 2", "click GUI/InitialBoard/OKButton", "click QuestDisplayer/QuestBriefing(Clone)/@OKButton", Tabs + "Tab1Button");
 		Managers.Player.Money = money;
 	}
 
@@ -24,6 +24,11 @@ public class BuyingTests
 	static string Population()
 	{
 		return Play.Find<SpriteText>("GUI/PopulationLabel").Text;
+	}
+
+	static string Price(string button)
+	{
+		return Play.Find<SpriteText>("GUI/NightPanels/BuyPanel/Tab2/" + button + "/Price").Text;
 	}
 
 	static Vector3 NestAt(int index)
@@ -71,10 +76,13 @@ public class BuyingTests
 		Assert.Contains("\"expand you cave\"", Play.Show("InfoTextBig(Clone)"));
 		Assert.False(Managers.Objects.BuyingManager.IsBuying);
 
-		Play.Do(Tabs + "Tab2Button", Tabs + "Tab2/BuyChest", "point 0 0 4", "click /Chest(Clone)", "wait 2");
+		Play.Do(Tabs + "Tab2Button");
+		Assert.Equal("50", Price("BuyFoodRack"));
+		Assert.Equal("50", Price("BuyChest"));
+		Play.Do(Tabs + "Tab2/BuyChest", "point 0 0 4", "click /Chest(Clone)", "wait 2");
 		Assert.Equal(10, Managers.Player.Money);
 		Assert.Equal(2, Managers.Objects.ChestManager.GetAllCaveChests().Length);
-		Assert.Equal("100", Play.Find<SpriteText>("GUI/NightPanels/BuyPanel/Tab2/BuyChest/Price").Text);
+		Assert.Equal("100", Price("BuyChest"));
 		Managers.Player.Money = 99;
 		Play.Do(Tabs + "Tab2/BuyChest");
 		Assert.False(Managers.Objects.BuyingManager.IsBuying);

@@ -17,7 +17,7 @@ public class EscapeCheatTests
 	static void StartCave()
 	{
 		Play.Start("Cave");
-		Play.Do("wait 2", "click GUI/InitialBoard/OKButton", "click QuestDisplayer/QuestBriefing(Clone)/@OKButton");
+		Play.Do("wait 2", "click GUI/InitialBoard/OKButton", "click QuestDisplayer/QuestBriefing(Clone)/@OKButton", "click GUI/NightPanels/BuyPanel/Tab1Button");
 	}
 
 	[Fact]

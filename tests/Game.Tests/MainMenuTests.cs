@@ -63,6 +63,9 @@ public class MainMenuTests
 		Play.Do("click MainMenu/Options");
 		Assert.Equal(0.3f, Play.Find<UISlider>("Options/View/Music").Value, 3);
 		Assert.Equal(0, Play.Find<UIStateToggleBtn>("Options/View/Fullscreen").StateNum);
+		Play.Start("Map", saves);
+		Assert.Equal(0.3f, Play.Find<AudioSource>("AudioMapManager/Music").volume, 3);
+		Play.Start("MainMenu", saves);
 		Play.Do("click MainMenu/Credits");
 		Assert.NotNull(GameObject.Find("Credits/View"));
 		Play.Do("click Credits/View/Back");

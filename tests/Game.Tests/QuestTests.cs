@@ -144,7 +144,7 @@ public class QuestTests
 		GameUtils.LoadGameChapter(1);
 		Play.Do("wait 2");
 		Assert.Equal("Quest: gather 2 gems of your first dragon in your chests.", Text(Briefing + "/Text"));
-		Play.Do("click " + Briefing + "/@OKButton");
+		Play.Do("click " + Briefing + "/@OKButton", "click GUI/NightPanels/BuyPanel/Tab1Button");
 		Assert.True(Play.Find<UIButton>("GUI/NightPanels/BuyPanel/Tab1/BuyDragon2").controlIsEnabled);
 		Assert.NotNull(GameObject.Find("GUI/@MagicJewel/@JewelPosition/@A/MagicJewelPartA(Clone)"));
 		Assert.Equal(3f / 9, SaveDataContainer.Instance.ProgressInCave(1), 3);
