@@ -5,13 +5,7 @@ public class HeroEssenceManager : MonoBehaviour
     public delegate void EssenceCreatedHandler(HeroEssence essence);
     public event EssenceCreatedHandler EssenceCreatedEvent;
 
-    private IHeroEssenceStrategy strategy = new HeroEssenceStrategyStandard();
-
-    // the essence tutorial sets the null strategy while its essences last as long as it says
-    public IHeroEssenceStrategy Strategy
-    {
-        set { strategy = value; }
-    }
+    private IHeroEssenceStrategy strategy = new HeroEssenceStrategyNull();
 
     private static HeroEssenceManager instance = null;
 

@@ -67,6 +67,20 @@ public class BuyingTests
 		Assert.DoesNotContain("[error]", Play.Log);
 	}
 
+	// Start Day cancels a nest being placed: its egg goes with it
+	[Fact]
+	public void ANestWhosePurchaseStartDayCancelsLeavesNoEgg()
+	{
+		Night(200);
+		Play.Do(Dragon1, "point 4 0 -8", "click GUI/@StartDay", "wait 0.5");
+		Assert.Equal(200, Managers.Player.Money);
+		Assert.Single(GameObject.Find("Nests").GetComponentsInChildren<EggScript>());
+		for (int i = 0; i < 5; i++)
+			Play.Do("click Nests/Egg1(Clone)");
+		Assert.NotNull(GameObject.Find("Nests/Dragon1(Clone)"));
+		Assert.DoesNotContain("[error]", Play.Log);
+	}
+
 	[Fact]
 	public void AFullCaveRefusesCreaturesAndTheNextChestCostsMore()
 	{

@@ -234,4 +234,31 @@ public class DragonTests
 		Assert.Equal(3, FoodsOnTheFloor());
 		Assert.True(Managers.Food.ContainsFood());
 	}
+
+	// a chef whose food waits when the night saves the chapter has it again when the chapter is reopened, serves it and cooks on
+	[Fact]
+	public void AReopenedChefServesTheFoodItHadCookedAndCooksAgain()
+	{
+		string saves = Path.Combine(Path.GetTempPath(), "dragon-tests", Guid.NewGuid().ToString("N"));
+		Engine.SavePath = saves;
+		Directory.CreateDirectory(saves);
+		SaveGameMaster.CreateProfile("Ann");
+		SaveGameMaster.SetActiveProfile("Ann");
+		Play.Start("Cave", saves);
+		Play.Do("wait 2", "click GUI/InitialBoard/OKButton", "click QuestDisplayer/QuestBriefing(Clone)/@OKButton");
+		GameObject chef = (GameObject)UnityEngine.Object.Instantiate(Managers.Prefabs.chefPrefab);
+		chef.transform.parent = GameObject.Find("Cave").transform;
+		chef.GetComponent<ChefScript>().rechardeTimeLvl1 = 10;
+		Play.Do("click GUI/@StartDay", "wait 31");
+
+		GameUtils.LoadGameChapter(1);
+		Play.Do("wait 2", "click QuestDisplayer/QuestBriefing(Clone)/@OKButton");
+		chef = GameObject.Find("Cave/Chef(Clone)");
+		Assert.Equal(3, chef.GetComponentsInChildren<FoodScript>().Length);
+		Play.Do("click GUI/@StartDay", "click Cave/Chef(Clone)", "wait 1");
+		Assert.Equal(3, FoodsOnTheFloor());
+		Play.Do("wait 10");
+		Assert.Equal(3, chef.GetComponentsInChildren<FoodScript>().Length);
+		Assert.DoesNotContain("[error]", Play.Log);
+	}
 }

@@ -108,8 +108,21 @@ public class HeroTests
 		Assert.DoesNotContain("[error]", Play.Log);
 	}
 
+	// the mage's ice bolt freezes the dragon and goes; the dragon that then dies leaves the cave
 	[Fact]
-	public void EssencesEvaporateInTheirTimeWhichTheStandardStrategyTunesOnceTheEssenceTutorialIsDone()
+	public void AMagesBoltFreezesADragonThatLeavesTheCaveWhenItDies()
+	{
+		GameObject dragon = Dragon();
+		Hero(Managers.Prefabs.magePrefab);
+		WaitUntil(() => dragon.GetComponent<DragonCoordinator>().Frozen, 30);
+		dragon.SendMessage("DeathFromHungerMessage");
+		Play.Do("wait 4.1");
+		Assert.Null(GameObject.Find("Nests/Dragon1(Clone)"));
+		Assert.DoesNotContain("[error]", Play.Log);
+	}
+
+	[Fact]
+	public void EssencesEvaporateInTheirTimeTheTutorialsInTenSeconds()
 	{
 		Play.Start("Cave");
 		Play.Do("wait 2", "click GUI/InitialBoard/OKButton", "click QuestDisplayer/QuestBriefing(Clone)/@OKButton");
@@ -123,7 +136,7 @@ public class HeroTests
 			return made;
 		};
 
-		// the tutorial's two essences: the game stops for the first until it is taken, both last 10 s, and they tune nothing
+		// the tutorial's two essences: the game stops for the first until it is taken, both last 10 s
 		HeroEssence first = essence();
 		Assert.Equal(0f, Time.timeScale);
 		Engine.Mouse(first.gameObject, "OnMouseDown");
@@ -135,27 +148,16 @@ public class HeroTests
 		Assert.Equal(1, removed);
 		Play.Do("wait 0.2");
 		Assert.Equal(2, removed);
-		Assert.Equal(3f, HeroEssence.TimeToEvaporate);
 
-		// then two lost: the first while the other is left (none taken before) lengthens the time x 1.2 (up to 4 s),
-		// the second, the last one, with none taken, leaves it
+		// then the next ones last their 3 s, which the game's essence strategy leaves as it is
 		essence();
 		essence();
 		Play.Do("wait 2.85");
 		Assert.Equal(2, removed);
 		Play.Do("wait 0.2");
 		Assert.Equal(4, removed);
-		Assert.Equal(3.6f, HeroEssence.TimeToEvaporate, 3);
-
-		// one taken, then the last one lost: 3.6 s / 1.2
-		Engine.Mouse(essence().gameObject, "OnMouseDown");
-		Engine.Frame();
-		essence();
-		Play.Do("wait 3.7");
-		Assert.Equal(3f, HeroEssence.TimeToEvaporate, 3);
-		Assert.Equal(2, Managers.Player.Essences);
+		Assert.Equal(3f, HeroEssence.TimeToEvaporate);
 		Assert.Empty(UnityEngine.Object.FindObjectsOfType(typeof(HeroEssence)));
-		HeroEssence.TimeToEvaporate = 3f;
 	}
 
 	[Fact]

@@ -85,6 +85,17 @@ public class ShopAchievementTests
 		Assert.DoesNotContain("[error]", Play.Log);
 	}
 
+	[Fact]
+	public void TheWormClickedWavesAndEarnsItsAchievement()
+	{
+		StartCave(Saves("Ann"));
+		Play.Do("click Cave/Worm", "wait 0.5");
+		Assert.Contains("The worm found", Play.Show("AchievementWorm(Clone)"));
+		LeaveToMainMenu();
+		Assert.True(Earned("Worm"));
+		Assert.DoesNotContain("[error]", Play.Log);
+	}
+
 	// every upgrade bought in the shop: level 2 then level 3 of the chest, food, gremlins, trolls and gnomes, and the chef
 	// cooking its seven meals in the level 3 time
 	[Fact]

@@ -22,7 +22,6 @@ public class CollectEssenceTutorial : SavableTutorial
 		
 		if (essencesLeftToSpot > 0) {
 			Managers.Objects.HeroEssenceManager.EssenceCreatedEvent += EssenceCreated;
-			Managers.Objects.HeroEssenceManager.Strategy = new HeroEssenceStrategyNull();
 		}
 		
 		pauser = GetComponentInChildren<Pauser>();
@@ -50,7 +49,6 @@ public class CollectEssenceTutorial : SavableTutorial
 		essencesLeftToSpot --;
 		if (essencesLeftToSpot <= 0) {
 			Managers.Objects.HeroEssenceManager.EssenceCreatedEvent -= EssenceCreated;
-			Managers.Objects.HeroEssenceManager.Strategy = new HeroEssenceStrategyStandard();
 			Done = true;
 		}
 	}	

@@ -14,6 +14,11 @@ public class PositionEditableScript : MonoBehaviour {
 	private Vector3 heldFrom;
 	private EditManager editManager;
 	
+	// the item is going away: sold, or its purchase cancelled
+	public bool Gone {
+		get { return gone; }
+	}
+	
 	void Start() {
 		Register();
 	}

@@ -35,9 +35,18 @@ public class DragonManager : MonoBehaviour
 		return this.dragons;
 	}
 
+	// the nests in the cave: not one going away, as a nest whose purchase Start Day has just cancelled
 	public NestScript[] GetAllNests()
 	{
-		return Managers.Objects.Nests.GetComponentsInChildren<NestScript>();
+		List<NestScript> nests = new List<NestScript>();
+		foreach (NestScript nest in Managers.Objects.Nests.GetComponentsInChildren<NestScript>())
+		{
+			if (!nest.GetComponent<PositionEditableScript>().Gone)
+			{
+				nests.Add(nest);
+			}
+		}
+		return nests.ToArray();
 	}
 
 	public void RegisterDragon(GameObject dragon)

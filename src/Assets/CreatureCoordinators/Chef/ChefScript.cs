@@ -89,6 +89,8 @@ public class ChefScript : MonoBehaviour {
 	
 	public void Restore() {
 		transform.parent = Managers.Objects.Cave.transform;
+		if (recharged)
+			CreateReadyFood();
 	}
 	
 	private void CreateReadyFood () {

@@ -36,6 +36,7 @@ public class Worm : MonoBehaviour
 	{
 		this.alreadyWaved = true;
 		this.waving = true;
+		Managers.Objects.Achievements.WormFound = true;
 		this.sprite.PlayAnim("wave");
 		base.audio.clip = this.waveClip;
 		base.audio.Play();

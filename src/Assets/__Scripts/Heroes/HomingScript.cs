@@ -1,7 +1,7 @@
 using UnityEngine;
 
 // Moves its object toward the target at speed (units per second of game time) and raises
-// TargetReached (each frame it is there). autoDestroyAtTarget removes this component at the target;
+// TargetReached (each frame it is there). autoDestroyAtTarget destroys its object at the target;
 // turnToTarget turns the object toward the target on the ground plane while it goes.
 public class HomingScript : MonoBehaviour {
 	
@@ -36,6 +36,6 @@ public class HomingScript : MonoBehaviour {
 		if (TargetReached != null)
 			TargetReached(target);
 		if (autoDestroyAtTarget)
-			Destroy(this);
+			Destroy(gameObject);
 	}
 }
