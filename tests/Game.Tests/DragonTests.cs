@@ -18,6 +18,18 @@ public class DragonTests
 		return GameObject.Find(Dragon);
 	}
 
+	// a new chapter 1 of the player "Ann", its first boards read
+	static void AnnsCave()
+	{
+		string saves = Path.Combine(Path.GetTempPath(), "dragon-tests", Guid.NewGuid().ToString("N"));
+		Engine.SavePath = saves;
+		Directory.CreateDirectory(saves);
+		SaveGameMaster.CreateProfile("Ann");
+		SaveGameMaster.SetActiveProfile("Ann");
+		Play.Start("Cave", saves);
+		Play.Do("wait 2", "click GUI/InitialBoard/OKButton", "click QuestDisplayer/QuestBriefing(Clone)/@OKButton");
+	}
+
 	static void WaitUntil(Func<bool> condition, float seconds)
 	{
 		for (float t = 0; t < seconds && !condition(); t += Engine.FrameDelta)
@@ -167,13 +179,7 @@ public class DragonTests
 	[Fact]
 	public void EggsHatchOnTheFifthClickByDayAndNestsKeepTheirDragonsWhenReopened()
 	{
-		string saves = Path.Combine(Path.GetTempPath(), "dragon-tests", Guid.NewGuid().ToString("N"));
-		Engine.SavePath = saves;
-		Directory.CreateDirectory(saves);
-		SaveGameMaster.CreateProfile("Ann");
-		SaveGameMaster.SetActiveProfile("Ann");
-		Play.Start("Cave", saves);
-		Play.Do("wait 2", "click GUI/InitialBoard/OKButton", "click QuestDisplayer/QuestBriefing(Clone)/@OKButton");
+		AnnsCave();
 		EggScript egg = Play.Find<EggScript>("Nests/Nest1(Clone)/Egg1(Clone)");
 		Assert.Equal(0.1f, egg.GetComponent<BoxCollider>().size.x);
 		Play.Do("click GUI/@StartDay");
@@ -239,13 +245,7 @@ public class DragonTests
 	[Fact]
 	public void AReopenedChefServesTheFoodItHadCookedAndCooksAgain()
 	{
-		string saves = Path.Combine(Path.GetTempPath(), "dragon-tests", Guid.NewGuid().ToString("N"));
-		Engine.SavePath = saves;
-		Directory.CreateDirectory(saves);
-		SaveGameMaster.CreateProfile("Ann");
-		SaveGameMaster.SetActiveProfile("Ann");
-		Play.Start("Cave", saves);
-		Play.Do("wait 2", "click GUI/InitialBoard/OKButton", "click QuestDisplayer/QuestBriefing(Clone)/@OKButton");
+		AnnsCave();
 		GameObject chef = (GameObject)UnityEngine.Object.Instantiate(Managers.Prefabs.chefPrefab);
 		chef.transform.parent = GameObject.Find("Cave").transform;
 		chef.GetComponent<ChefScript>().rechardeTimeLvl1 = 10;
