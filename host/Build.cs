@@ -71,6 +71,13 @@ namespace Host
 			return text;
 		}
 
+		// the sounds on go and its children at the options' volumes, music at the music's
+		public static void OptionVolumes(GameObject go, AudioSource music)
+		{
+			foreach (AudioSource source in go.GetComponentsInChildren<AudioSource>())
+				Add<GloballyAdjustableVolume>(source.gameObject).music = source == music;
+		}
+
 		public static AudioSource Sound(string name, GameObject parent, float length = 1f)
 		{
 			AudioSource source = Add<AudioSource>(Obj(name, parent));

@@ -146,7 +146,7 @@ namespace Host
 			BoxCollider box = go.GetComponent<BoxCollider>();
 			bool slidAway = false;
 			for (Transform t = go.transform; t != null; t = t.parent)
-				slidAway |= t.GetComponent<TransitionScript>() != null && !t.GetComponent<TransitionScript>().IsShown;
+				slidAway |= t.GetComponent<TransitionScript>() is TransitionScript slide && !slide.IsShown;
 			if (slidAway || box != null && (!box.enabled || box.size.x * box.size.y * box.size.z < 1e-5f)) {
 				Console.WriteLine("the mouse misses " + path);
 				Engine.Frame();

@@ -36,8 +36,7 @@ namespace Host
 			Add<Animation>(back);
 
 			// the sounds and the music at the options' volumes; the music plays its clips in order
-			foreach (AudioSource source in audio.GetComponentsInChildren<AudioSource>())
-				Add<GloballyAdjustableVolume>(source.gameObject).music = source == audio.music;
+			OptionVolumes(audio.gameObject, audio.music);
 			audio.musics = new AudioClip[] { Clip("CaveMusic" + chapter + "a", 120f), Clip("CaveMusic" + chapter + "b", 100f) };
 		}
 

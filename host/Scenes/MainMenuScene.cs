@@ -119,8 +119,7 @@ namespace Host
 			manager.dragonSmoke = Sound("DragonSmoke", audio, 2f);
 			manager.Music = Sound("Music", audio, 0f);
 			manager.musics = new AudioClip[] { Clip("MenuTheme1", 120f), Clip("MenuTheme2", 90f) };
-			foreach (AudioSource source in audio.GetComponentsInChildren<AudioSource>())
-				Add<GloballyAdjustableVolume>(source.gameObject).music = source == manager.Music;
+			OptionVolumes(audio, manager.Music);
 		}
 
 		// sliders are one unit wide from x = 0: `point 0.3 0 0` then a click sets 0.3

@@ -109,8 +109,7 @@ namespace Host
 			sounds.dairyChange = Sound("DiaryChange", audio);
 			sounds.Music = Sound("Music", audio);
 			sounds.musics = musics;
-			foreach (AudioSource source in audio.GetComponentsInChildren<AudioSource>())
-				Add<GloballyAdjustableVolume>(source.gameObject).music = source == sounds.Music;
+			OptionVolumes(audio, sounds.Music);
 			return sounds;
 		}
 
