@@ -12,7 +12,7 @@ namespace Host
 		static partial void AddHeroParts()
 		{
 			heroManager.heroesNumberMin = 1;
-			heroManager.heroesNumberMax = 2 + chapter; // Random.Range's max is left out: 1 or 2 heroes in chapter 1
+			heroManager.heroesNumberMax = 1 + chapter; // 1 or 2 heroes in chapter 1
 			Area essenceArea = Add<Area>(GameObject.Find("HeroEssenceManager"));
 			essenceArea.axisV = new Vector3(0, 0, 1);
 			essenceArea.center = new Vector3(0, 0, -5);
@@ -158,6 +158,7 @@ namespace Host
 			hit.functionName = "DealDamage";
 			hit.time = hitTime;
 			clip.AddEvent(hit);
+			anim.AddClip(clip, name);
 			anim.clip = clip;
 		}
 

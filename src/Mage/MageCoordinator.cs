@@ -153,6 +153,12 @@ public class MageCoordinator : AbstractHeroCoordinator {
 		TriggerHeroOnRun();
 	}
 	
+	void OnDestroy() {
+		if (targetDragon != null) {
+			targetDragon.GetComponent<DragonCoordinator>().DragonDiedEvent -= DradonDied;
+		}
+	}
+	
 	private void MakeMageNonClickable() {
 		GetComponentInChildren<BoxCollider>().size = new Vector3(0.01f, 0.01f, 0.01f);
 	}

@@ -27,7 +27,15 @@ public class HeroEssence : MonoBehaviour
 		timeLeft -= Time.deltaTime;
 		if (timeLeft <= 0 && !removed)
 		{
-			bool lastOne = FindObjectsOfType(typeof(HeroEssence)).Length == 1;
+			int left = 0;
+			foreach (HeroEssence essence in FindObjectsOfType(typeof(HeroEssence)))
+			{
+				if (!essence.removed)
+				{
+					left++;
+				}
+			}
+			bool lastOne = left == 1;
 			Managers.Objects.HeroEssenceManager.EssenceLost(lastOne);
 			Remove();
 		}

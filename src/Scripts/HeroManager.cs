@@ -56,7 +56,7 @@ public class HeroManager : MonoBehaviour
         if (timeToSpawnHero <= 0)
         {
             timeToSpawnHero = Random.Range(spawnHeroTimeMin, spawnHeroTimeMax);
-            SpawnHeroes(Random.Range(heroesNumberMin ,heroesNumberMax));
+            SpawnHeroes(Random.Range(heroesNumberMin ,heroesNumberMax + 1));
         }
     }
 

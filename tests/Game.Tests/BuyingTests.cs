@@ -100,6 +100,12 @@ public class BuyingTests
 		Managers.Player.Money = 99;
 		Play.Do(Tabs + "Tab2/BuyChest");
 		Assert.False(Managers.Objects.BuyingManager.IsBuying);
+
+		// a sold chest is out of the day's and night's changes
+		Play.Do(Sell, "click Chests/Chest(Clone)#1", "wait 0.05", "click ReallySellBoard(Clone)/@OKButton", "wait 0.5", Sell);
+		Assert.Single(Managers.Objects.ChestManager.GetAllCaveChests());
+		Play.Do("click GUI/@StartDay", "wait 1");
+		Assert.DoesNotContain("[error]", Play.Log);
 	}
 
 	[Fact]

@@ -103,11 +103,18 @@ public class DebrisTests
 	}
 
 	// a debris takes its time divided by the gnome's working strength (2 at level 3); the cap stops at its maximum;
-	// a debris without treasure leaves none
+	// a debris without treasure leaves none, and a dragon at its place is no longer near a debris
 	[Fact]
 	public void ALevel3GnomeWorksTwiceAsFastAndTheCapStopsAtItsMaximum()
 	{
 		CaveWithGnomes(-6, 2);
+		for (int i = 0; i < 5; i++)
+			Play.Do("click Nests/Egg1(Clone)");
+		DragonCoordinator dragon = GameObject.Find("Nests/Dragon1(Clone)").GetComponent<DragonCoordinator>();
+		Assert.True(dragon.Freeze()); // as a mage's bolt does: the dragon stays where it is put
+		dragon.transform.position = GameObject.Find(Debris2).transform.position;
+		DebrisProximityChecker checker = dragon.GetComponent<DebrisProximityChecker>();
+		Assert.True(checker.IsInDebrisRange());
 		Managers.Player.Gnome3Upgrade = true;
 		Managers.Player.CavePopulationCap = PlayerManager.MAX_POPULATION;
 		Play.Do("click " + Debris2 + "/view");
@@ -119,6 +126,7 @@ public class DebrisTests
 		Assert.Equal(PlayerManager.MAX_POPULATION, Managers.Player.CavePopulationCap);
 		Assert.DoesNotContain("population\"", Play.Show());
 		Assert.Null(GameObject.Find("SweepingFloor/Treasure(Clone)"));
+		Assert.False(checker.IsInDebrisRange());
 	}
 
 	// a game saved in the middle of a removal keeps the debris' remaining time: the next gnome goes on from there

@@ -160,6 +160,27 @@ public class HeroTests
 		Assert.Empty(UnityEngine.Object.FindObjectsOfType(typeof(HeroEssence)));
 	}
 
+	// a troll smacks the hero it reached; one that runs from the smack is not smacked, nor the next one hunted
+	[Fact]
+	public void ATrollSmacksOnlyTheHeroThatItReached()
+	{
+		Play.Start("Cave");
+		Play.Do("wait 2", "click GUI/InitialBoard/OKButton", "click QuestDisplayer/QuestBriefing(Clone)/@OKButton", "type dragonlord", "key F1", "key F2",
+			"click GUI/NightPanels/BuyPanel/Tab3Button", "click GUI/NightPanels/BuyPanel/Tab3/BuyTroll", "point 6 0 -4",
+			"click CreatureNests/TrollNest(Clone)", "click GUI/@StartDay");
+		GameObject troll = GameObject.Find("CreatureNests/TrollNest(Clone)/NestPoint/Troll(Clone)");
+		AbstractHeroCoordinator hunted = Hero(Managers.Prefabs.knightPrefab).GetComponent<AbstractHeroCoordinator>();
+		WaitUntil(() => troll.audio.isPlaying, 20);
+		WayPoint far = new GameObject("Far").AddComponent<WayPoint>();
+		far.transform.position = troll.transform.position + new Vector3(-12, 0, 0);
+		AbstractHeroCoordinator next = Hero(Managers.Prefabs.knightPrefab, far, far).GetComponent<AbstractHeroCoordinator>();
+		next.transform.position = far.transform.position;
+		hunted.RunAway();
+		Play.Do("wait 1");
+		Assert.False(next.IsOnRun);
+		Assert.DoesNotContain("[error]", Play.Log);
+	}
+
 	[Fact]
 	public void AThiefTakesTheChestsGemsAndRunsAndDropsThemWhenBeaten()
 	{

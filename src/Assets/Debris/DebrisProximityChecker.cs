@@ -51,7 +51,7 @@ public class DebrisProximityChecker : MonoBehaviour {
 			return;
 		}
 		
-		if (IsInRadius(closeDebris)) {
+		if (closeDebris.gameObject.active && IsInRadius(closeDebris)) {
 			IsClose = true;
 		} else {
 			IsClose = IsCloseToAnyDebris();

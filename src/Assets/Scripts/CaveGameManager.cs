@@ -124,7 +124,10 @@ public class CaveGameManager : MonoBehaviour
 		Managers.Gui.DayStarted();
 		
 		Managers.Objects.DragonManager.DayStarted();
-		Managers.Objects.HeroManager.DayStarted();
+		if (Managers.Objects.HeroManager != null)
+		{
+			Managers.Objects.HeroManager.DayStarted();
+		}
 		Managers.Objects.CreatureManager.DayStarted();
 
 		if (Managers.Objects.Chef != null)

@@ -20,6 +20,7 @@ public class DragonWalkScript : MonoBehaviour
     private DoubleModelController modelController;
     private DragonAnimator animator;
     private bool idle = true;
+    private int idleWaits;
 
     void Start()
     {
@@ -75,9 +76,10 @@ public class DragonWalkScript : MonoBehaviour
     private IEnumerator IdleWaitCoroutine(float time)
     {
         idle = true;
+        int idleWait = ++idleWaits;
         animator.AnimIdle(time);
         yield return new WaitForSeconds(time);
-        if (idle)
+        if (idle && idleWait == idleWaits)
         {
             WalkToRandomWalkingPosition();
         }

@@ -127,12 +127,15 @@ public class Chest : MonoBehaviour {
 	}
 	
 	void ItemBuyingCancelled() {
+		Managers.Player.Chest2Upgraded -= new PlayerManager.ShopUpgradeHandler(RefreshLevel);
+		Managers.Player.Chest3Upgraded -= new PlayerManager.ShopUpgradeHandler(RefreshLevel);
 		Managers.Objects.CaveGameManager.NightStarted -= new CaveGameManager.DayNightHandler(MakeClickable);
 		Managers.Objects.CaveGameManager.DayStarted -= new CaveGameManager.DayNightHandler(MakeNonClickable);
 	}
 	
 	void ItemSold () {
 		Managers.Objects.ChestManager.UnregisterCaveChest(gameObject);
+		ItemBuyingCancelled();
 	}
 	
 }

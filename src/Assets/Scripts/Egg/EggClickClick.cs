@@ -39,5 +39,9 @@ public class EggClickClick : MonoBehaviour
 	private void HideClickClick(EggScript egg)
 	{
 		this.clickObject.SetActiveRecursively(false);
+		if (egg != null)
+		{
+			this.timer.Active = false;
+		}
 	}
 }

@@ -210,8 +210,8 @@ public class FoodManager : MonoBehaviour
 		{
 			GameObject bone = (GameObject)UnityEngine.Object.Instantiate(Managers.Prefabs.bonePrefab);
 			bone.transform.position = food.transform.position;
-			UnityEngine.Object.Destroy(food);
 		}
+		UnityEngine.Object.Destroy(food);
 		yield break;
 	}
 

@@ -139,11 +139,12 @@ public class TrollHeroHunter : MonoBehaviour {
 	}
 
 	private IEnumerator SmackHeroCoroutine(float time) {
+		AbstractHeroCoordinator smackedHero = targetHero;
 		audio.Play();
 		yield return new WaitForSeconds(time);
 
 		smacking = false;
-		if(targetHero != null) {
+		if(targetHero != null && targetHero == smackedHero) {
 			//убийство героя
 			HeroKillingScript heroKilling = targetHero.gameObject.GetComponent<HeroKillingScript>();
 			HeroKillingScript2 heroKilling2 = targetHero.gameObject.GetComponent<HeroKillingScript2>();

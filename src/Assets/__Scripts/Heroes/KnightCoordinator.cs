@@ -112,6 +112,12 @@ public class KnightCoordinator:AbstractHeroCoordinator {
 		TriggerHeroOnRun();
 	}
 	
+	void OnDestroy() {
+		if (targetDragon != null) {
+			targetDragon.GetComponent<DragonCoordinator>().DragonDiedEvent -= DragonDied;
+		}
+	}
+	
 	private void MakeKnightNonClickable() {
 		GetComponentInChildren<BoxCollider>().size = new Vector3(0.01f, 0.01f, 0.01f);
 	}

@@ -60,6 +60,7 @@ public class KnightWalkingScript : MonoBehaviour {
 	public void RunAway() {
 		if (onRun) return;
 		
+		homing.enabled = false;
 		homingDragon = false;
 		
 		onRun = true;

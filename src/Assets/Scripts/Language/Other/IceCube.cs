@@ -76,6 +76,6 @@ public class IceCube : UnityEngine.MonoBehaviour
 	{
 		UnityEngine.GameObject gameObject = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(iceCubeParticles);
 		gameObject.transform.parent = transform;
-		gameObject.transform.localPosition = new UnityEngine.Vector3(UnityEngine.Random.Range(-1, 1), UnityEngine.Random.Range(-1, 1) + 3, -2f);
+		gameObject.transform.localPosition = new UnityEngine.Vector3(UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f) + 3, -2f);
 	}
 }
