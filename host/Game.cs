@@ -96,7 +96,11 @@ namespace Host
 					Console.WriteLine("error: wait takes seconds: " + line);
 				break;
 			case "point":
-				float[] p = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(s => float.Parse(s, CultureInfo.InvariantCulture)).ToArray();
+				float[] p = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(s => float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out float v) ? v : float.NaN).ToArray();
+				if (p.Length < 2 || p.Any(float.IsNaN)) {
+					Console.WriteLine("error: point takes X Y [Z]: " + line);
+					break;
+				}
 				Engine.MousePoint = new Vector3(p[0], p[1], p.Length > 2 ? p[2] : 0f);
 				Engine.Frame();
 				break;

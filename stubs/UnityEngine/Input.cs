@@ -20,11 +20,12 @@ namespace UnityEngine {
 
 	public static class Time {
 		static float scale = 1f;
-		static double clock;
+		static double clock, real;
 		public static float deltaTime { get; private set; }
 		public static float time => (float)clock;
+		public static float realtimeSinceStartup => (float)real;
 		public static float timeScale { get { return scale; } set { scale = value < 0f ? 0f : value; } }
-		internal static void Advance() { deltaTime = Engine.FrameDelta * scale; clock += (double)Engine.FrameDelta * scale; }
+		internal static void Advance() { deltaTime = Engine.FrameDelta * scale; clock += (double)Engine.FrameDelta * scale; real += Engine.FrameDelta; }
 		internal static void ResetClock() { scale = 1f; deltaTime = 0f; clock = 0; }
 	}
 }

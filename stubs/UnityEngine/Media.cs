@@ -204,7 +204,7 @@ namespace UnityEngine {
 	}
 
 	// Only "file://" urls are read (the whole file, at once).
-	public sealed class WWW {
+	public sealed class WWW : IDisposable {
 		public WWW(string url) {
 			if (!url.StartsWith("file://")) return;
 			try { bytes = File.ReadAllBytes(Uri.UnescapeDataString(url.Substring(7))); }
@@ -212,5 +212,6 @@ namespace UnityEngine {
 		}
 		public byte[] bytes { get; private set; } = new byte[0];
 		public Texture2D texture { get { var t = new Texture2D(1, 1); t.LoadImage(bytes); return t; } }
+		public void Dispose() { bytes = new byte[0]; }
 	}
 }

@@ -45,6 +45,8 @@ namespace UnityEngine {
 			return c;
 		}
 
+		public void StopAllCoroutines() { foreach (Coroutine c in Engine.coroutines) if (c.owner == this) c.done = true; }
+
 		public void Invoke(string method, float delay) { Engine.invokes.Add(new Engine.Timer { owner = this, method = method, at = Time.time + delay }); }
 	}
 

@@ -45,7 +45,8 @@ public class BuyingTests
 		Assert.False(Managers.Objects.BuyingManager.IsBuying);
 
 		Managers.Player.Money = 200;
-		Play.Do(Dragon1, "point 4 0 -8", "click " + SecondNest, "wait 0.5");
+		Play.Do(Dragon1, "point 4", "point 4 0 -8", "click " + SecondNest, "wait 0.5");
+		Assert.Contains("error: point takes X Y [Z]: point 4", Play.Log);
 		Assert.Equal(150, Managers.Player.Money);
 		Assert.Equal("2/5", Population());
 		Assert.Equal(new Vector3(4, 0, -8), NestAt(1));

@@ -33,6 +33,7 @@ public class EscapeCheatTests
 
 		Play.Do("click GUI/@StartDay", "key Escape", "wait 40");
 		Assert.True(MenuShown());
+		Assert.Equal(0f, Time.timeScale);
 		Assert.NotNull(GameObject.Find("GUI/Clock"));
 		Play.Do("click EscapeMenu/Back");
 		Assert.False(MenuShown());

@@ -85,5 +85,15 @@ public class MainMenuTests
 		label.AddComponent<LocalizedString>().key = "noSuchKey";
 		Play.Do("wait 0.1");
 		Assert.Contains("[error] Can't find localized string with Key: noSuchKey", Play.Log);
+
+		// without the language file the game's own texts are shown, and every other key is an error
+		string saves = Play.Start("MainMenu");
+		Engine.Reset();
+		Engine.DataPath = saves;
+		Host.Game.Start("MainMenu");
+		Play.Do("wait 0.2", "click MainMenu/Options");
+		Assert.Equal("Sounds", Play.Find<SpriteText>("Options/View/Sounds/Label").Text);
+		Assert.Contains("[error] Can't find localized string with Key: gameTitle", Play.Log);
+		Assert.DoesNotContain("Exception", Play.Log);
 	}
 }

@@ -205,6 +205,7 @@ public class AudioManager : MonoBehaviour
 	public void StartPlayingMusic()
 	{
 		playing = true;
+		StopAllCoroutines();
 		StartCoroutine(StartPlayingMusicCoroutine());
 	}
 

@@ -53,8 +53,12 @@ public class SellableItem : MonoBehaviour {
 		info.GetComponentInChildren<SpriteText>().renderer.material.color = moneyColor;
 		SendMessage("ItemSold", SendMessageOptions.DontRequireReceiver);
 		
-		gameObject.GetComponent<PositionEditableScript>().OnDestroyMe();
-		gameObject.GetComponent<EditSwapScript>().OnDestroyMe();
+		PositionEditableScript positionEditable = GetComponent<PositionEditableScript>();
+		if (positionEditable != null)
+			positionEditable.OnDestroyMe();
+		EditSwapScript editSwap = GetComponent<EditSwapScript>();
+		if (editSwap != null)
+			editSwap.OnDestroyMe();
 		yield return 0;
 		Destroy(gameObject);
 		

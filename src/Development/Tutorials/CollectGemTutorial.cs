@@ -36,6 +36,8 @@ public class CollectGemTutorial : SavableTutorial
 		foreach (GameObject dragon in Managers.Objects.DragonManager.GetAllDragons())
    			ReleaseDragon(dragon);
 		Managers.Objects.CaveGameManager.DayStarted -= CheckDayToDisable;
+		Managers.Objects.DragonManager.DragonRegistered -= HookToDragon;
+		Managers.Objects.DragonManager.DragonUnregistered -= ReleaseDragon;
 		
 		Done = true;	
 	}

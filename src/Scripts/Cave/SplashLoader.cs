@@ -39,6 +39,7 @@ public class SplashLoader : MonoBehaviour
                 yield return www;
                 
                 displayer.AddSplash(www.texture);
+                www.Dispose();
                 if (firstSplash) {
                     firstSplash = false;
                     displayer.StartDisplayingSplashes();    
@@ -47,6 +48,9 @@ public class SplashLoader : MonoBehaviour
             
         }
         displayer.AllSplashesLoaded = true;
+        if (firstSplash) {
+            displayer.StartDisplayingSplashes();
+        }
     }
     
     // check the files. jpg and png are accepted, the others don't.

@@ -24,6 +24,7 @@ public class ChangeDiary : AbstractCinematicsEvent {
 
 	protected override void OnDeactiveMe (ICinematicsContext context)
 	{
+		StopAllCoroutines();
 		if (autoRemoveDiary) {
 			context.Diary = null;
 		}

@@ -29,6 +29,7 @@ public class AudioMapManager : MonoBehaviour
 	public void StartPlayingMusic()
 	{
 		this.playing = true;
+		base.StopAllCoroutines();
 		base.StartCoroutine(this.StartPlayingMusicCoroutine());
 	}
 

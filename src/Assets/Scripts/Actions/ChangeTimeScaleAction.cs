@@ -9,6 +9,7 @@ public class ChangeTimeScaleAction : AbstractAction
 	
 	private GradualFloatChanger floatChanger;
 	private bool inProgress;
+	private float lastRealTime;
 	
 	private void Start ()
 	{
@@ -41,9 +42,10 @@ public class ChangeTimeScaleAction : AbstractAction
 	private void Update ()
 	{
 		if (inProgress) {
-			floatChanger.Update (Time.deltaTime);
+			floatChanger.Update (Time.realtimeSinceStartup - lastRealTime);
 			Time.timeScale = floatChanger.ActualValue;
 			inProgress = floatChanger.InProgress;
 		}
+		lastRealTime = Time.realtimeSinceStartup;
 	}
 }

@@ -13,7 +13,7 @@ public class KeyPhraseTypedTrigger : AbstractTrigger
 			if (Input.GetKeyDown (nextKey)) {
 				keyPhraseAlreadyTypedIndex++;
 			} else {
-				keyPhraseAlreadyTypedIndex = 0;
+				keyPhraseAlreadyTypedIndex = Input.GetKeyDown (keyPhrase [0] + "") ? 1 : 0;
 			}
 			if (keyPhraseAlreadyTypedIndex == keyPhrase.Length) {
 				keyPhraseAlreadyTypedIndex = 0;

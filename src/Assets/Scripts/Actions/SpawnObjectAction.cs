@@ -28,7 +28,7 @@ public class SpawnObjectAction : AbstractAction
 			newPosition = offset;
 		}
 
-		if (isOffsetLocal) {
+		if (isOffsetLocal && !useMyPositionAsOffset) {
 			spawned.transform.localPosition = newPosition;
 		} else {
 			spawned.transform.position = newPosition;

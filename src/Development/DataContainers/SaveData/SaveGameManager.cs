@@ -187,7 +187,8 @@ public class SaveGameManager : MonoBehaviour
 	}
 	
 	// every scene object under the roots of the active objects (inactive children too), parents first,
-	// with its path of names; a name shared by earlier siblings gets "#n"
+	// with its path of names; a name shared by earlier siblings gets "#n". Roots go in order of name and
+	// position, so that restored copies of one prefab get the "#n" that they had when saved
 	private static void Walk(List<GameObject> objects, List<string> paths)
 	{
 		List<Transform> roots = new List<Transform>();
@@ -199,6 +200,16 @@ public class SaveGameManager : MonoBehaviour
 			if (!roots.Contains(root))
 				roots.Add(root);
 		}
+		roots.Sort(delegate(Transform a, Transform b) {
+			int order = string.CompareOrdinal(a.name, b.name);
+			if (order == 0)
+				order = a.position.x.CompareTo(b.position.x);
+			if (order == 0)
+				order = a.position.y.CompareTo(b.position.y);
+			if (order == 0)
+				order = a.position.z.CompareTo(b.position.z);
+			return order;
+		});
 		Walk(roots, "", objects, paths);
 	}
 	

@@ -38,7 +38,7 @@ public class LanguageDataPool : ISerializable
 
 	private LanguageDataPool.Item fullscreen = new LanguageDataPool.Item("fullscreen", "Fullscreen1");
 
-	private LanguageDataPool.Item welcome = new LanguageDataPool.Item("welcome", "Fullscreen1");
+	private LanguageDataPool.Item welcome = new LanguageDataPool.Item("welcome", "Welcome to Dragon Story!");
 
 	public LanguageDataPool.Item[] items = new LanguageDataPool.Item[5];
 

@@ -35,6 +35,7 @@ public class Languages : MonoBehaviour
 		if (this.dataPool == null)
 		{
 			Debug.Log("Language file could not be found at " + this.filePath + this.fileName + "!");
+			this.dataPool = new LanguageDataPool();
 		}
 	}
 

@@ -121,7 +121,7 @@ public class ProductHandler : UnityEngine.MonoBehaviour
 		UnityEngine.Object.Instantiate(Managers.Prefabs.sellItemParticles, position, UnityEngine.Quaternion.identity);
 		UnityEngine.Vector3[] path = new UnityEngine.Vector3[2]
 		{
-			UnityEngine.Vector3.zero,
+			product.transform.position,
 			Managers.Objects.MoneyLabelJewelery.transform.position
 		};
 		UnityEngine.GameObject gameObject = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(Managers.Prefabs.moneyParticles, product.transform.position, UnityEngine.Quaternion.identity);

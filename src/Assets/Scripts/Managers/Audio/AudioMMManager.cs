@@ -52,6 +52,7 @@ public class AudioMMManager : MonoBehaviour {
 	public void StartPlayingMusic()
 	{
 		playing = true;
+        StopAllCoroutines();
         StartCoroutine(StartPlayingMusicCoroutine());
 	}
 
