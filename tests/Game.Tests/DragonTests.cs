@@ -108,6 +108,9 @@ public class DragonTests
 		Assert.True(near.GetComponent<FoodScript>().IsChosenByAnyDragon());
 		Assert.False(far.GetComponent<FoodScript>().IsChosenByAnyDragon());
 		Assert.Equal(far, Managers.Food.GetClosestNonChosenFoodFirst(at));
+		dragon.GetComponent<FoodHunter>().FoodCreated(); // as a fight's end calls it: the dragon keeps to the nearer food
+		Assert.True(near.GetComponent<FoodScript>().IsChosenByAnyDragon());
+		Assert.False(far.GetComponent<FoodScript>().IsChosenByAnyDragon());
 		far.GetComponent<FoodScript>().SetChosenByAnyDragon(true);
 		Assert.Equal(near, Managers.Food.GetClosestNonChosenFoodFirst(at));
 

@@ -54,6 +54,10 @@ public class FoodHunter : MonoBehaviour
     {
         if(Hungry)
         {
+            if (HasTargetFood())
+            {
+                targetFood.SetChosenByAnyDragon(false);
+            }
             LookForFood();
         }
     }
