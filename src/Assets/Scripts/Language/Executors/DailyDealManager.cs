@@ -36,8 +36,7 @@ public class DailyDealManager : UnityEngine.MonoBehaviour
 
 	private bool ExistsApplicableDailyDeal()
 	{
-		AbstractDailyDeal[] array = chapterDailyDeals;
-		foreach (AbstractDailyDeal abstractDailyDeal in array)
+		foreach (AbstractDailyDeal abstractDailyDeal in chapterDailyDeals)
 		{
 			if (abstractDailyDeal.CanBeUsed())
 			{
@@ -53,8 +52,7 @@ public class DailyDealManager : UnityEngine.MonoBehaviour
 		{
 			do
 			{
-				int num = UnityEngine.Random.Range(0, this.chapterDailyDeals.Length);
-				AbstractDailyDeal abstractDailyDeal = chapterDailyDeals[num];
+				AbstractDailyDeal abstractDailyDeal = chapterDailyDeals[UnityEngine.Random.Range(0, this.chapterDailyDeals.Length)];
 				actualDailyDeal = ((!abstractDailyDeal.CanBeUsed()) ? null : abstractDailyDeal);
 			}
 			while (actualDailyDeal == null);

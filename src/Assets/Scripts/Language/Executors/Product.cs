@@ -41,8 +41,7 @@ public class Product : UnityEngine.MonoBehaviour
 		UnityEngine.Transform transform = base.transform.FindChild("view/@productModel");
 		transform.GetComponent<UIButton>().scriptWithMethodToInvoke = this;
 		transform.GetComponent<UIButton>().methodToInvoke = "OnClick";
-		ForwardTriggerToGameObjectAction[] components = transform.GetComponents<ForwardTriggerToGameObjectAction>();
-		foreach (ForwardTriggerToGameObjectAction forwardTriggerToGameObjectAction in components)
+		foreach (ForwardTriggerToGameObjectAction forwardTriggerToGameObjectAction in transform.GetComponents<ForwardTriggerToGameObjectAction>())
 		{
 			forwardTriggerToGameObjectAction.gameObjectToForward = this.gameObject;
 		}
@@ -71,8 +70,7 @@ public class Product : UnityEngine.MonoBehaviour
 
 	private void SetSlotAlpha(float alpha)
 	{
-		SlotScript[] array = slots;
-		foreach (SlotScript slotScript in array)
+		foreach (SlotScript slotScript in slots)
 		{
 			slotScript.Alpha = alpha;
 		}
@@ -90,8 +88,7 @@ public class Product : UnityEngine.MonoBehaviour
 
 	public bool IsCompletelyFilled()
 	{
-		SlotScript[] array = slots;
-		foreach (SlotScript slotScript in array)
+		foreach (SlotScript slotScript in slots)
 		{
 			if (!slotScript.Occupied)
 			{
@@ -107,8 +104,7 @@ public class Product : UnityEngine.MonoBehaviour
 		{
 			return true;
 		}
-		SlotScript[] array = slots;
-		foreach (SlotScript slotScript in array)
+		foreach (SlotScript slotScript in slots)
 		{
 			if (slotScript.Occupied)
 			{
@@ -158,8 +154,7 @@ public class Product : UnityEngine.MonoBehaviour
 	private System.Collections.IEnumerator TryToFillAllSlotsCoroutine()
 	{
 		Seal();
-		SlotScript[] array = slots;
-		foreach (SlotScript slot in array)
+		foreach (SlotScript slot in slots)
 		{
 			if (!slot.Occupied)
 			{
@@ -186,8 +181,7 @@ public class Product : UnityEngine.MonoBehaviour
 
 	private void EmptyAllSlots()
 	{
-		SlotScript[] array = slots;
-		foreach (SlotScript slotScript in array)
+		foreach (SlotScript slotScript in slots)
 		{
 			if (slotScript.Occupied)
 			{
@@ -214,8 +208,7 @@ public class Product : UnityEngine.MonoBehaviour
 	public int GetNumberOfGemTypes(GEM_TYPE gemType)
 	{
 		int num = 0;
-		SlotScript[] array = slots;
-		foreach (SlotScript slotScript in array)
+		foreach (SlotScript slotScript in slots)
 		{
 			if (slotScript.type == gemType)
 			{

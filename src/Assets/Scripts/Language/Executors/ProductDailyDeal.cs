@@ -38,8 +38,7 @@ public class ProductDailyDeal : AbstractDailyDeal
 
 	private bool IsDailyDealProductType(PRODUCT_TYPE type)
 	{
-		PRODUCT_TYPE[] array = types;
-		foreach (PRODUCT_TYPE pRODUCT_TYPE in array)
+		foreach (PRODUCT_TYPE pRODUCT_TYPE in types)
 		{
 			if (pRODUCT_TYPE == type)
 			{

@@ -32,8 +32,7 @@ public class ProductHandler : UnityEngine.MonoBehaviour
 
 	private void ClearAllProductPlaces()
 	{
-		ProductPlace[] array = productPlaces;
-		foreach (ProductPlace productPlace in array)
+		foreach (ProductPlace productPlace in productPlaces)
 		{
 			UnityEngine.GameObject product = productPlace.Product;
 			if (!productPlace.Empty)
@@ -56,8 +55,7 @@ public class ProductHandler : UnityEngine.MonoBehaviour
 
 	private void FillEmptyProductPlaces()
 	{
-		ProductPlace[] array = productPlaces;
-		foreach (ProductPlace productPlace in array)
+		foreach (ProductPlace productPlace in productPlaces)
 		{
 			if (productPlace.Empty)
 			{

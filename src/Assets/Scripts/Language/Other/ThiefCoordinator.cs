@@ -77,8 +77,7 @@ public class ThiefCoordinator : AbstractHeroCoordinator
 		{
 			gemScript.transform.parent = base.transform;
 			gemScript.transform.localPosition = UnityEngine.Vector3.zero;
-			UnityEngine.Renderer[] componentsInChildren = gemScript.gameObject.GetComponentsInChildren<UnityEngine.Renderer>();
-			foreach (UnityEngine.Renderer renderer in componentsInChildren)
+			foreach (UnityEngine.Renderer renderer in gemScript.gameObject.GetComponentsInChildren<UnityEngine.Renderer>())
 			{
 				renderer.enabled = false;
 			}
@@ -134,11 +133,9 @@ public class ThiefCoordinator : AbstractHeroCoordinator
 		{
 			return;
 		}
-		GemScript[] componentsInChildren = base.GetComponentsInChildren<GemScript>();
-		foreach (GemScript gemScript in componentsInChildren)
+		foreach (GemScript gemScript in base.GetComponentsInChildren<GemScript>())
 		{
-			UnityEngine.Renderer[] componentsInChildren2 = gemScript.gameObject.GetComponentsInChildren<UnityEngine.Renderer>();
-			foreach (UnityEngine.Renderer renderer in componentsInChildren2)
+			foreach (UnityEngine.Renderer renderer in gemScript.gameObject.GetComponentsInChildren<UnityEngine.Renderer>())
 			{
 				renderer.enabled = true;
 			}
