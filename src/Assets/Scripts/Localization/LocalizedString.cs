@@ -10,16 +10,16 @@ public class LocalizedString : MonoBehaviour
 			Debug.LogError("Can't find localized string with Key: " + this.key);
 			return;
 		}
-		SpriteText componentInChildren = base.GetComponentInChildren<SpriteText>();
-		if (componentInChildren != null)
+		SpriteText spriteText = base.GetComponentInChildren<SpriteText>();
+		if (spriteText != null)
 		{
-			componentInChildren.Text = localizedString;
+			spriteText.Text = localizedString;
 			return;
 		}
-		TextMesh componentInChildren2 = base.GetComponentInChildren<TextMesh>();
-		if (componentInChildren2 != null)
+		TextMesh textMesh = base.GetComponentInChildren<TextMesh>();
+		if (textMesh != null)
 		{
-			componentInChildren2.text = localizedString;
+			textMesh.text = localizedString;
 			return;
 		}
 		Debug.LogWarning("No text component to assign localized Text!");

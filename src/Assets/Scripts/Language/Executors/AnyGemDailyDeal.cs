@@ -11,11 +11,11 @@ public class AnyGemDailyDeal : AbstractDailyDeal
 
 	public override void ApplyDeal(Product soldProduct)
 	{
-		int num = 0;
+		int gemCount = 0;
 		foreach (GEM_TYPE type in gems)
 		{
-			num += soldProduct.GetNumberOfGemTypes(type);
+			gemCount += soldProduct.GetNumberOfGemTypes(type);
 		}
-		AddGolds(num * this.goldPerGem);
+		AddGolds(gemCount * this.goldPerGem);
 	}
 }

@@ -36,9 +36,9 @@ public class DailyDealManager : UnityEngine.MonoBehaviour
 
 	private bool ExistsApplicableDailyDeal()
 	{
-		foreach (AbstractDailyDeal abstractDailyDeal in chapterDailyDeals)
+		foreach (AbstractDailyDeal dailyDeal in chapterDailyDeals)
 		{
-			if (abstractDailyDeal.CanBeUsed())
+			if (dailyDeal.CanBeUsed())
 			{
 				return true;
 			}
@@ -52,8 +52,8 @@ public class DailyDealManager : UnityEngine.MonoBehaviour
 		{
 			do
 			{
-				AbstractDailyDeal abstractDailyDeal = chapterDailyDeals[UnityEngine.Random.Range(0, this.chapterDailyDeals.Length)];
-				actualDailyDeal = ((!abstractDailyDeal.CanBeUsed()) ? null : abstractDailyDeal);
+				AbstractDailyDeal dailyDeal = chapterDailyDeals[UnityEngine.Random.Range(0, this.chapterDailyDeals.Length)];
+				actualDailyDeal = ((!dailyDeal.CanBeUsed()) ? null : dailyDeal);
 			}
 			while (actualDailyDeal == null);
 			actualDailyDeal.Reset();
@@ -80,9 +80,9 @@ public class DailyDealManager : UnityEngine.MonoBehaviour
 			int bonusGold = actualDailyDeal.BonusGold;
 			if (bonusGold > 0)
 			{
-				UnityEngine.GameObject gameObject = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(bonusGoldTextPrefab);
-				gameObject.GetComponentInChildren<SpriteText>().Text = Languages.Instance.GetLocalizedString("dailyDealBonus") + " +" + bonusGold + " " + Languages.Instance.GetLocalizedString("dailyDealGold");
-				gameObject.transform.position = this.bonusGoldTextPosition;
+				UnityEngine.GameObject bonusGoldText = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(bonusGoldTextPrefab);
+				bonusGoldText.GetComponentInChildren<SpriteText>().Text = Languages.Instance.GetLocalizedString("dailyDealBonus") + " +" + bonusGold + " " + Languages.Instance.GetLocalizedString("dailyDealGold");
+				bonusGoldText.transform.position = this.bonusGoldTextPosition;
 				UnityEngine.Object.Instantiate(particlePrefab);
 				Managers.Audio.ProductSold.Play();
 			}

@@ -38,12 +38,12 @@ public class Product : UnityEngine.MonoBehaviour
 
 	private void Start()
 	{
-		UnityEngine.Transform transform = base.transform.FindChild("view/@productModel");
-		transform.GetComponent<UIButton>().scriptWithMethodToInvoke = this;
-		transform.GetComponent<UIButton>().methodToInvoke = "OnClick";
-		foreach (ForwardTriggerToGameObjectAction forwardTriggerToGameObjectAction in transform.GetComponents<ForwardTriggerToGameObjectAction>())
+		UnityEngine.Transform productModel = base.transform.FindChild("view/@productModel");
+		productModel.GetComponent<UIButton>().scriptWithMethodToInvoke = this;
+		productModel.GetComponent<UIButton>().methodToInvoke = "OnClick";
+		foreach (ForwardTriggerToGameObjectAction forwardAction in productModel.GetComponents<ForwardTriggerToGameObjectAction>())
 		{
-			forwardTriggerToGameObjectAction.gameObjectToForward = this.gameObject;
+			forwardAction.gameObjectToForward = this.gameObject;
 		}
 		Seal();
 		iTween.ScaleFrom(base.gameObject, iTween.Hash(new object[]
@@ -207,14 +207,14 @@ public class Product : UnityEngine.MonoBehaviour
 
 	public int GetNumberOfGemTypes(GEM_TYPE gemType)
 	{
-		int num = 0;
+		int count = 0;
 		foreach (SlotScript slotScript in slots)
 		{
 			if (slotScript.type == gemType)
 			{
-				num++;
+				count++;
 			}
 		}
-		return num;
+		return count;
 	}
 }

@@ -38,9 +38,9 @@ public class ProductDailyDeal : AbstractDailyDeal
 
 	private bool IsDailyDealProductType(PRODUCT_TYPE type)
 	{
-		foreach (PRODUCT_TYPE pRODUCT_TYPE in types)
+		foreach (PRODUCT_TYPE productType in types)
 		{
-			if (pRODUCT_TYPE == type)
+			if (productType == type)
 			{
 				return true;
 			}

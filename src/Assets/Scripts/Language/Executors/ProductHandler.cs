@@ -37,8 +37,8 @@ public class ProductHandler : UnityEngine.MonoBehaviour
 			UnityEngine.GameObject product = productPlace.Product;
 			if (!productPlace.Empty)
 			{
-				Product component = product.GetComponent<Product>();
-				if (component.IsCompletelyEmpty())
+				Product productScript = product.GetComponent<Product>();
+				if (productScript.IsCompletelyEmpty())
 				{
 					UnityEngine.Object.Destroy(productPlace.Product);
 					productPlace.Product = null;
@@ -99,20 +99,20 @@ public class ProductHandler : UnityEngine.MonoBehaviour
 	private void ProductCompleted(UnityEngine.GameObject product)
 	{
 		Managers.Objects.Achievements.JewelsForged++;
-		Product component = product.GetComponent<Product>();
-		Managers.Objects.Achievements.GemsUsedInNight += component.SlotsCount;
-		DailyDealManager.Instance.ApplyDeal(component);
+		Product productScript = product.GetComponent<Product>();
+		Managers.Objects.Achievements.GemsUsedInNight += productScript.SlotsCount;
+		DailyDealManager.Instance.ApplyDeal(productScript);
 		SellProduct(product);
 	}
 
 	private void SellProduct(UnityEngine.GameObject product)
 	{
-		Product component = product.GetComponent<Product>();
-		component.ProductForged -= ProductCompleted;
+		Product productScript = product.GetComponent<Product>();
+		productScript.ProductForged -= ProductCompleted;
 		Managers.Audio.ProductSold.Play();
-		Managers.Player.Money += component.price;
-		Managers.Objects.Achievements.MoneyEarned += component.price;
-		Managers.Objects.Achievements.MoneyEarnedInNight += component.price;
+		Managers.Player.Money += productScript.price;
+		Managers.Objects.Achievements.MoneyEarned += productScript.price;
+		Managers.Objects.Achievements.MoneyEarnedInNight += productScript.price;
 		iTween.ScaleTo(product, new UnityEngine.Vector3(0.1f, 0.1f, 1f), 0.3f);
 		UnityEngine.Object.Destroy(product, 0.3f);
 		UnityEngine.Vector3 position = new UnityEngine.Vector3(product.transform.position.x, product.transform.position.y, product.transform.position.z - 2f);
@@ -122,8 +122,8 @@ public class ProductHandler : UnityEngine.MonoBehaviour
 			product.transform.position,
 			Managers.Objects.MoneyLabelJewelery.transform.position
 		};
-		UnityEngine.GameObject gameObject = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(Managers.Prefabs.moneyParticles, product.transform.position, UnityEngine.Quaternion.identity);
-		iTween.MoveTo(gameObject, iTween.Hash(new object[]
+		UnityEngine.GameObject moneyParticles = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(Managers.Prefabs.moneyParticles, product.transform.position, UnityEngine.Quaternion.identity);
+		iTween.MoveTo(moneyParticles, iTween.Hash(new object[]
 		{
 			"path",
 			path,
@@ -132,7 +132,7 @@ public class ProductHandler : UnityEngine.MonoBehaviour
 			"easetype",
 			iTween.EaseType.easeOutCubic
 		}));
-		UnityEngine.Object.Destroy(gameObject, 1.5f);
+		UnityEngine.Object.Destroy(moneyParticles, 1.5f);
 		ProductPlace place = product.GetComponent<Product>().Place;
 		place.Product = null;
 		StartCoroutine(FillProductPlace(place, 1f));

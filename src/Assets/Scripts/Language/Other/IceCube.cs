@@ -74,8 +74,8 @@ public class IceCube : UnityEngine.MonoBehaviour
 
 	private void CreateIceCubeParticles()
 	{
-		UnityEngine.GameObject gameObject = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(iceCubeParticles);
-		gameObject.transform.parent = transform;
-		gameObject.transform.localPosition = new UnityEngine.Vector3(UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f) + 3, -2f);
+		UnityEngine.GameObject particles = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(iceCubeParticles);
+		particles.transform.parent = transform;
+		particles.transform.localPosition = new UnityEngine.Vector3(UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f) + 3, -2f);
 	}
 }

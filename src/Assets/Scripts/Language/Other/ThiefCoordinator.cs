@@ -140,9 +140,9 @@ public class ThiefCoordinator : AbstractHeroCoordinator
 				renderer.enabled = true;
 			}
 			gemScript.transform.parent = Managers.Objects.SweepingFloor.transform;
-			UnityEngine.Vector2 vector = UnityEngine.Random.insideUnitCircle;
-			UnityEngine.Vector3 vector2 = new UnityEngine.Vector3(vector.x, 0f, vector.y);
-			gemScript.transform.position = base.transform.position + vector2;
+			UnityEngine.Vector2 circlePoint = UnityEngine.Random.insideUnitCircle;
+			UnityEngine.Vector3 offset = new UnityEngine.Vector3(circlePoint.x, 0f, circlePoint.y);
+			gemScript.transform.position = base.transform.position + offset;
 			gemScript.gameObject.animation.Play("gemScale");
 			gemScript.gameObject.GetComponent<GemPickUp>().enabled = true;
 		}
