@@ -26,7 +26,7 @@ public class ThiefCoordinator : AbstractHeroCoordinator
 		stealingTimer = new Timer();
 		stealingTimer.AutoOff = true;
 		stealingTimer.Time = this.stealingTime;
-		stealingTimer.TimeIsUpEvent += new Timer.TimeDelegate(ChestLooted);
+		stealingTimer.TimeIsUpEvent += ChestLooted;
 		stealingTimer.Active = false;
 	}
 

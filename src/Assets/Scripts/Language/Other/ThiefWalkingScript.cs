@@ -40,7 +40,7 @@ public class ThiefWalkingScript : UnityEngine.MonoBehaviour
 		pauseTimer = new Timer();
 		pauseTimer.Time = 0.5f;
 		pauseTimer.AutoOff = true;
-		pauseTimer.TimeIsUpEvent += new Timer.TimeDelegate(UnPause);
+		pauseTimer.TimeIsUpEvent += UnPause;
 		pauseTimer.Active = false;
 	}
 
