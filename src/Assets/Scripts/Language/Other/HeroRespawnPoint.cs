@@ -2,10 +2,6 @@ public class HeroRespawnPoint : UnityEngine.MonoBehaviour
 {
 	public WayPoint[] startingWaypoints;
 
-	public HeroRespawnPoint()
-	{
-	}
-
 	private void OnDrawGizmos()
 	{
 		UnityEngine.Gizmos.DrawIcon(transform.position, "heroRespawnGizmo.png");

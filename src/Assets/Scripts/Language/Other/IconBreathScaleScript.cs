@@ -1,9 +1,5 @@
 public class IconBreathScaleScript : UnityEngine.MonoBehaviour
 {
-	public IconBreathScaleScript()
-	{
-	}
-
 	private void Start()
 	{
 		base.animation["IconBubble"].wrapMode = UnityEngine.WrapMode.Once;

@@ -3,10 +3,6 @@ public class IconBubbleScript : UnityEngine.MonoBehaviour
 {
 	public UnityEngine.AudioClip clip;
 
-	public IconBubbleScript()
-	{
-	}
-
 	public void playOnBubble()
 	{
 		audio.pitch = UnityEngine.Random.Range(0.85f, 1.2f);

@@ -20,10 +20,6 @@ public class ThiefAnimator : UnityEngine.MonoBehaviour
 
 	private readonly string ANIM_HIT_BAG = "hitBag";
 
-	public ThiefAnimator()
-	{
-	}
-
 	private void Start()
 	{
 		modelController = this.gameObject.GetComponent<DoubleModelController>();

@@ -15,10 +15,6 @@ public class ThiefCoordinator : AbstractHeroCoordinator
 
 	private bool hasLoot;
 
-	public ThiefCoordinator()
-	{
-	}
-
 	private void Start()
 	{
 		anim = this.GetComponent<ThiefAnimator>();

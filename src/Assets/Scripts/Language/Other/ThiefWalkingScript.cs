@@ -25,10 +25,6 @@ public class ThiefWalkingScript : UnityEngine.MonoBehaviour
 
 	private bool paused;
 
-	public ThiefWalkingScript()
-	{
-	}
-
 	private void Start()
 	{
 		mover = GetComponent<WayPointMover>();
