@@ -7,7 +7,7 @@ public class Credits : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		HideOptions();
+		HideCredits();
 	}
 	
 	public void ShowCredits()
@@ -16,13 +16,13 @@ public class Credits : MonoBehaviour
         AudioMMManager.GetInstance().showBoard.Play();
 	}
 	
-	private void HideOptions()
+	private void HideCredits()
 	{
 		view.SetActiveRecursively(false);
 	}
 	
 	public void BackButtonClicked()
 	{
-		HideOptions();
+		HideCredits();
 	}
 }
