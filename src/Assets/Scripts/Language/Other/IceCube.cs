@@ -21,7 +21,7 @@ public class IceCube : UnityEngine.MonoBehaviour
 	private void Start()
 	{
 		clicksLeft = clicksToCrack;
-		AppleCubeSprite();
+		ApplyCubeSprite();
 		this.cubeModel.animation["break"].speed = crackAnimationSpeed;
 		this.cubeModel.SetActiveRecursively(false);
 	}
@@ -40,14 +40,14 @@ public class IceCube : UnityEngine.MonoBehaviour
 		}
 		else
 		{
-			AppleCubeSprite();
+			ApplyCubeSprite();
 		}
 	}
 
 	private void Crack()
 	{
 		alreadyCracked = true;
-		AppleCubeSprite(-1);
+		ApplyCubeSprite(-1);
 		cubeModel.SetActiveRecursively(true);
 		base.GetComponentInChildren<UnityEngine.BoxCollider>().size = new UnityEngine.Vector3(0.01f, 0.01f, 0.01f);
 		if (CubeCracked != null)
@@ -57,14 +57,14 @@ public class IceCube : UnityEngine.MonoBehaviour
 		UnityEngine.Object.Destroy(this.gameObject, 4f);
 	}
 
-	private void AppleCubeSprite()
+	private void ApplyCubeSprite()
 	{
 		int index = this.cubes.Length - clicksLeft;
 		index = UnityEngine.Mathf.Clamp(index, 0, this.cubes.Length - 1);
-		AppleCubeSprite(index);
+		ApplyCubeSprite(index);
 	}
 
-	private void AppleCubeSprite(int index)
+	private void ApplyCubeSprite(int index)
 	{
 		for (int i = 0; i < this.cubes.Length; i++)
 		{
