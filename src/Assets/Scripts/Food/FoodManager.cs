@@ -80,17 +80,17 @@ public class FoodManager : MonoBehaviour
 
 	private void TriggerFoodCreated()
 	{
-		foreach (GameObject gameObject in this.listeners)
+		foreach (GameObject listener in this.listeners)
 		{
-			gameObject.SendMessage("FoodCreated", SendMessageOptions.DontRequireReceiver);
+			listener.SendMessage("FoodCreated", SendMessageOptions.DontRequireReceiver);
 		}
 	}
 
 	private void TriggerFoodVanished(FoodScript food)
 	{
-		foreach (GameObject gameObject in this.listeners)
+		foreach (GameObject listener in this.listeners)
 		{
-			gameObject.SendMessage("FoodVanished", food, SendMessageOptions.DontRequireReceiver);
+			listener.SendMessage("FoodVanished", food, SendMessageOptions.DontRequireReceiver);
 		}
 	}
 
@@ -186,8 +186,8 @@ public class FoodManager : MonoBehaviour
 		GameObject notFullFoodRack = this.GetNotFullFoodRack();
 		if (notFullFoodRack != null)
 		{
-			FoodRack component = notFullFoodRack.GetComponent<FoodRack>();
-			base.StartCoroutine(this.AddFoodToRack(food, component, 0.7f));
+			FoodRack rack = notFullFoodRack.GetComponent<FoodRack>();
+			base.StartCoroutine(this.AddFoodToRack(food, rack, 0.7f));
 		}
 		else
 		{
@@ -223,17 +223,17 @@ public class FoodManager : MonoBehaviour
 	private GameObject GetClosestNonChosenFood(Vector3 myPosition)
 	{
 		GameObject result = null;
-		float num = 999999f;
-		foreach (GameObject gameObject in this.activeFoods)
+		float closestDistance = 999999f;
+		foreach (GameObject food in this.activeFoods)
 		{
-			FoodScript component = gameObject.GetComponent<FoodScript>();
-			if (!component.IsChosenByAnyDragon())
+			FoodScript foodScript = food.GetComponent<FoodScript>();
+			if (!foodScript.IsChosenByAnyDragon())
 			{
-				float num2 = Vector3.Distance(myPosition, component.transform.position);
-				if (num2 < num)
+				float distance = Vector3.Distance(myPosition, foodScript.transform.position);
+				if (distance < closestDistance)
 				{
-					result = component.gameObject;
-					num = num2;
+					result = foodScript.gameObject;
+					closestDistance = distance;
 				}
 			}
 		}
@@ -243,15 +243,15 @@ public class FoodManager : MonoBehaviour
 	private GameObject GetClosestFood(Vector3 myPosition)
 	{
 		GameObject result = null;
-		float num = 999999f;
-		foreach (GameObject gameObject in this.activeFoods)
+		float closestDistance = 999999f;
+		foreach (GameObject food in this.activeFoods)
 		{
-			FoodScript component = gameObject.GetComponent<FoodScript>();
-			float num2 = Vector3.Distance(myPosition, component.transform.position);
-			if (num2 < num)
+			FoodScript foodScript = food.GetComponent<FoodScript>();
+			float distance = Vector3.Distance(myPosition, foodScript.transform.position);
+			if (distance < closestDistance)
 			{
-				result = component.gameObject;
-				num = num2;
+				result = foodScript.gameObject;
+				closestDistance = distance;
 			}
 		}
 		return result;
@@ -263,20 +263,20 @@ public class FoodManager : MonoBehaviour
 		{
 			return null;
 		}
-		GameObject gameObject = this.GetClosestNonChosenFood(myPosition);
-		if (gameObject == null)
+		GameObject food = this.GetClosestNonChosenFood(myPosition);
+		if (food == null)
 		{
-			gameObject = this.GetClosestFood(myPosition);
+			food = this.GetClosestFood(myPosition);
 		}
-		return gameObject;
+		return food;
 	}
 
 	private void ResetAllChosenFoods()
 	{
-		foreach (GameObject gameObject in this.activeFoods)
+		foreach (GameObject food in this.activeFoods)
 		{
-			FoodScript component = gameObject.GetComponent<FoodScript>();
-			component.SetChosenByAnyDragon(false);
+			FoodScript foodScript = food.GetComponent<FoodScript>();
+			foodScript.SetChosenByAnyDragon(false);
 		}
 	}
 
@@ -291,9 +291,9 @@ public class FoodManager : MonoBehaviour
 	public void Restore()
 	{
 		this.FindAndFillFoodRacks();
-		foreach (GameObject gameObject in this.GetAllFoodRacks())
+		foreach (GameObject foodRack in this.GetAllFoodRacks())
 		{
-			gameObject.GetComponent<FoodRack>().Restore();
+			foodRack.GetComponent<FoodRack>().Restore();
 		}
 	}
 
@@ -334,8 +334,8 @@ public class FoodManager : MonoBehaviour
 	private void FindAndFillFoodRacks()
 	{
 		this.foodRacks = new List<GameObject>();
-		FoodRack[] componentsInChildren = Managers.Objects.Racks.GetComponentsInChildren<FoodRack>();
-		foreach (FoodRack foodRack in componentsInChildren)
+		FoodRack[] racks = Managers.Objects.Racks.GetComponentsInChildren<FoodRack>();
+		foreach (FoodRack foodRack in racks)
 		{
 			this.foodRacks.Add(foodRack.gameObject);
 			foodRack.FoodRackCountChanged += new FoodRack.FoodRackCountChangedHandler(this.TriggerFoodCountChanged);
@@ -348,11 +348,11 @@ public class FoodManager : MonoBehaviour
 
 	private GameObject GetNotEmptyFoodRack()
 	{
-		foreach (GameObject gameObject in this.GetAllFoodRacks())
+		foreach (GameObject foodRack in this.GetAllFoodRacks())
 		{
-			if (!gameObject.GetComponent<FoodRack>().IsEmpty())
+			if (!foodRack.GetComponent<FoodRack>().IsEmpty())
 			{
-				return gameObject;
+				return foodRack;
 			}
 		}
 		return null;
@@ -360,11 +360,11 @@ public class FoodManager : MonoBehaviour
 
 	public GameObject GetNotFullFoodRack()
 	{
-		foreach (GameObject gameObject in this.GetAllFoodRacks())
+		foreach (GameObject foodRack in this.GetAllFoodRacks())
 		{
-			if (!gameObject.GetComponent<FoodRack>().IsFull())
+			if (!foodRack.GetComponent<FoodRack>().IsFull())
 			{
-				return gameObject;
+				return foodRack;
 			}
 		}
 		return null;
@@ -372,22 +372,22 @@ public class FoodManager : MonoBehaviour
 
 	public int GetOverallFoodCount()
 	{
-		int num = 0;
-		foreach (GameObject gameObject in this.GetAllFoodRacks())
+		int foodCount = 0;
+		foreach (GameObject foodRack in this.GetAllFoodRacks())
 		{
-			num += gameObject.GetComponent<FoodRack>().FoodCount;
+			foodCount += foodRack.GetComponent<FoodRack>().FoodCount;
 		}
-		return num;
+		return foodCount;
 	}
 
 	public int GetOverallFoodRacksCapacity()
 	{
-		int num = 0;
-		foreach (GameObject gameObject in this.GetAllFoodRacks())
+		int capacity = 0;
+		foreach (GameObject foodRack in this.GetAllFoodRacks())
 		{
-			num += gameObject.GetComponent<FoodRack>().Capacity;
+			capacity += foodRack.GetComponent<FoodRack>().Capacity;
 		}
-		return num;
+		return capacity;
 	}
 
 	public int GetNextFoodRackPrice()
@@ -397,22 +397,22 @@ public class FoodManager : MonoBehaviour
 
 	public int GetPriceToFillAll()
 	{
-		int num = this.GetPriceToFullFillAll();
-		if (num <= Managers.Player.Money)
+		int priceToFullFillAll = this.GetPriceToFullFillAll();
+		if (priceToFullFillAll <= Managers.Player.Money)
 		{
-			return num;
+			return priceToFullFillAll;
 		}
-		int num2 = Managers.Player.Money / this.FoodPrice;
-		return num2 * this.FoodPrice;
+		int maxFoodWeCanAfford = Managers.Player.Money / this.FoodPrice;
+		return maxFoodWeCanAfford * this.FoodPrice;
 	}
 
 	private int GetPriceToFullFillAll()
 	{
-		int num = 0;
-		foreach (GameObject gameObject in this.GetAllFoodRacks())
+		int price = 0;
+		foreach (GameObject foodRack in this.GetAllFoodRacks())
 		{
-			num += gameObject.GetComponent<FoodRack>().GetPriceToFullFill();
+			price += foodRack.GetComponent<FoodRack>().GetPriceToFullFill();
 		}
-		return num;
+		return price;
 	}
 }
