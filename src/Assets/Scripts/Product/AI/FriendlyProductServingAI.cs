@@ -45,36 +45,36 @@ public class FriendlyProductServingAI : IProductServingAI
 
     private int GetMissingGemsCount(ProductInfo product, GEM_TYPE[] availableGems)
     {
-        int num = 0;
-        IList<GEM_TYPE> source = MakeList<GEM_TYPE>(availableGems);
-        foreach (GEM_TYPE gem_type in product.Gems)
+        int missingGemsCount = 0;
+        IList<GEM_TYPE> remainingGems = MakeList<GEM_TYPE>(availableGems);
+        foreach (GEM_TYPE gem in product.Gems)
         {
-            if (source.Contains(gem_type))
+            if (remainingGems.Contains(gem))
             {
-                source.Remove(gem_type);
+                remainingGems.Remove(gem);
             }
             else
             {
-                num++;
+                missingGemsCount++;
             }
         }
-        return num;
+        return missingGemsCount;
     }
 
     private IList<T> MakeList<T>(T[] array)
     {
         IList<T> list = new List<T>();
-        foreach (T local in array)
+        foreach (T item in array)
         {
-            list.Add(local);
+            list.Add(item);
         }
         return list;
     }
 
     private ProductInfo ChooseProduct()
     {
-        double num = this.random.NextDouble();
-        if (((double) num) <= RANDOM_PRODUCT_PROBABILITY)
+        double chance = this.random.NextDouble();
+        if (((double) chance) <= RANDOM_PRODUCT_PROBABILITY)
         {
             if (Managers.Objects.DayCounter.Day > 1)
             {
@@ -94,23 +94,23 @@ public class FriendlyProductServingAI : IProductServingAI
     private ProductInfo GetGemWeightedRandomOfLowestMissingProducts()
     {
         IList<ProductInfo> lowestMissingProductList = this.GetLowestMissingProductList();
-        int num = 0;
+        int gemsCount = 0;
         foreach (ProductInfo info in lowestMissingProductList)
         {
-            num += info.Gems.Length;
+            gemsCount += info.Gems.Length;
         }
-        int num2 = 0;
-        ProductInfo[] infoArray = new ProductInfo[num];
+        int index = 0;
+        ProductInfo[] weightedProducts = new ProductInfo[gemsCount];
         foreach (ProductInfo info in lowestMissingProductList)
         {
             for (int k = 0; k < info.Gems.Length; k++)
             {
-                infoArray[num2] = info;
-                num2++;
+                weightedProducts[index] = info;
+                index++;
             }
         }
-        int num4 = this.random.Next(num);
-        return infoArray[num4];
+        int chosenIndex = this.random.Next(gemsCount);
+        return weightedProducts[chosenIndex];
     }
 
     private IList<ProductInfo> GetLowestMissingProductList()

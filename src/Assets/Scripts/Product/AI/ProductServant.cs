@@ -21,11 +21,11 @@ public class ProductServant
         ProductInfo info = new ProductInfo();
         info.Price = go.GetComponent<Product>().price;
         info.Type = go.GetComponent<Product>().type;
-        SlotScript[] componentsInChildren = go.GetComponentsInChildren<SlotScript>();
-        GEM_TYPE[] gems = new GEM_TYPE[componentsInChildren.Length];
-        for (int i = 0; i < componentsInChildren.Length; i++)
+        SlotScript[] slots = go.GetComponentsInChildren<SlotScript>();
+        GEM_TYPE[] gems = new GEM_TYPE[slots.Length];
+        for (int i = 0; i < slots.Length; i++)
         {
-            gems[i] = componentsInChildren[i].type;
+            gems[i] = slots[i].type;
         }
         info.Gems = gems;
         Object.Destroy(go);
@@ -40,22 +40,22 @@ public class ProductServant
 
     private GEM_TYPE[] GetAvailableGems()
     {
-        GemScript[] gemScriptArray = Managers.Objects.ChestManager.ChestJewelery.GetComponent<Chest>().GetAllGems();
-        GEM_TYPE[] gem_typeArray = new GEM_TYPE[gemScriptArray.Length];
-        for (int i = 0; i < gemScriptArray.Length; i++)
+        GemScript[] gems = Managers.Objects.ChestManager.ChestJewelery.GetComponent<Chest>().GetAllGems();
+        GEM_TYPE[] gemTypes = new GEM_TYPE[gems.Length];
+        for (int i = 0; i < gems.Length; i++)
         {
-            gem_typeArray[i] = gemScriptArray[i].type;
+            gemTypes[i] = gems[i].type;
         }
-        return gem_typeArray;
+        return gemTypes;
     }
 
     private GameObject GetProductPrefabOfType(PRODUCT_TYPE type)
     {
-        foreach (GameObject obj2 in Managers.Prefabs.productPrefabs)
+        foreach (GameObject productPrefab in Managers.Prefabs.productPrefabs)
         {
-            if (obj2.GetComponent<Product>().type == type)
+            if (productPrefab.GetComponent<Product>().type == type)
             {
-                return obj2;
+                return productPrefab;
             }
         }
         Debug.LogError("No ProductPrefab of PRODUCT_TYPE: " + type);
