@@ -138,8 +138,8 @@ public class FoodRack : MonoBehaviour {
 		if(priceToFullFill <= Managers.Player.Money)
 			return priceToFullFill;
 		else {
-			int maxFoodWeCanAfford = Managers.Player.Money / (int) Managers.Food.FoodPrice;	
-			return maxFoodWeCanAfford * (int) Managers.Food.FoodPrice;
+			int maxFoodWeCanAfford = Managers.Player.Money / Managers.Food.FoodPrice;	
+			return maxFoodWeCanAfford * Managers.Food.FoodPrice;
 		}
 	}
 	

@@ -73,8 +73,7 @@ public class FriendlyProductServingAI : IProductServingAI
 
     private ProductInfo ChooseProduct()
     {
-        double chance = this.random.NextDouble();
-        if (((double) chance) <= RANDOM_PRODUCT_PROBABILITY)
+        if (this.random.NextDouble() <= RANDOM_PRODUCT_PROBABILITY)
         {
             if (Managers.Objects.DayCounter.Day > 1)
             {
@@ -109,8 +108,7 @@ public class FriendlyProductServingAI : IProductServingAI
                 index++;
             }
         }
-        int chosenIndex = this.random.Next(gemsCount);
-        return weightedProducts[chosenIndex];
+        return weightedProducts[this.random.Next(gemsCount)];
     }
 
     private IList<ProductInfo> GetLowestMissingProductList()
