@@ -95,12 +95,12 @@ public class EggScript : MonoBehaviour
 		{
 			if (UnityEngine.Random.value > this.emptyProbability)
 			{
-				GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(this.dragonPrefab);
-				gameObject.GetComponent<SleepScript>().Nest = this.Nest.gameObject;
-				this.Nest.Dragon = gameObject;
-				gameObject.transform.parent = this.Nest.transform.parent;
-				gameObject.transform.position = this.Nest.NestPoint.position;
-				Managers.Objects.DragonManager.RegisterDragon(gameObject);
+				GameObject dragon = (GameObject)UnityEngine.Object.Instantiate(this.dragonPrefab);
+				dragon.GetComponent<SleepScript>().Nest = this.Nest.gameObject;
+				this.Nest.Dragon = dragon;
+				dragon.transform.parent = this.Nest.transform.parent;
+				dragon.transform.position = this.Nest.NestPoint.position;
+				Managers.Objects.DragonManager.RegisterDragon(dragon);
 			}
 			UnityEngine.Object.Destroy(base.gameObject, 3f);
 			this.Nest.Egg = null;
