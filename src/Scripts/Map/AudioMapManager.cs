@@ -57,12 +57,12 @@ public class AudioMapManager : MonoBehaviour
 		{
 			return UnityEngine.Random.Range(0, this.musics.Length);
 		}
-		int num = this.actualMusicIndex + 1;
-		if (num >= this.musics.Length)
+		int nextIndex = this.actualMusicIndex + 1;
+		if (nextIndex >= this.musics.Length)
 		{
-			num = 0;
+			nextIndex = 0;
 		}
-		return num;
+		return nextIndex;
 	}
 
 	public AudioSource click;

@@ -30,12 +30,12 @@ public class CaveButtons : MonoBehaviour
 
 	private void RefreshCaveButton(int chapterIndex, GameObject caveButton)
 	{
-		OnClickTrigger component = caveButton.GetComponent<OnClickTrigger>();
-		OnHoverTrigger component2 = caveButton.GetComponent<OnHoverTrigger>();
-		bool flag = SaveDataContainer.Instance.IsInCave(chapterIndex) || SaveDataContainer.Instance.LastCave >= chapterIndex;
-		component2.SendTriggerOffManually();
-		component.deactivated = !flag;
-		component2.deactivated = !flag;
+		OnClickTrigger clickTrigger = caveButton.GetComponent<OnClickTrigger>();
+		OnHoverTrigger hoverTrigger = caveButton.GetComponent<OnHoverTrigger>();
+		bool chapterReached = SaveDataContainer.Instance.IsInCave(chapterIndex) || SaveDataContainer.Instance.LastCave >= chapterIndex;
+		hoverTrigger.SendTriggerOffManually();
+		clickTrigger.deactivated = !chapterReached;
+		hoverTrigger.deactivated = !chapterReached;
 	}
 
 	public GameObject caveButton1;

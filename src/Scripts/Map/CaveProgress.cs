@@ -25,16 +25,16 @@ public class CaveProgress : MonoBehaviour
 	{
 		this.caveProgress.SetValueInstantly(0f);
 		this.caveProgress.SetValueGradually(SaveDataContainer.Instance.ProgressInCave(this.chapterIndex));
-		int num = SaveDataContainer.Instance.DaysElapsedInCave(this.chapterIndex);
-		float value = 1f - (float)num / (float)this.maxDaysToExpert;
+		int daysElapsed = SaveDataContainer.Instance.DaysElapsedInCave(this.chapterIndex);
+		float value = 1f - (float)daysElapsed / (float)this.maxDaysToExpert;
 		this.expertProgress.SetValueInstantly(1f);
 		this.expertProgress.SetValueGradually(value);
 	}
 
 	private void RefreshVisibility()
 	{
-		bool flag = SaveDataContainer.Instance.IsInCave(this.chapterIndex) || SaveDataContainer.Instance.LastCave >= this.chapterIndex;
-		if (flag)
+		bool chapterReached = SaveDataContainer.Instance.IsInCave(this.chapterIndex) || SaveDataContainer.Instance.LastCave >= this.chapterIndex;
+		if (chapterReached)
 		{
 			this.caveProgress.gameObject.SetActiveRecursively(true);
 			this.expertProgress.gameObject.SetActiveRecursively(true);
