@@ -16,8 +16,8 @@ public class WayPoint : MonoBehaviour
 
 	public Vector3 GetRandomXZPointLocal()
 	{
-		Vector2 normalized = UnityEngine.Random.insideUnitCircle;
-		Vector3 b = new Vector3(normalized.x, 0f, normalized.y);
+		Vector2 circlePoint = UnityEngine.Random.insideUnitCircle;
+		Vector3 b = new Vector3(circlePoint.x, 0f, circlePoint.y);
 		return b * this.radius;
 	}
 

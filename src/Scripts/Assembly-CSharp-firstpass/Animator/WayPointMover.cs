@@ -31,17 +31,17 @@ public class WayPointMover : MonoBehaviour
 
 	private void GoBetweenWaypoints(WayPoint wpFrom, WayPoint wpTo)
 	{
-		Vector3 position = (!this.useRandom) ? wpFrom.transform.position : wpFrom.GetRandomXZPointGlobal();
-		Vector3 position2 = (!this.useRandom) ? wpTo.transform.position : wpTo.GetRandomXZPointGlobal();
-		this.NextWaypointScheduled(position2);
-		float time = this.GetTimeToTravel(position, position2, this.speed);
-		base.transform.position = position;
+		Vector3 fromPosition = (!this.useRandom) ? wpFrom.transform.position : wpFrom.GetRandomXZPointGlobal();
+		Vector3 toPosition = (!this.useRandom) ? wpTo.transform.position : wpTo.GetRandomXZPointGlobal();
+		this.NextWaypointScheduled(toPosition);
+		float time = this.GetTimeToTravel(fromPosition, toPosition, this.speed);
+		base.transform.position = fromPosition;
 		iTween.MoveTo(base.gameObject, iTween.Hash(new object[]
 		{
 			"x",
-			position2.x,
+			toPosition.x,
 			"z",
-			position2.z,
+			toPosition.z,
 			"time",
 			time,
 			"easetype",
