@@ -38,9 +38,9 @@ public class SaveLoadXML : MonoBehaviour
 				this.LoadXML();
 				Debug.Log("Data loaded");
 			}
-			catch (Exception message)
+			catch (Exception exception)
 			{
-				Debug.LogError(message);
+				Debug.LogError(exception);
 			}
 			finally
 			{
@@ -69,9 +69,9 @@ public class SaveLoadXML : MonoBehaviour
 				this.CreateXML();
 				Debug.Log("Data Saved");
 			}
-			catch (Exception message2)
+			catch (Exception exception)
 			{
-				Debug.LogError(message2);
+				Debug.LogError(exception);
 			}
 			finally
 			{

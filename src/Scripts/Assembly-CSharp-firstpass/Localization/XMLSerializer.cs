@@ -48,7 +48,7 @@ public class XMLSerializer
 
 	public void CreateXML(object data)
 	{
-		string s = this.SerializeObject(data);
+		string xml = this.SerializeObject(data);
 		FileInfo fileInfo = new FileInfo(this.fileLocation + "/" + this.fileName);
 		StreamWriter streamWriter;
 		if (!fileInfo.Exists)
@@ -60,7 +60,7 @@ public class XMLSerializer
 			fileInfo.Delete();
 			streamWriter = fileInfo.CreateText();
 		}
-		streamWriter.Write(s);
+		streamWriter.Write(xml);
 		streamWriter.Close();
 	}
 
