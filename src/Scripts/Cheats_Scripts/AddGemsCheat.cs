@@ -64,17 +64,17 @@ public class AddGemsCheat : AbstractCheat
 		GameObject notFullCaveChest = Managers.Objects.ChestManager.GetNotFullCaveChest();
 		if (notFullCaveChest != null)
 		{
-			GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(gemPrefab);
+			GameObject gem = (GameObject)UnityEngine.Object.Instantiate(gemPrefab);
 			Vector3 randomPositionFromArea = notFullCaveChest.GetComponent<Area>().GetRandomPositionFromArea();
-			gameObject.transform.position = randomPositionFromArea;
-			gameObject.gameObject.GetComponent<GemPickUp>().enabled = false;
-			gameObject.gameObject.GetComponent<GemScript>().DisableAnimation(1f);
-			gameObject.animation.Play("gemScaleDown");
+			gem.transform.position = randomPositionFromArea;
+			gem.gameObject.GetComponent<GemPickUp>().enabled = false;
+			gem.gameObject.GetComponent<GemScript>().DisableAnimation(1f);
+			gem.animation.Play("gemScaleDown");
 			if (!notFullCaveChest.GetComponent<Chest>().ShouldBeNextGemDisplayed())
 			{
-				gameObject.gameObject.GetComponent<GemScript>().DisableRenderer(0f);
+				gem.gameObject.GetComponent<GemScript>().DisableRenderer(0f);
 			}
-			gameObject.transform.parent = notFullCaveChest.transform;
+			gem.transform.parent = notFullCaveChest.transform;
 		}
 	}
 
