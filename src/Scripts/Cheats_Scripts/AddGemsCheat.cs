@@ -65,8 +65,7 @@ public class AddGemsCheat : AbstractCheat
 		if (notFullCaveChest != null)
 		{
 			GameObject gem = (GameObject)UnityEngine.Object.Instantiate(gemPrefab);
-			Vector3 randomPositionFromArea = notFullCaveChest.GetComponent<Area>().GetRandomPositionFromArea();
-			gem.transform.position = randomPositionFromArea;
+			gem.transform.position = notFullCaveChest.GetComponent<Area>().GetRandomPositionFromArea();
 			gem.gameObject.GetComponent<GemPickUp>().enabled = false;
 			gem.gameObject.GetComponent<GemScript>().DisableAnimation(1f);
 			gem.animation.Play("gemScaleDown");

@@ -5,8 +5,7 @@ public class WayPoint : MonoBehaviour
 {
 	public Vector3 GetRandom3DPointLocal()
 	{
-		Vector3 normalized = UnityEngine.Random.insideUnitSphere;
-		return normalized * this.radius;
+		return UnityEngine.Random.insideUnitSphere * this.radius;
 	}
 
 	public Vector3 GetRandom3DPointGlobal()
@@ -17,8 +16,7 @@ public class WayPoint : MonoBehaviour
 	public Vector3 GetRandomXZPointLocal()
 	{
 		Vector2 circlePoint = UnityEngine.Random.insideUnitCircle;
-		Vector3 b = new Vector3(circlePoint.x, 0f, circlePoint.y);
-		return b * this.radius;
+		return new Vector3(circlePoint.x, 0f, circlePoint.y) * this.radius;
 	}
 
 	public Vector3 GetRandomXZPointGlobal()

@@ -58,8 +58,7 @@ public class WayPointMover : MonoBehaviour
 
 	private float GetTimeToTravel(Vector3 start, Vector3 target, float speed)
 	{
-		float num = Vector3.Distance(start, target);
-		return num / speed;
+		return Vector3.Distance(start, target) / speed;
 	}
 
 	private void WayPointReached()

@@ -71,8 +71,7 @@ public class XMLSerializer
 			StreamReader streamReader = File.OpenText(this.fileLocation + "/" + this.fileName);
 			string pXmlizedString = streamReader.ReadToEnd();
 			streamReader.Close();
-			LanguageDataPool result = (LanguageDataPool)this.DeserializeObject(pXmlizedString);
-			return result;
+			return (LanguageDataPool)this.DeserializeObject(pXmlizedString);
 		}
 		return null;
 	}
