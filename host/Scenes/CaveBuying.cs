@@ -1,4 +1,4 @@
-// The cave's buying, placing, editing and selling (job 8), as the Unity scene has it: the buy tabs' tab buttons,
+// The cave's buying, placing, editing and selling, as the Unity scene has it: the buy tabs' tab buttons,
 // the prefabs the buy buttons make (each a BuyableItem, moved in edit mode, sold by its SellableItem), the edit
 // and sell buttons, the really-sell board.
 using UnityEngine;
@@ -10,8 +10,7 @@ namespace Host
 	{
 		// The dragons' nests, the chef and the gremlin nest come from their parts (AddDragonParts, AddGemParts), which
 		// run before this one; the trolls' part (AddHeroParts, after it) makes its nest buyable itself. The gnome nest
-		// (issue 14, AddDebrisParts) is built here as far as buying needs it, for its owner to complete, or to replace
-		// by setting the button's nestPrefab to a nest of its own given to Buyable.
+		// is built here as far as buying needs it, for the debris and gnomes' part (AddDebrisParts) to complete.
 		static GameObject gnomeNestPrefab;
 
 		static partial void AddBuyingParts()

@@ -1,4 +1,4 @@
-// The host's builder of the cave's debris, gnomes and treasures (job 13), as the Unity scene has them: the debris under
+// The host's builder of the cave's debris, gnomes and treasures, as the Unity scene has them: the debris under
 // @debrises (some hiding a treasure) with their progress bar and working icon, the treasure, and the gnome of the
 // gnome nest that the buying part (CaveBuying.cs) makes buyable. The gnome prefab is not among the saved prefabs:
 // a restored nest makes its gnome anew.

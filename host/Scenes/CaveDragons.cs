@@ -1,4 +1,4 @@
-// The host's builder of the cave's dragons, food and eggs (job 9): the dragon of each chapter order (FIRST, SECOND,
+// The host's builder of the cave's dragons, food and eggs: the dragon of each chapter order (FIRST, SECOND,
 // THIRD) with its left and right models, the nests and eggs of the three dragons (the buy buttons' prefabs), the
 // hunger, zzz and sick icons, bones, particles, the level-up effect, the chef, and the food bar of the money panel.
 using UnityEngine;

@@ -1,4 +1,4 @@
-// The host's builder of the cave's escape menu, pause, sound and cheats (jobs 18 and 19): what the Unity scene holds
+// The host's builder of the cave's escape menu, pause, sound and cheats: what the Unity scene holds
 // for them (objects, components, inspector fields).
 using UnityEngine;
 using static Host.Build;

@@ -1,4 +1,4 @@
-// The host's builder of the cave's gems, chests and gremlins (job 10): the chapter's gem prefabs (three kinds for each
+// The host's builder of the cave's gems, chests and gremlins: the chapter's gem prefabs (three kinds for each
 // dragon order), the gem particles, the chests' gem area, the overall gem bar, the gremlin nest and gremlin. The gems'
 // sell buttons are on the jewellery table's gem counters (CaveJewelery.cs).
 using UnityEngine;

@@ -1,4 +1,4 @@
-// The host's builder of the cave's heroes (job 12): the knight, mage and thief with their left and right models, the
+// The host's builder of the cave's heroes: the knight, mage and thief with their left and right models, the
 // respawn points and way points under SpawnPoints, the items heroes drop, the hit particles, the hero essence, the
 // mage's ice bolt and ice cube, the dragons' health bar and attack clip, the troll nest and troll, and the worm.
 // The attack clips' events (DealDamage) do what the animation events of the Unity clips do.

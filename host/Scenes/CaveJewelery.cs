@@ -1,4 +1,4 @@
-// The host's builder of the cave's jewellery table and daily deals (job 11): the product places that ProductHandler
+// The host's builder of the cave's jewellery table and daily deals: the product places that ProductHandler
 // fills, the chapter's products (PrefabManager.productPrefabs) with their slots, the gem counters with their sell
 // buttons, the jewellery chest's area, the buttons that swap to the table and back, and the daily deals.
 using UnityEngine;

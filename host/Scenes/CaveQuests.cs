@@ -1,4 +1,4 @@
-// The host's builder of the cave's quests, rewards and magic jewel (job 15): the chapter's quests on objects under the
+// The host's builder of the cave's quests, rewards and magic jewel: the chapter's quests on objects under the
 // QuestManager (each a MakeMoneyQuest or MakeGemsQuest with its briefing board, its icon and its reward), the reward
 // boards, the QuestDisplayer (progress bar, quest flag showing the description, complete button) and the magic jewel
 // GUI with the places of its five parts.

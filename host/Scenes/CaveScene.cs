@@ -26,17 +26,17 @@ namespace Host
 		// A CreatureNest's creature is left out: a restored nest makes it anew (listing it would double it)
 		static List<GameObject> savedPrefabs;
 
-		static partial void AddBuyingParts();        // buy buttons' prefabs, edit and sell buttons, really-sell board (job 8)
-		static partial void AddDragonParts();        // dragons, food, eggs, the chef (job 9)
-		static partial void AddGemParts();           // gems, chest progress, gremlins (job 10)
-		static partial void AddJeweleryParts();      // the jewellery table, products, daily deals (job 11)
-		static partial void AddHeroParts();          // heroes, way points, trolls, essences (job 12)
-		static partial void AddDebrisParts();        // debris, gnomes, treasures (job 13)
-		static partial void AddShopParts();          // shop upgrades, achievements display (jobs 14, 16)
-		static partial void AddQuestParts();         // quests, rewards, the magic jewel (job 15)
-		static partial void AddTutorialParts();      // tutorials, the skip board (job 17)
-		static partial void AddEscapeMenuParts();    // escape menu, pause, music (job 18)
-		static partial void AddCheatParts();         // cheats (job 19)
+		static partial void AddBuyingParts();        // buy buttons' prefabs, edit and sell buttons, really-sell board
+		static partial void AddDragonParts();        // dragons, food, eggs, the chef
+		static partial void AddGemParts();           // gems, chest progress, gremlins
+		static partial void AddJeweleryParts();      // the jewellery table, products, daily deals
+		static partial void AddHeroParts();          // heroes, way points, trolls, essences
+		static partial void AddDebrisParts();        // debris, gnomes, treasures
+		static partial void AddShopParts();          // shop upgrades, achievements display
+		static partial void AddQuestParts();         // quests, rewards, the magic jewel
+		static partial void AddTutorialParts();      // tutorials, the skip board
+		static partial void AddEscapeMenuParts();    // escape menu, pause, music
+		static partial void AddCheatParts();         // cheats
 
 		public static void Build(int chapter)
 		{

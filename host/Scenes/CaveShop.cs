@@ -1,4 +1,4 @@
-// The host's builder of the cave's shop and achievements display (jobs 14 and 16): what the Unity scene holds for
+// The host's builder of the cave's shop and achievements display: what the Unity scene holds for
 // them (objects, components, inspector fields, prefabs). The shop object itself (tag Shop, its TransitionScript,
 // Shop, essence label, upgrade objects) is made by the core, which InitializationManager needs; this part fills it.
 using UnityEngine;

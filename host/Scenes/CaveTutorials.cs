@@ -1,4 +1,4 @@
-// The host's builder of the cave's tutorials (job 17): the skip board that the info boards' skip button asks the
+// The host's builder of the cave's tutorials: the skip board that the info boards' skip button asks the
 // TutorialManager for, the info boards chained after the first one, the buy-dragon arrow with the buy panel's dragon tab
 // that it brings in, the chef's, essences' and gems' arrows, and the Pauser that stops the game for the first essence.
 using UnityEngine;
