@@ -16,9 +16,9 @@ public class Languages : MonoBehaviour
 					{
 						Debug.LogError("Could not locate a Languages object. You have to have exactly one Languages in the scene.");
 					}
-					GameObject gameObject = new GameObject();
-					gameObject.name = "Languages";
-					Languages.instance = (Languages)gameObject.AddComponent(typeof(Languages));
+					GameObject languagesObject = new GameObject();
+					languagesObject.name = "Languages";
+					Languages.instance = (Languages)languagesObject.AddComponent(typeof(Languages));
 				}
 				UnityEngine.Object.DontDestroyOnLoad(Languages.instance.gameObject);
 			}

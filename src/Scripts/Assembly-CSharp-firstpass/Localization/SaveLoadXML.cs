@@ -55,14 +55,14 @@ public class SaveLoadXML : MonoBehaviour
 				GUI.Label(this._SaveMSG, "Saving to: " + this._FileLocation);
 				this.bodies = (UnityEngine.Object.FindObjectsOfType(typeof(GameObject)) as GameObject[]);
 				this._GameItems = new List<SaveStructure.GameItems>();
-				foreach (GameObject gameObject in this.bodies)
+				foreach (GameObject body in this.bodies)
 				{
 					SaveStructure.GameItems gameItems = new SaveStructure.GameItems();
-					gameItems.ID = gameObject.name + "_" + gameObject.GetInstanceID();
-					gameItems.Name = gameObject.name;
-					gameItems.posx = gameObject.transform.position.x;
-					gameItems.posy = gameObject.transform.position.y;
-					gameItems.posz = gameObject.transform.position.z;
+					gameItems.ID = body.name + "_" + body.GetInstanceID();
+					gameItems.Name = body.name;
+					gameItems.posx = body.transform.position.x;
+					gameItems.posy = body.transform.position.y;
+					gameItems.posz = body.transform.position.z;
 					this._GameItems.Add(gameItems);
 				}
 				this._data = this.SerializeObject(this._GameItems);
