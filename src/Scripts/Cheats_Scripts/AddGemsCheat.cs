@@ -66,12 +66,12 @@ public class AddGemsCheat : AbstractCheat
 		{
 			GameObject gem = (GameObject)UnityEngine.Object.Instantiate(gemPrefab);
 			gem.transform.position = notFullCaveChest.GetComponent<Area>().GetRandomPositionFromArea();
-			gem.gameObject.GetComponent<GemPickUp>().enabled = false;
-			gem.gameObject.GetComponent<GemScript>().DisableAnimation(1f);
+			gem.GetComponent<GemPickUp>().enabled = false;
+			gem.GetComponent<GemScript>().DisableAnimation(1f);
 			gem.animation.Play("gemScaleDown");
 			if (!notFullCaveChest.GetComponent<Chest>().ShouldBeNextGemDisplayed())
 			{
-				gem.gameObject.GetComponent<GemScript>().DisableRenderer(0f);
+				gem.GetComponent<GemScript>().DisableRenderer(0f);
 			}
 			gem.transform.parent = notFullCaveChest.transform;
 		}
